@@ -1,0 +1,27 @@
+namespace TELVOVIO
+{
+    internal class Weapon
+    {
+        public string Name;
+        public int Damage;
+        public double CritMultiplier;
+        public int ToHitMod;
+        public bool OneHanded;
+        public string Description;
+        public string Class;
+
+        // The callers name the fifth argument twoHanded but pass one-handedness (true for fists,
+        // knife and mace, false for the club and the pogo stick), so it is kept as given.
+        // magic and price are read by nothing.
+        public Weapon(string name, int damage, double critMultiplier, int toHitMod, bool twoHanded, bool magic, int price, string description, string weaponClass)
+        {
+            Name = name;
+            Damage = damage;
+            CritMultiplier = critMultiplier;
+            ToHitMod = toHitMod;
+            OneHanded = twoHanded;
+            Description = description;
+            Class = weaponClass;
+        }
+    }
+}

@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+// The tests share the one Console.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TELVOVIO.Tests
+{
+    // Runs the game's own Main on scripted input and returns all that it printed.
+    internal static class Script
+    {
+        public static string Play(params string[] lines)
+        {
+            return PlayQuest(new string[0], lines);
+        }
+
+        public static string PlayQuest(string[] args, params string[] lines)
+        {
+            TextReader oldIn = Console.In;
+            TextWriter oldOut = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetIn(new StringReader(string.Join("\n", lines) + "\n"));
+            Console.SetOut(output);
+            try
+            {
+                Program.Main(args);
+            }
+            finally
+            {
+                Console.SetIn(oldIn);
+                Console.SetOut(oldOut);
+            }
+            return output.ToString();
+        }
+
+        // One script line repeated: a "Press ENTER" prompt eats any of them, so fights run to
+        // their end whatever the dice roll.
+        public static string Times(int count, string line)
+        {
+            return string.Join("\n", Enumerable.Repeat(line, count));
+        }
+
+        // After a move: fights the encounter it may have rolled, else the main prompt just shows
+        // the command list for each line.
+        public static string FightIfMet()
+        {
+            return "fight\n" + Times(40, "attack");
+        }
+
+        public static int Count(string output, string text)
+        {
+            return output.Split(text).Length - 1;
+        }
+    }
+}
