@@ -49,6 +49,12 @@ namespace TELVOVIO.Tests
             return "fight\n" + Times(40, "attack");
         }
 
+        // A whole GetMap line: the 19 cells of one row, each three characters wide.
+        public static string MapRow(string cells)
+        {
+            return cells.PadRight(19 * 3) + Environment.NewLine;
+        }
+
         public static int Count(string output, string text)
         {
             return output.Split(text).Length - 1;

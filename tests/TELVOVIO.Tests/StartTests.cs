@@ -7,12 +7,6 @@ namespace TELVOVIO.Tests
     {
         private const string CommandList = "Commands: north, south, east, west, map";
 
-        // A whole GetMap line: the 19 cells of one row, each three characters wide.
-        private static string MapRow(string cells)
-        {
-            return cells.PadRight(19 * 3) + Environment.NewLine;
-        }
-
         [Fact]
         public void StartsWithTheCommandListAndEndsAtQuitOrAtEndOfInput()
         {
@@ -36,8 +30,8 @@ namespace TELVOVIO.Tests
             string output = Script.Play("east", Script.FightIfMet(), "east", Script.FightIfMet(), "south", Script.FightIfMet(), "map", "quit");
             Assert.Contains("You enter room G7.", output);
             Assert.Contains("You enter room H8.", output);
-            Assert.Contains(MapRow("               [ ][ ][ ]"), output);
-            Assert.Contains(MapRow("                     [X]"), output);
+            Assert.Contains(Script.MapRow("               [ ][ ][ ]"), output);
+            Assert.Contains(Script.MapRow("                     [X]"), output);
 
             output = Script.Play("north", Script.FightIfMet(), "north", Script.FightIfMet(), "north", Script.FightIfMet(),
                 "north", Script.FightIfMet(), "north", Script.FightIfMet(), "north", Script.FightIfMet(),
@@ -45,8 +39,8 @@ namespace TELVOVIO.Tests
             string atTheEdge = output.Substring(output.IndexOf("A solid wall blocks your way."));
             Assert.Equal(20, Script.Count(atTheEdge, "A solid wall blocks your way."));
             Assert.DoesNotContain("Fight or Flee?", atTheEdge);
-            Assert.Contains(MapRow("               [X]"), atTheEdge);
-            Assert.Contains(MapRow("               [ ]"), atTheEdge);
+            Assert.Contains(Script.MapRow("               [X]"), atTheEdge);
+            Assert.Contains(Script.MapRow("               [ ]"), atTheEdge);
         }
 
         [Fact]
