@@ -60,6 +60,28 @@ namespace TELVOVIO.Tests
         }
 
         [Fact]
+        public void AFleeRefusesTheNextMovesFleeOnly()
+        {
+            string walk = "";
+            for (int i = 0; i < 300; i++)
+            {
+                walk += "east\nflee\nflee\nflee\n" + Script.FightIfMet() + "\nwest\nflee\nflee\nflee\n" + Script.FightIfMet() + "\n";
+            }
+            string[] moves = Script.Play(walk, "quit").Split("You enter room ");
+
+            int refused = 0;
+            for (int i = 1; i < moves.Length; i++)
+            {
+                if (moves[i].Contains("There's something right behind you!"))
+                {
+                    refused++;
+                    Assert.Contains("escape", moves[i - 1]);
+                }
+            }
+            Assert.Equal(1, refused);
+        }
+
+        [Fact]
         public void SecondQuestHeroineCarriesAMace()
         {
             string output = Script.PlayQuest(new[] { "second" }, "fight club", "", "inventory", "return", Script.Times(20, "attack"), "quit");
