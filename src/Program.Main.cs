@@ -20,20 +20,7 @@ namespace TELVOVIO
             TextInfo textInfo = new CultureInfo("en-US", false).TextInfo;
             Item heisenbergsKey = new Item("Heisenberg's Key", "A key found in the Fortress that (hopefully) will free you and everyone else.");
 
-            // The values with the three placeholders on; the equip methods take each item's
-            // values off and add the new one's from there. The fields not set start at 0.
-            Stats ego = new Stats();
-            ego.EquippedWeapon = new Weapon("Unarmed", 0, 1, 0, true, false, 0, "Fists of fury.", "SlashBash");
-            ego.EquippedArmor = new Armor("Rags", 0, 0.95, false, 0, "These are your clothes, but with a fancier name.");
-            ego.EquippedShield = new Shield("Forearm", 0, 1.0, true, 0, "'Tis nothing but spun sugar and bootblack.");
-            ego.MaxHitPoints = 100;
-            ego.CurrentHitPoints = 100;
-            ego.ArmorClass = 12;
-            ego.DamageDie = 8;
-            ego.CritMultiplier = 1;
-            ego.CritResist = 0.95;
-            ego.Location = "F7";
-            ego.FleeLocation = "F7";
+            Stats ego = MakeHero();
 
             List<Potion> potionBelt = new List<Potion>();
             potionBelt.Add(new Potion("Light Healing Potion", 20, "This potion will recover 20 HP."));
@@ -223,6 +210,28 @@ namespace TELVOVIO
                         break;
                 }
             }
+        }
+
+        /// <summary>
+        /// The hero as the game starts him, in either quest.
+        /// </summary>
+        internal static Stats MakeHero()
+        {
+            // The values with the three placeholders on; the equip methods take each item's
+            // values off and add the new one's from there. The fields not set start at 0.
+            Stats ego = new Stats();
+            ego.EquippedWeapon = new Weapon("Unarmed", 0, 1, 0, true, false, 0, "Fists of fury.", "SlashBash");
+            ego.EquippedArmor = new Armor("Rags", 0, 0.95, false, 0, "These are your clothes, but with a fancier name.");
+            ego.EquippedShield = new Shield("Forearm", 0, 1.0, true, 0, "'Tis nothing but spun sugar and bootblack.");
+            ego.MaxHitPoints = 100;
+            ego.CurrentHitPoints = 100;
+            ego.ArmorClass = 12;
+            ego.DamageDie = 8;
+            ego.CritMultiplier = 1;
+            ego.CritResist = 0.95;
+            ego.Location = "F7";
+            ego.FleeLocation = "F7";
+            return ego;
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Xunit;
 
 // The tests share the one Console.
@@ -18,6 +19,13 @@ namespace TELVOVIO.Tests
 
         public static string PlayQuest(string[] args, params string[] lines)
         {
+            return Call("Main", lines, new object[] { args });
+        }
+
+        // Runs one of the program's own methods, the private ones too, on scripted input and
+        // returns all that it printed.
+        public static string Call(string method, string[] lines, params object[] args)
+        {
             TextReader oldIn = Console.In;
             TextWriter oldOut = Console.Out;
             StringWriter output = new StringWriter();
@@ -25,7 +33,7 @@ namespace TELVOVIO.Tests
             Console.SetOut(output);
             try
             {
-                Program.Main(args);
+                Invoke(method, args);
             }
             finally
             {
@@ -33,6 +41,12 @@ namespace TELVOVIO.Tests
                 Console.SetOut(oldOut);
             }
             return output.ToString();
+        }
+
+        public static object Invoke(string method, params object[] args)
+        {
+            MethodInfo info = typeof(Program).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Static);
+            return info.Invoke(null, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
 
         // One script line repeated: a "Press ENTER" prompt eats any of them, so fights run to
