@@ -1133,7 +1133,8 @@ namespace TELVOVIO
 
                 // The enemy's death is checked before the player's. If both reach 0 in the same
                 // round, both messages show. Both blocks undo the defensive-stance AC so it does
-                // not carry over to later battles. The +5 from Defend is not undone here.
+                // not carry over to later battles. A pending +5 from Defend is undone after the
+                // loop.
                 if (badGuy.CurrentHitPoints <= 0)
                 {
                     ego.DotActive = 0;
@@ -1170,6 +1171,18 @@ namespace TELVOVIO
                 }
 
 
+            }
+
+            // A fight that ended in the round the player defended, or by a flee while fighting
+            // defensively, gives that AC back here.
+            if (defended == true)
+            {
+                ego.ArmorClass = ego.ArmorClass - 5;
+            }
+            if (fightingDefensively == true)
+            {
+                ego.ArmorClass = ego.ArmorClass - 1;
+                badGuy.ArmorClass = badGuy.ArmorClass - 1;
             }
         }
     }

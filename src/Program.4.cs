@@ -13,8 +13,8 @@ namespace TELVOVIO
         /// One fight against badGuy, driven by console input until one side reaches 0 HP or the
         /// player flees. The four lists are mutated in place: a used potion is removed from
         /// potionBelt, and the equip helpers receive the item lists. On every exit path the
-        /// defensive-stance +1 AC is undone on both sides, so stats leave the fight as they came
-        /// in. A Defend bonus still pending when the loop ends is not undone here.
+        /// defensive-stance +1 AC is undone on both sides, and a Defend bonus still pending when
+        /// the loop ends is taken back, so stats leave the fight as they came in.
         /// </summary>
         private static void HeisenBattle(Stats ego, BadGuyStats badGuy, List<Potion> potionBelt, List<Armor> equippableArmor, List<Weapon> equippableWeapon, List<Shield> equippableShield)
         {
@@ -1115,6 +1115,18 @@ namespace TELVOVIO
                     Console.WriteLine("Press ENTER to continue");
                     Console.ReadLine();
                 }
+            }
+
+            // A fight that ended in the round the player defended, or by a flee while fighting
+            // defensively, gives that AC back here.
+            if (defending)
+            {
+                ego.ArmorClass = ego.ArmorClass - 5;
+            }
+            if (fightDefensively)
+            {
+                ego.ArmorClass = ego.ArmorClass - 1;
+                badGuy.ArmorClass = badGuy.ArmorClass - 1;
             }
         }
     }

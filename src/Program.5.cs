@@ -133,7 +133,8 @@ namespace TELVOVIO
 
 
                 // The +5 AC from Defend lasts only until the start of the player's next turn.
-                // Removing it here, before any new action, keeps AC from stacking.
+                // Removing it here, before any new action, keeps AC from stacking. A fight that
+                // ends first takes it back after the loop.
                 if (defended == true)
                 {
                     ego.ArmorClass = ego.ArmorClass - 5;
@@ -651,8 +652,8 @@ namespace TELVOVIO
                     if (command == "defend")
                     {
                         command = "Complete";
-                        // The AC is removed at the start of the next loop pass, not at the end of
-                        // this round, so it still protects during Ganon's turn.
+                        // The AC is removed at the start of the next loop pass, or after the loop
+                        // if the fight ends, so it still protects during Ganon's turn.
                         defended = true;
 
                         Console.WriteLine();
@@ -1814,6 +1815,18 @@ namespace TELVOVIO
                     Console.WriteLine("Press ENTER to continue");
                     Console.ReadLine();
                 }
+            }
+
+            // A fight that ended in the round the player defended, or by a flee while fighting
+            // defensively, gives that AC back here.
+            if (defended == true)
+            {
+                ego.ArmorClass = ego.ArmorClass - 5;
+            }
+            if (fightingDefensively == true)
+            {
+                ego.ArmorClass = (ego.ArmorClass - 1);
+                badGuy.ArmorClass = (badGuy.ArmorClass - 1);
             }
         }
     }

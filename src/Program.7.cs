@@ -104,8 +104,8 @@ namespace TELVOVIO
                 }
                 Console.Clear();
                 // The +5 AC from Defend stays up only through the enemy's reply. It is taken off
-                // at the top of the next turn, before the menu. Moving this removal would let the
-                // bonus stack across turns.
+                // at the top of the next turn, before the menu, or after the loop if the fight
+                // ends first. Moving this removal would let the bonus stack across turns.
                 if (defending == true)
                 {
                     {
@@ -554,7 +554,8 @@ namespace TELVOVIO
                     Console.WriteLine();
                     Console.WriteLine();
                     Console.WriteLine("You take a defensive stance. You gain 5 AC.");
-                    // This bonus is removed at the start of the next loop pass, not here.
+                    // This bonus is removed at the start of the next loop pass, or after the
+                    // loop, not here.
                     ego2.ArmorClass = ego2.ArmorClass + 5;
                     Console.WriteLine();
                     Console.Write("Press ENTER to continue");
@@ -1317,6 +1318,18 @@ namespace TELVOVIO
                     Console.WriteLine("Press ENTER to continue");
                     Console.ReadLine();
                 }
+            }
+
+            // A fight that ended in the round the player defended, or by a tap out while fighting
+            // defensively, gives that AC back here.
+            if (defending == true)
+            {
+                ego2.ArmorClass = ego2.ArmorClass - 5;
+            }
+            if (fightingDefensively == true)
+            {
+                ego2.ArmorClass = ego2.ArmorClass - 1;
+                badGuy2.ArmorClass = badGuy2.ArmorClass - 1;
             }
         }
     }
