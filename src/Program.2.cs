@@ -214,8 +214,8 @@ namespace TELVOVIO
                     if (!ego.JustFled)
                     {
                         keepGoing = false;
-                        // The move and the flag are set before the parting attack, so the player
-                        // escapes even if that attack brings HP to zero.
+                        // The move and the flag are set before the parting attack. If that attack
+                        // brings HP to zero, EgoDead below moves the hero to F7 instead.
                         ego.Location = ego.FleeLocation;
                         ego.JustFled = true;
                         // Percentile roll: 1 to 24 on 1 to 100 gives the foe a parting attack
@@ -240,10 +240,9 @@ namespace TELVOVIO
                             // never also scores a normal hit.
                             if (DieRoll >= ego.ArmorClass && DieRoll < 20)
                             {
-                                // The upper bound is exclusive, so this rolls 1 to DamageDie +
-                                // Damage in one draw, not a die roll plus a flat bonus. Example:
-                                // DamageDie 6 and Damage 2 give 1 to 8.
-                                gamageamageamage = Rofl.SixSidedDie.Next(1, opp.DamageDie + 1 + opp.Damage);
+                                // The upper bound is exclusive, so this rolls the die and adds
+                                // Damage. Example: DamageDie 6 and Damage 2 give 3 to 8.
+                                gamageamageamage = Rofl.SixSidedDie.Next(1, opp.DamageDie + 1) + opp.Damage;
                                 Console.Write("and hits for " + gamageamageamage + " damage!");
                                 ego.CurrentHitPoints = ego.CurrentHitPoints - gamageamageamage;
                                 Console.WriteLine();
@@ -253,7 +252,7 @@ namespace TELVOVIO
                             }
                             if (DieRoll == 20)
                             {
-                                // Unlike the normal hit, the crit adds Damage after the die,
+                                // Like the normal hit, the crit adds Damage after the die, then
                                 // scales by the foe's CritMultiplier, then by the hero's
                                 // CritResist, and rounds. Example: multiplier 2, roll 4, Damage 2,
                                 // resist 0.95 gives 2*6*0.95 = 11.4, which rounds to 11.
@@ -274,8 +273,8 @@ namespace TELVOVIO
                                 Console.ReadLine();
                             }
                             #endregion
-                            // This prints a message only and does not call EgoDead, so the hero
-                            // leaves the encounter with zero or less HP.
+                            // A parting attack that brings HP to zero kills the hero, as a lost
+                            // fight does.
                             if (ego.CurrentHitPoints <= 0)
                             {
                                 Console.Clear();
@@ -284,6 +283,7 @@ namespace TELVOVIO
                                 Console.WriteLine();
                                 Console.WriteLine("Press ENTER to continue");
                                 Console.ReadLine();
+                                EgoDead(ego, equippableArmor, equippableShield, equippableWeapon, potionBelt, secondQuest);
                             }
 
                         }
@@ -307,10 +307,9 @@ namespace TELVOVIO
                         Console.Write("Well?");
                         Console.WriteLine();
                         Console.WriteLine("> ");
-                        // This input is not trimmed, unlike the other prompts, so surrounding
-                        // spaces make it fall through to the catch-all branch.
                         Player = Console.ReadLine();
                         Player = Player.ToLower();
+                        Player = Player.Trim();
                     }
                 }
                 else

@@ -165,10 +165,11 @@ namespace TELVOVIO
             // and the win pays twice the purse.
             if (mode == 2) // two bad guys
             {
-                // The halved rank is written back to the player, not just used for the choice, and
-                // integer division rounds down. For example, 7 becomes 3 and stays 3 after the
-                // fight, before the win or loss adjustment.
-                ego.FightClubRank = ego.FightClubRank / 2;
+                // The halved rank only chooses the pair, and integer division rounds down. The
+                // halved-off part is given back after the choice, so 7 chooses as 3 and is 7 again
+                // before the fight and the win or loss adjustment.
+                int halvedOff = ego.FightClubRank - ego.FightClubRank / 2;
+                ego.FightClubRank = ego.FightClubRank - halvedOff;
 
                 if (ego.FightClubRank >= 20)
                 {
@@ -277,6 +278,7 @@ namespace TELVOVIO
                 {
                     antagonist = antagonist.RewriteBadGuy(antagonist.Name, antagonist.MaxHitPoints, antagonist.CurrentHitPoints, antagonist.ArmorClass, antagonist.CritResist, antagonist.DamageDie, antagonist.Damage, antagonist.CritMultiplier, antagonist.BlueCrystals, antagonist.PotionCount + 1, antagonist.PotionType, antagonist.Weapon, antagonist.Armor, antagonist.BattleIntro + " And he... well he's got an extra potion! Punk!");
                 }
+                ego.FightClubRank = ego.FightClubRank + halvedOff;
             } // end 2 bad guys
 
             // Mode 3 ignores the story chain except the Creeper flag and never reduces rank before

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Xunit;
 
 namespace TELVOVIO.Tests
@@ -42,6 +43,18 @@ namespace TELVOVIO.Tests
             Assert.Equal(2, Script.Count(output, ProtectionCast));
             Assert.Equal(1, Script.Count(output, "Jane's protection is already upon you."));
             Assert.True(output.IndexOf("You won!") < output.LastIndexOf(ProtectionCast));
+        }
+
+        [Fact]
+        public void TwoOpponentsAreChosenByHalfTheRankWithoutHalvingIt()
+        {
+            // Rank 4 chooses as 2: the two creepers. The retreat then takes one rank off the 4.
+            Stats ego = Program.MakeHero();
+            ego.FightClubRank = 4;
+            ego.TheCreeperInTheDarkDefeated = true;
+            string output = Script.Call("FightClubBattleGenerator", new[] { Script.Times(10, "tap out") }, 2, ego, new List<Potion>(), new List<Armor>(), new List<Weapon>(), new List<Shield>(), new List<Item>(), false);
+            Assert.Contains("two creepers in the dark", output);
+            Assert.Equal(3, ego.FightClubRank);
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Xunit;
 
 namespace TELVOVIO.Tests
@@ -46,6 +47,20 @@ namespace TELVOVIO.Tests
             Assert.Contains("You begin fighting normally.", output);
             Assert.Contains("Before you can escape, Salamanca Guard gets in an attack!", output);
             Assert.DoesNotContain("That didn't do anything useful.", output);
+        }
+
+        [Fact]
+        public void AfterADeathTheBattleInventoryShowsNoShield()
+        {
+            Stats ego = Program.MakeHero();
+            List<Potion> potionBelt = new List<Potion>();
+            List<Armor> equippableArmor = new List<Armor>();
+            List<Weapon> equippableWeapon = new List<Weapon>();
+            List<Shield> equippableShield = new List<Shield>();
+            Script.Call("EgoDead", new[] { Script.Times(5, "") }, ego, equippableArmor, equippableShield, equippableWeapon, potionBelt, false);
+            BadGuyStats fred = (BadGuyStats)Script.Invoke("FindStoryFoe", "fred");
+            string output = Script.Call("PlotBattle", new[] { "inventory", "return", Script.Times(10, "flee") }, ego, fred, potionBelt, equippableArmor, equippableWeapon, equippableShield, false);
+            Assert.Contains("Shield: None", output);
         }
 
         [Fact]
