@@ -73,8 +73,8 @@ namespace TELVOVIO {
             // current below max. With max 0, the result is Infinity or NaN rather than an
             // exception.
             var percentage = (double)current / max;
-            // "Uninjured" is also what is returned when no band matches. That covers a ratio of 0,
-            // a negative ratio, a ratio above 1 and NaN.
+            // "Uninjured" is also what is returned when no band matches. That covers a ratio above
+            // 1 and NaN.
             var statsString = "Uninjured";
 
             if (percentage == 1)
@@ -104,9 +104,8 @@ namespace TELVOVIO {
                 statsString = "Critical";
             }
 
-            // The lower bound is strict, so 0 HP does not reach this band and falls back to the
-            // default.
-            if ((percentage > 0.0) && (percentage < 0.05))
+            // 0 HP and below land in this band too.
+            if (percentage < 0.05)
             {
                 statsString = "Practically dead";
             }
@@ -245,7 +244,7 @@ namespace TELVOVIO {
                 statsString = "Critical";
             }
 
-            if ((percentage > 0.0) && (percentage < 0.05))
+            if (percentage < 0.05)
             {
                 statsString = "Practically dead";
             }
@@ -377,7 +376,7 @@ namespace TELVOVIO {
                 statsString = "Critical";
             }
 
-            if ((percentage > 0.0) && (percentage < 0.05))
+            if (percentage < 0.05)
             {
                 statsString = "Practically dead";
             }

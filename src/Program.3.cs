@@ -30,9 +30,9 @@ namespace TELVOVIO
             // between rounds except by a missed flurry swing, so a flurry that ends on a hit
             // carries over.
             int grabByThePogo = 0;
-            // The en-US TextInfo title-cases inventory commands so that "use light vial of
-            // corrosive" matches the item name "Light Vial Of Corrosive". Item names only match
-            // when every word is capitalized the way ToTitleCase produces it.
+            // The en-US TextInfo title-cases inventory commands, and the potion names they are
+            // matched against, so that "use light vial of corrosive" finds "Light Vial of
+            // Corrosive".
             TextInfo textInfo = new System.Globalization.CultureInfo("en-US", false).TextInfo;
 
             Console.Clear();
@@ -306,7 +306,7 @@ namespace TELVOVIO
 
                             foreach (Potion target in potionBelt)
                             {
-                                string targetName = target.Name;
+                                string targetName = textInfo.ToTitleCase(target.Name);
                                 if (itemName == targetName)
                                 {
 
@@ -544,7 +544,7 @@ namespace TELVOVIO
 
                             foreach (Potion target in potionBelt)
                             {
-                                string targetName = target.Name;
+                                string targetName = textInfo.ToTitleCase(target.Name);
                                 if (itemName == targetName)
                                 {
                                     action = "incomplete";

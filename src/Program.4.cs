@@ -36,17 +36,14 @@ namespace TELVOVIO
             // d10 roll that picks the villain's move. It is set to -1 when the mirror shield
             // reflects the sniper shot.
             int chemicalWarfare = 1;
-            // Extra damage added by a special attack. It keeps its last value across turns, so a
-            // plain attack (roll 6..10) still adds whatever the previous special rolled, starting
-            // at 1.
+            // Extra damage added by a special attack. A plain attack (roll 6..10) sets it to 0.
             int gunFeint = 1;
             // The pants taunt can happen only once per fight. It costs the villain his attack that
             // turn.
             bool heisenNudeChallenge = false;
-            // Inventory input is title-cased with this before matching, so item names only match
-            // when every word is capitalised. Example: "use light vial of corrosive" becomes "Use
-            // Light Vial Of Corrosive". It cannot match "Light Vial of Corrosive", because "Of" is
-            // capitalised.
+            // Inventory input is title-cased with this before matching, and so are the potion
+            // names. Example: "use light vial of corrosive" becomes "Use Light Vial Of Corrosive",
+            // which finds "Light Vial of Corrosive".
             TextInfo title = new CultureInfo("en-US", false).TextInfo;
 
 
@@ -304,7 +301,7 @@ namespace TELVOVIO
                             // foreach continues would throw.
                             foreach (Potion y in potionBelt)
                             {
-                                string useCheck = y.Name;
+                                string useCheck = title.ToTitleCase(y.Name);
                                 if (useThis == useCheck)
                                 {
                                     action = "Complete";
@@ -519,7 +516,7 @@ namespace TELVOVIO
                             }
                             foreach (Potion y in potionBelt)
                             {
-                                string uninspectedPotion = y.Name;
+                                string uninspectedPotion = title.ToTitleCase(y.Name);
                                 if (gogoGadget == uninspectedPotion)
                                 {
                                     action = "incomplete";
@@ -879,6 +876,7 @@ namespace TELVOVIO
                         }
                         else
                         {
+                            gunFeint = 0;
                             Console.WriteLine("____________________________________________________");
                             Console.WriteLine();
                             Console.WriteLine();

@@ -336,7 +336,7 @@ namespace TELVOVIO
 
                                 foreach (Potion potion in potionBelt)
                                 {
-                                    string itemName = potion.Name;
+                                    string itemName = ti.ToTitleCase(potion.Name);
                                     if (useObject == itemName)
                                     {
                                         command = "Complete";
@@ -567,7 +567,7 @@ namespace TELVOVIO
 
                                 foreach (Potion potion in potionBelt)
                                 {
-                                    string itemName = potion.Name;
+                                    string itemName = ti.ToTitleCase(potion.Name);
                                     if (itemToInspect == itemName)
                                     {
                                         command = "incomplete";

@@ -207,8 +207,8 @@ namespace TELVOVIO
                         action = Console.ReadLine();
                         action = action.ToLower();
                         // Input is lowercased and then title-cased in a fixed en-US culture. Item
-                        // names are matched against it with exact, case-sensitive equality, so a
-                        // name only matches if it is already in that title-case form.
+                        // names are matched against it with exact, case-sensitive equality; potion
+                        // names are title-cased the same way first.
                         action = textInfo.ToTitleCase(action);
                         if (action == "Return")
                         {
@@ -269,7 +269,7 @@ namespace TELVOVIO
                             }
                             foreach (Potion potion in potionBelt2)
                             {
-                                string potionName = potion.Name;
+                                string potionName = textInfo.ToTitleCase(potion.Name);
                                 if (itemName == potionName)
                                 {
                                     action = "Complete";
@@ -486,7 +486,7 @@ namespace TELVOVIO
                             }
                             foreach (Potion potion in potionBelt2)
                             {
-                                string potionName = potion.Name;
+                                string potionName = textInfo.ToTitleCase(potion.Name);
                                 if (itemName == potionName)
                                 {
                                     action = "incomplete";
@@ -850,6 +850,7 @@ namespace TELVOVIO
                             }
                             else
                             {
+                                bonusDamage = 0;
                                 Console.WriteLine();
                                 Console.WriteLine();
                                 Console.Write("Heisenberg attacks you, ");

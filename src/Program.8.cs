@@ -19,8 +19,8 @@ namespace TELVOVIO
             if (healthPercentage >= 0.5 && healthPercentage < 0.75) { stateOfHealth = "Injured";  }
             if (healthPercentage >= 0.2 && healthPercentage < 0.5)  { stateOfHealth = "Bloodied"; }
             if (healthPercentage >= 0.05 && healthPercentage < 0.2) { stateOfHealth = "Critical";  }
-            // A ratio of zero or below matches no branch, so the default "Uninjured" is returned.
-            if (healthPercentage > 0 && healthPercentage < 0.05 ) { stateOfHealth = "Practically dead";  }
+            // A ratio of zero or below lands here too.
+            if (healthPercentage < 0.05 ) { stateOfHealth = "Practically dead";  }
 
             return stateOfHealth;
         }

@@ -307,7 +307,7 @@ namespace TELVOVIO
                             // inventory so the enemy can reply.
                             foreach (var element in potionBelt2)
                             {
-                                string triedUseName = element.Name;
+                                string triedUseName = myTI.ToTitleCase(element.Name);
                                 if (triedToUse == triedUseName)
                                 {
                                     action = "Complete";
@@ -545,7 +545,7 @@ namespace TELVOVIO
                             // Potions show only their description. There is no stat line for them.
                             foreach (var element in potionBelt2)
                             {
-                                string inspectName = element.Name;
+                                string inspectName = myTI.ToTitleCase(element.Name);
                                 if (triedToInspect == inspectName)
                                 {
                                     action = "incomplete";
@@ -1094,7 +1094,7 @@ namespace TELVOVIO
             {
                 theCategory = "Critical";
             }
-            if (percentage > 0 && percentage < 0.05)
+            if (percentage < 0.05)
             {
                 theCategory = "Practically dead";
             }

@@ -108,7 +108,7 @@ namespace TELVOVIO
                 else if (command.StartsWith("drink "))
                 {
                     string potionName = textInfo.ToTitleCase(command.Substring(6));
-                    Potion potion = potionBelt.Find(p => p.Name == potionName);
+                    Potion potion = potionBelt.Find(p => textInfo.ToTitleCase(p.Name) == potionName);
                     if (potion == null)
                     {
                         Console.WriteLine("You have no " + potionName + ".");

@@ -119,8 +119,7 @@ namespace TELVOVIO
 
                     // Passes the current armour and the weapon just equipped so that only the
                     // shield slot really changes. This runs after the axe bonus has already been
-                    // applied, and GetStripped takes it off again, so a two-handed axe loses its
-                    // bonus here.
+                    // applied; GetStripped takes it off and puts it back, so the axe keeps it.
                     GetStripped(ego, ego.EquippedArmor, ego.EquippedWeapon, forearm, equippableArmor, equippableWeapon,
                         equippableShield);
                 }
@@ -206,8 +205,7 @@ namespace TELVOVIO
             List<Weapon> equippableWeapon, List<Shield> equippableShield)
         {
             // The axe bonus must come off before the weapon changes, because after the swap this
-            // check would see the new weapon. GetStripped never adds the bonus back, even when
-            // newWeapon is the axe.
+            // check would see the new weapon. It is added again below when newWeapon is the axe.
             if (ego.EquippedWeapon.Name == "Fireman's Axe")
             {
                 ego.DamageDie = ego.DamageDie - 2;
@@ -234,6 +232,12 @@ namespace TELVOVIO
 
             ego.EquippedWeapon = newWeapon;
             equippableWeapon.Remove(ego.EquippedWeapon);
+
+            if (newWeapon.Name == "Fireman's Axe")
+            {
+                ego.DamageDie = ego.DamageDie + 2;
+                ego.ArmorClass = ego.ArmorClass - 2;
+            }
 
             ego.ArmorClass = ego.ArmorClass - ego.EquippedShield.ArmorClass + newShield.ArmorClass;
             ego.CritResist = ego.CritResist - ego.EquippedShield.CritResist + newShield.CritResist;

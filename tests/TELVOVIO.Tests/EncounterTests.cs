@@ -11,19 +11,29 @@ namespace TELVOVIO.Tests
         // once when none is rolled.
         private static string Encounter(Stats ego, bool justFled, params string[] lines)
         {
+            return Encounter(ego, new List<Potion>(), justFled, lines);
+        }
+
+        private static string Encounter(Stats ego, List<Potion> potionBelt, bool justFled, params string[] lines)
+        {
             ego.Location = "G8";
             ego.FleeLocation = "G7";
             ego.JustFled = justFled;
-            return Script.Call("RandomEncounterGenerator", lines, ego, new List<Potion>(), new List<Weapon>(), new List<Armor>(), new List<Shield>(), false);
+            return Script.Call("RandomEncounterGenerator", lines, ego, potionBelt, new List<Weapon>(), new List<Armor>(), new List<Shield>(), false);
         }
 
         // Moves again until the dice give an encounter that prints the text.
         private static string EncounterUntil(string text, Stats ego, bool justFled, params string[] lines)
         {
+            return EncounterUntil(text, ego, new List<Potion>(), justFled, lines);
+        }
+
+        private static string EncounterUntil(string text, Stats ego, List<Potion> potionBelt, bool justFled, params string[] lines)
+        {
             string output = "";
             for (int i = 0; i < 5000 && !output.Contains(text); i++)
             {
-                output = Encounter(ego, justFled, lines);
+                output = Encounter(ego, potionBelt, justFled, lines);
             }
             return output;
         }
@@ -73,6 +83,15 @@ namespace TELVOVIO.Tests
             Assert.Contains("There's something right behind you!", output);
             Assert.Contains("You clench your fists and prepare for battle.", output);
             Assert.DoesNotContain("hidden battle option", output);
+        }
+
+        [Fact]
+        public void AVialOfCorrosiveIsFoundByItsTypedName()
+        {
+            List<Potion> potionBelt = new List<Potion> { new Potion("Light Vial of Corrosive", 0, "It eats through anything but glass.") };
+            string output = EncounterUntil("Fight or Flee?", Program.MakeHero(), potionBelt, false, "fight", "inventory", "inspect light vial of corrosive", "", "use light vial of corrosive", Script.Times(30, "flee"));
+            Assert.Contains("It eats through anything but glass.", output);
+            Assert.Matches("You throw the Light Vial of Corrosive at .* and it bursts onto his skin!", output);
         }
     }
 }

@@ -26,10 +26,14 @@ namespace TELVOVIO.Tests
         // returns all that it printed.
         public static string Call(string method, string[] lines, params object[] args)
         {
+            return Call(method, new StringReader(string.Join("\n", lines) + "\n"), new StringWriter(), args);
+        }
+
+        public static string Call(string method, TextReader input, StringWriter output, params object[] args)
+        {
             TextReader oldIn = Console.In;
             TextWriter oldOut = Console.Out;
-            StringWriter output = new StringWriter();
-            Console.SetIn(new StringReader(string.Join("\n", lines) + "\n"));
+            Console.SetIn(input);
             Console.SetOut(output);
             try
             {
