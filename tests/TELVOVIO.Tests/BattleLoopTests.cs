@@ -13,7 +13,7 @@ namespace TELVOVIO.Tests
         // input.
         private static string Fight(string loop, Stats ego, BadGuyStats foe, string[] lines, params object[] items)
         {
-            return Fight(loop, ego, foe, new StringReader(string.Join("\n", lines) + "\n"), new StringWriter(), items);
+            return Fight(loop, ego, foe, Script.Input(lines), new StringWriter(), items);
         }
 
         private static string Fight(string loop, Stats ego, BadGuyStats foe, TextReader input, StringWriter output, params object[] items)

@@ -26,7 +26,13 @@ namespace TELVOVIO.Tests
         // returns all that it printed.
         public static string Call(string method, string[] lines, params object[] args)
         {
-            return Call(method, new StringReader(string.Join("\n", lines) + "\n"), new StringWriter(), args);
+            return Call(method, Input(lines), new StringWriter(), args);
+        }
+
+        // The script's lines as the Console reads them.
+        public static TextReader Input(string[] lines)
+        {
+            return new StringReader(string.Join("\n", lines) + "\n");
         }
 
         public static string Call(string method, TextReader input, StringWriter output, params object[] args)
