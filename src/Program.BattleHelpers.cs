@@ -45,7 +45,7 @@ namespace TELVOVIO {
             Console.ReadLine();
         }
 
-        internal static void ThrowPotionAtBadGuy(BadGuyStats badGuy3, Potion potion)
+        internal static void ThrowPotionAtBadGuy(BadGuyStats badGuy, Potion potion)
         {
             Console.WriteLine("____________________________________________________");
             Console.WriteLine();
@@ -56,7 +56,7 @@ namespace TELVOVIO {
             Console.WriteLine("You throw the " + potion.Name + " and cause " + (potion.Potency * -1) + " damage!");
             // Potency is added rather than subtracted, so the damage comes from a negative
             // Potency. Nothing here keeps HP from going below zero.
-            badGuy3.CurrentHitPoints += (potion.Potency);
+            badGuy.CurrentHitPoints += (potion.Potency);
 
             Console.WriteLine();
             Console.Write("Press ENTER to continue");
@@ -116,7 +116,7 @@ namespace TELVOVIO {
         /// Starts the heal-over-time count for the three soothing potions, then applies the
         /// immediate heal. Any other potion name leaves HotActive unchanged.
         /// </summary>
-        internal static void DrinkSoothingPotionForEgo(Stats ego2, Potion potion)
+        internal static void DrinkSoothingPotionForEgo(Stats ego, Potion potion)
         {
             // The screen is cleared before the message, so the potion message appears on a blank
             // screen.
@@ -125,28 +125,28 @@ namespace TELVOVIO {
             {
                 // 2, 4 and 6 are stored as given for light, normal and greater. This method only
                 // sets them and never counts them down.
-                ego2.HotActive = 2;
+                ego.HotActive = 2;
             }
             else if (potion.Name == "Soothing Potion")
             {
-                ego2.HotActive = 4;
+                ego.HotActive = 4;
             }
             else if (potion.Name == "Greater Soothing Potion")
             {
-                ego2.HotActive = 6;
+                ego.HotActive = 6;
             }
 
             // This comparison is strict, unlike the one in DrinkPotionForBadGuy. A heal that would
             // land exactly on MaxHitPoints goes through the capping branch instead, with the same
             // HP result but the "maxed out" message.
-            if (ego2.CurrentHitPoints < ego2.MaxHitPoints - potion.Potency)
+            if (ego.CurrentHitPoints < ego.MaxHitPoints - potion.Potency)
                 {
-                    ego2.CurrentHitPoints += potion.Potency;
+                    ego.CurrentHitPoints += potion.Potency;
                     Console.WriteLine("You drink the " + potion.Name + ". You regain " + potion.Potency + " HP!");
                 }
                 else
                 {
-                    ego2.CurrentHitPoints = ego2.MaxHitPoints;
+                    ego.CurrentHitPoints = ego.MaxHitPoints;
                     Console.WriteLine("You drink the " + potion.Name + ". Your HP are maxed out!");
                 }
 
@@ -197,14 +197,14 @@ namespace TELVOVIO {
         /// <summary>
         /// Same steps as ThrowPotionAtBadGuy. It expects a negative Potency.
         /// </summary>
-        internal static void ThrowPotionAtBadGuyAlt(BadGuyStats badGuy2, Potion potion)
+        internal static void ThrowPotionAtBadGuyAlt(BadGuyStats badGuy, Potion potion)
         {
             Console.WriteLine("____________________________________________________");
             Console.WriteLine();
             Console.WriteLine();
 
             Console.WriteLine("You throw the " + potion.Name + " and cause " + (potion.Potency * -1) + " damage!");
-            badGuy2.CurrentHitPoints += (potion.Potency);
+            badGuy.CurrentHitPoints += (potion.Potency);
 
             Console.WriteLine();
             Console.Write("Press ENTER to continue");
@@ -254,30 +254,30 @@ namespace TELVOVIO {
         /// <summary>
         /// Same durations and cap as DrinkSoothingPotionForEgo.
         /// </summary>
-        internal static void DrinkSoothingPotionForEgoAlt(Stats ego2, Potion potion)
+        internal static void DrinkSoothingPotionForEgoAlt(Stats ego, Potion potion)
         {
             Console.Clear();
             if (potion.Name == "Light Soothing Potion")
             {
-                ego2.HotActive = 2;
+                ego.HotActive = 2;
             }
             else if (potion.Name == "Soothing Potion")
             {
-                ego2.HotActive = 4;
+                ego.HotActive = 4;
             }
             else if (potion.Name == "Greater Soothing Potion")
             {
-                ego2.HotActive = 6;
+                ego.HotActive = 6;
             }
 
-            if (ego2.CurrentHitPoints < ego2.MaxHitPoints - potion.Potency)
+            if (ego.CurrentHitPoints < ego.MaxHitPoints - potion.Potency)
             {
-                ego2.CurrentHitPoints += potion.Potency;
+                ego.CurrentHitPoints += potion.Potency;
                 Console.WriteLine("You drink the " + potion.Name + ". You regain " + potion.Potency + " HP!");
             }
             else
             {
-                ego2.CurrentHitPoints = ego2.MaxHitPoints;
+                ego.CurrentHitPoints = ego.MaxHitPoints;
                 Console.WriteLine("You drink the " + potion.Name + ". Your HP are maxed out!");
             }
 
@@ -329,14 +329,14 @@ namespace TELVOVIO {
         /// <summary>
         /// Same steps as ThrowPotionAtBadGuy.
         /// </summary>
-        internal static void ThrowPotionAtBadGuyThird(BadGuyStats badGuy2, Potion potion)
+        internal static void ThrowPotionAtBadGuyThird(BadGuyStats badGuy, Potion potion)
         {
             Console.WriteLine("____________________________________________________");
             Console.WriteLine();
             Console.WriteLine();
 
             Console.WriteLine("You throw the " + potion.Name + " and cause " + (potion.Potency * -1) + " damage!");
-            badGuy2.CurrentHitPoints += (potion.Potency);
+            badGuy.CurrentHitPoints += (potion.Potency);
 
             Console.WriteLine();
             Console.Write("Press ENTER to continue");
@@ -386,30 +386,30 @@ namespace TELVOVIO {
         /// <summary>
         /// Same durations and cap as DrinkSoothingPotionForEgo.
         /// </summary>
-        internal static void DrinkSoothingPotionForEgoThird(Stats ego2, Potion potion)
+        internal static void DrinkSoothingPotionForEgoThird(Stats ego, Potion potion)
         {
             Console.Clear();
             if (potion.Name == "Light Soothing Potion")
             {
-                ego2.HotActive = 2;
+                ego.HotActive = 2;
             }
             else if (potion.Name == "Soothing Potion")
             {
-                ego2.HotActive = 4;
+                ego.HotActive = 4;
             }
             else if (potion.Name == "Greater Soothing Potion")
             {
-                ego2.HotActive = 6;
+                ego.HotActive = 6;
             }
 
-            if (ego2.CurrentHitPoints < ego2.MaxHitPoints - potion.Potency)
+            if (ego.CurrentHitPoints < ego.MaxHitPoints - potion.Potency)
             {
-                ego2.CurrentHitPoints += potion.Potency;
+                ego.CurrentHitPoints += potion.Potency;
                 Console.WriteLine("You drink the " + potion.Name + ". You regain " + potion.Potency + " HP!");
             }
             else
             {
-                ego2.CurrentHitPoints = ego2.MaxHitPoints;
+                ego.CurrentHitPoints = ego.MaxHitPoints;
                 Console.WriteLine("You drink the " + potion.Name + ". Your HP are maxed out!");
             }
 
@@ -460,14 +460,14 @@ namespace TELVOVIO {
         /// <summary>
         /// Same steps as ThrowPotionAtBadGuy.
         /// </summary>
-        internal static void ThrowPotionAtBadGuyFourth(BadGuyStats badGuy2, Potion potion)
+        internal static void ThrowPotionAtBadGuyFourth(BadGuyStats badGuy, Potion potion)
         {
             Console.WriteLine("____________________________________________________");
             Console.WriteLine();
             Console.WriteLine();
 
             Console.WriteLine("You throw the " + potion.Name + " and cause " + (potion.Potency * -1) + " damage!");
-            badGuy2.CurrentHitPoints += (potion.Potency);
+            badGuy.CurrentHitPoints += (potion.Potency);
 
             Console.WriteLine();
             Console.Write("Press ENTER to continue");

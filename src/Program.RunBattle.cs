@@ -10,7 +10,7 @@ namespace TELVOVIO
         /// Runs one battle until the player wins every wave, loses, or taps out. It changes the
         /// passed-in stats, lists and potion belt in place.
         /// </summary>
-        internal static void RunBattle(Stats ego2, BadGuyStats badGuy2, List<Potion> potionBelt2, int mode2, List<Armor> equippableArmor2, List<Weapon> equippableWeapon2, List<Shield> equippableShield2)
+        internal static void RunBattle(Stats ego, BadGuyStats badGuy, List<Potion> potionBelt, int mode, List<Armor> equippableArmor, List<Weapon> equippableWeapon, List<Shield> equippableShield)
         {
             // A new Random is created per battle. Heisenberg's turns and the wave count all share
             // it.
@@ -23,8 +23,8 @@ namespace TELVOVIO
             int roll = 1;
             int damage = 0;
             double healthRatio = 1;
-            // mode2 is the number of opponents fought in sequence. 1 means a single fight.
-            int opponentsLeft = mode2;
+            // mode is the number of opponents fought in sequence. 1 means a single fight.
+            int opponentsLeft = mode;
             bool pantsOff = false;
             int heisenbergMove = 1;
             int bonusDamage = 1;
@@ -34,70 +34,70 @@ namespace TELVOVIO
             Console.Clear();
             Console.WriteLine();
             Console.WriteLine();
-            Console.WriteLine(badGuy2.BattleIntro);
+            Console.WriteLine(badGuy.BattleIntro);
             // Pauses so the intro text can be read before the first turn clears the screen.
             Thread.Sleep(5000);
             while (battling)
             {
                 Console.WriteLine();
                 Console.WriteLine();                
-                if (ego2.HotActive > 0)
+                if (ego.HotActive > 0)
                 {
                     // HotActive packs both strength and turns left. 1–2 heals 10, 3–4 heals 15,
                     // 5–6 heals 25. Each tier lasts two turns. Starting at 4, turn one heals 15
                     // and leaves 3. Turn two heals 15, resets 3 to 1, and the decrement below
                     // makes it 0. Without the reset, the value would slide into the weaker tier
                     // instead of ending.
-                    if (ego2.HotActive < 3)
+                    if (ego.HotActive < 3)
                     {
-                        if (ego2.CurrentHitPoints < ego2.MaxHitPoints - 10)
+                        if (ego.CurrentHitPoints < ego.MaxHitPoints - 10)
                         {
-                            ego2.CurrentHitPoints += 10;
+                            ego.CurrentHitPoints += 10;
                             Console.WriteLine("You feel the soothing effects of your potion. You regain 10 HP!");
                         }
                         else
                         {
-                            ego2.CurrentHitPoints = ego2.MaxHitPoints;
+                            ego.CurrentHitPoints = ego.MaxHitPoints;
                             Console.WriteLine("You feel the soothing effects of your potion. Your HP are maxed out!");
                         }
                     }
-                    else if (ego2.HotActive < 5)
+                    else if (ego.HotActive < 5)
                     {
-                        if (ego2.CurrentHitPoints < ego2.MaxHitPoints - 15)
+                        if (ego.CurrentHitPoints < ego.MaxHitPoints - 15)
                         {
-                            ego2.CurrentHitPoints += 15;
+                            ego.CurrentHitPoints += 15;
                             Console.WriteLine("You feel the soothing effects of your potion. You regain 15 HP!");
                         }
                         else
                         {
-                            ego2.CurrentHitPoints = ego2.MaxHitPoints;
+                            ego.CurrentHitPoints = ego.MaxHitPoints;
                             Console.WriteLine("You feel the soothing effects of your potion. Your HP are maxed out!");
                         }
-                        if (ego2.HotActive == 3)
+                        if (ego.HotActive == 3)
                         {
-                            ego2.HotActive = 1;
+                            ego.HotActive = 1;
                         }
 
                     }
-                    else if (ego2.HotActive < 7)
+                    else if (ego.HotActive < 7)
                     {
-                        if (ego2.CurrentHitPoints < ego2.MaxHitPoints - 25)
+                        if (ego.CurrentHitPoints < ego.MaxHitPoints - 25)
                         {
-                            ego2.CurrentHitPoints += 25;
+                            ego.CurrentHitPoints += 25;
                             Console.WriteLine("You feel the soothing effects of your potion. You regain 25 HP!");
                         }
                         else
                         {
-                            ego2.CurrentHitPoints = ego2.MaxHitPoints;
+                            ego.CurrentHitPoints = ego.MaxHitPoints;
                             Console.WriteLine("You feel the soothing effects of your potion. Your HP are maxed out!");
                         }
-                        if (ego2.HotActive == 5)
+                        if (ego.HotActive == 5)
                         {
-                            ego2.HotActive = 1;
+                            ego.HotActive = 1;
                         }
 
                     }
-                    ego2.HotActive--;
+                    ego.HotActive--;
                     Console.WriteLine();
                     Console.Write("Press ENTER to continue");
                     Console.ReadLine();
@@ -109,15 +109,15 @@ namespace TELVOVIO
                 if (defending == true)
                 {
                     {
-                        ego2.ArmorClass = ego2.ArmorClass - 5;
+                        ego.ArmorClass = ego.ArmorClass - 5;
                         defending = false;
                     }
                 }
                 // The enemy's HP is shown only as a status text, while the player sees exact
                 // numbers.
-                string badGuyStatus = GetHealthStatus(badGuy2.MaxHitPoints, badGuy2.CurrentHitPoints);
-                Console.WriteLine("Your Hit Points: " + ego2.CurrentHitPoints + " / " + ego2.MaxHitPoints);
-                Console.WriteLine(badGuy2.Name + "'s Status: " + badGuyStatus);
+                string badGuyStatus = GetHealthStatus(badGuy.MaxHitPoints, badGuy.CurrentHitPoints);
+                Console.WriteLine("Your Hit Points: " + ego.CurrentHitPoints + " / " + ego.MaxHitPoints);
+                Console.WriteLine(badGuy.Name + "'s Status: " + badGuyStatus);
                 Console.WriteLine();
                 Console.WriteLine();
                 Console.WriteLine();
@@ -149,11 +149,11 @@ namespace TELVOVIO
                         Console.WriteLine("____________________________________________________");
                         Console.WriteLine();
                         Console.WriteLine("Equipment:");
-                        Console.WriteLine("Weapon: " + ego2.EquippedWeapon.Name);
-                        Console.WriteLine("Armor: " + ego2.EquippedArmor.Name);
-                        if (ego2.EquippedShield.Name != "Forearm")
+                        Console.WriteLine("Weapon: " + ego.EquippedWeapon.Name);
+                        Console.WriteLine("Armor: " + ego.EquippedArmor.Name);
+                        if (ego.EquippedShield.Name != "Forearm")
                         {
-                            Console.WriteLine("Shield: " + ego2.EquippedShield.Name);
+                            Console.WriteLine("Shield: " + ego.EquippedShield.Name);
                         }
                         else
                         {
@@ -163,11 +163,11 @@ namespace TELVOVIO
                         Console.WriteLine();
                         Console.WriteLine("Inventory:");
                         Console.WriteLine();
-                        foreach (Armor armor in equippableArmor2)
+                        foreach (Armor armor in equippableArmor)
                         {
                             Console.WriteLine(armor.Name);
                         }
-                        foreach (Weapon weapon in equippableWeapon2)
+                        foreach (Weapon weapon in equippableWeapon)
                         {
                             if (weapon.Name == "Unarmed")
                             {
@@ -178,7 +178,7 @@ namespace TELVOVIO
                                 Console.WriteLine(weapon.Name);
                             }
                         }
-                        foreach (Shield shield in equippableShield2)
+                        foreach (Shield shield in equippableShield)
                         {
                             if (shield.Name == "Forearm")
                             {
@@ -189,7 +189,7 @@ namespace TELVOVIO
                                 Console.WriteLine(shield.Name);
                             }
                         }
-                        foreach (Potion potion in potionBelt2)
+                        foreach (Potion potion in potionBelt)
                         {
                             Console.WriteLine(potion.Name);
                         }
@@ -222,7 +222,7 @@ namespace TELVOVIO
                             // StartsWith guarantees the prefix sits at index 0, so this strips
                             // exactly "Use " and leaves the item name.
                             string itemName = action.Remove(action.IndexOf("Use "), 4);
-                            foreach (Armor armor in equippableArmor2)
+                            foreach (Armor armor in equippableArmor)
                             {
                                 string armorName = armor.Name;
                                 if (itemName == armorName)
@@ -237,7 +237,7 @@ namespace TELVOVIO
                                     break;
                                 }
                             }
-                            foreach (Weapon weapon in equippableWeapon2)
+                            foreach (Weapon weapon in equippableWeapon)
                             {
                                 string weaponName = weapon.Name;
                                 if (itemName == weaponName)
@@ -252,7 +252,7 @@ namespace TELVOVIO
                                     break;
                                 }
                             }
-                            foreach (Shield shield in equippableShield2)
+                            foreach (Shield shield in equippableShield)
                             {
                                 string shieldName = shield.Name;
                                 if (itemName == shieldName)
@@ -267,23 +267,23 @@ namespace TELVOVIO
                                     break;
                                 }
                             }
-                            foreach (Potion potion in potionBelt2)
+                            foreach (Potion potion in potionBelt)
                             {
                                 string potionName = textInfo.ToTitleCase(potion.Name);
                                 if (itemName == potionName)
                                 {
                                     action = "Complete";
                                     browsingInventory = false;
-                                    // Removing from potionBelt2 while enumerating it is only sound
+                                    // Removing from potionBelt while enumerating it is only sound
                                     // because of the break below. Without it, the next MoveNext
                                     // would throw, since the list changed during the foreach.
-                                    potionBelt2.Remove(potion);
+                                    potionBelt.Remove(potion);
                                     // Potions with positive Potency are drunk by the player. The
                                     // three corrosive vials are thrown and start a
                                     // damage-over-time tier. Any other potion goes to ThrowPotion.
                                     if (potion.Potency > 0)
                                     {
-                                        DrinkPotion(ego2, potion);
+                                        DrinkPotion(ego, potion);
                                     }
                                     else if (potion.Name == "Light Vial of Corrosive" || potion.Name == "Vial of Corrosive" || potion.Name == "Greater Vial of Corrosive")
                                     {
@@ -292,27 +292,27 @@ namespace TELVOVIO
                                         // 20.
                                         if (potion.Name == "Light Vial of Corrosive")
                                         {
-                                            ego2.DotActive = 2;
+                                            ego.DotActive = 2;
                                         }
                                         else if (potion.Name == "Vial of Corrosive")
                                         {
-                                            ego2.DotActive = 4;
+                                            ego.DotActive = 4;
                                         }
                                         else if (potion.Name == "Greater Vial of Corrosive")
                                         {
-                                            ego2.DotActive = 6;
+                                            ego.DotActive = 6;
                                         }
                                         Console.WriteLine("____________________________________________________");
                                         Console.WriteLine();
                                         Console.WriteLine();
-                                        Console.WriteLine("You throw the " + potion.Name + " at " + badGuy2.Name + " and it bursts onto his skin!");
+                                        Console.WriteLine("You throw the " + potion.Name + " at " + badGuy.Name + " and it bursts onto his skin!");
                                         Console.WriteLine();
                                         Console.Write("Press ENTER to continue");
                                         Console.ReadLine();
                                     }
                                     else
                                     {
-                                        ThrowPotion(badGuy2, potion);
+                                        ThrowPotion(badGuy, potion);
                                     }
                                     // Leaves the loop right after the removal above, so the
                                     // modified list is never enumerated again.
@@ -369,7 +369,7 @@ namespace TELVOVIO
                             // Strips the 6-character "Equip " prefix. The three lists below are
                             // searched in order, and each loop stops at its first name match.
                             string itemName = action.Remove(action.IndexOf("Equip "), 6);
-                            foreach (Armor armor in equippableArmor2)
+                            foreach (Armor armor in equippableArmor)
                             {
                                 string armorName = armor.Name;
                                 if (itemName == armorName)
@@ -377,27 +377,27 @@ namespace TELVOVIO
                                     // Equipping leaves the turn "incomplete", so changing gear
                                     // never triggers an enemy attack.
                                     action = "incomplete";
-                                    GetDressed(ego2, armor, equippableArmor2);
+                                    GetDressed(ego, armor, equippableArmor);
                                     break;
                                 }
                             }
-                            foreach (Weapon weapon in equippableWeapon2)
+                            foreach (Weapon weapon in equippableWeapon)
                             {
                                 string weaponName = weapon.Name;
                                 if (itemName == weaponName)
                                 {
                                     action = "incomplete";
-                                    GetEquipped(ego2, weapon, equippableWeapon2, equippableArmor2, equippableShield2);
+                                    GetEquipped(ego, weapon, equippableWeapon, equippableArmor, equippableShield);
                                     break;
                                 }
                             }
-                            foreach (Shield shield in equippableShield2)
+                            foreach (Shield shield in equippableShield)
                             {
                                 string shieldName = shield.Name;
                                 if (itemName == shieldName)
                                 {
                                     action = "incomplete";
-                                    GetStrapped(ego2, shield, equippableShield2);
+                                    GetStrapped(ego, shield, equippableShield);
                                     break;
                                 }
                             }
@@ -429,7 +429,7 @@ namespace TELVOVIO
                         {
                             // Strips the 8-character "Inspect " prefix.
                             string itemName = action.Remove(action.IndexOf("Inspect "), 8);
-                            foreach (Armor armor in equippableArmor2)
+                            foreach (Armor armor in equippableArmor)
                             {
                                 string armorName = armor.Name;
                                 if (itemName == armorName)
@@ -447,7 +447,7 @@ namespace TELVOVIO
                                     break;
                                 }
                             }
-                            foreach (Weapon weapon in equippableWeapon2)
+                            foreach (Weapon weapon in equippableWeapon)
                             {
                                 string weaponName = weapon.Name;
                                 if (itemName == weaponName)
@@ -466,7 +466,7 @@ namespace TELVOVIO
                                     break;
                                 }
                             }
-                            foreach (Shield shield in equippableShield2)
+                            foreach (Shield shield in equippableShield)
                             {
                                 string shieldName = shield.Name;
                                 if (itemName == shieldName)
@@ -484,7 +484,7 @@ namespace TELVOVIO
                                     break;
                                 }
                             }
-                            foreach (Potion potion in potionBelt2)
+                            foreach (Potion potion in potionBelt)
                             {
                                 string potionName = textInfo.ToTitleCase(potion.Name);
                                 if (itemName == potionName)
@@ -522,8 +522,8 @@ namespace TELVOVIO
                     Console.WriteLine();
                     Console.WriteLine();
                     Console.WriteLine("You begin fighting defensively. Both you and your opponent gain 1 AC.");
-                    ego2.ArmorClass = ego2.ArmorClass + 1;
-                    badGuy2.ArmorClass = badGuy2.ArmorClass + 1;
+                    ego.ArmorClass = ego.ArmorClass + 1;
+                    badGuy.ArmorClass = badGuy.ArmorClass + 1;
                     fightingDefensively = true;
                     Console.WriteLine();
                     Console.Write("Press ENTER to continue");
@@ -538,8 +538,8 @@ namespace TELVOVIO
                     Console.WriteLine();
                     Console.WriteLine();
                     Console.WriteLine("You begin fighting normally. Both your and your opponent's ACs return to normal.");
-                    ego2.ArmorClass = ego2.ArmorClass - 1;
-                    badGuy2.ArmorClass = badGuy2.ArmorClass - 1;
+                    ego.ArmorClass = ego.ArmorClass - 1;
+                    badGuy.ArmorClass = badGuy.ArmorClass - 1;
                     fightingDefensively = false;
                     Console.WriteLine();
                     Console.Write("Press ENTER to continue");
@@ -556,7 +556,7 @@ namespace TELVOVIO
                     Console.WriteLine("You take a defensive stance. You gain 5 AC.");
                     // This bonus is removed at the start of the next loop pass, or after the
                     // loop, not here.
-                    ego2.ArmorClass = ego2.ArmorClass + 5;
+                    ego.ArmorClass = ego.ArmorClass + 5;
                     Console.WriteLine();
                     Console.Write("Press ENTER to continue");
                     Console.ReadLine();
@@ -568,46 +568,46 @@ namespace TELVOVIO
                     roll = random.Next(1, 21);
                     Console.WriteLine();
                     Console.WriteLine();
-                    if (ego2.EquippedWeapon.Class == "Piercing")
+                    if (ego.EquippedWeapon.Class == "Piercing")
                     {
-                        Console.Write("You stab at " + badGuy2.Name + ", ");
+                        Console.Write("You stab at " + badGuy.Name + ", ");
                     }
-                    else if (ego2.EquippedWeapon.Class == "Ranged")
+                    else if (ego.EquippedWeapon.Class == "Ranged")
                     {
-                        Console.Write("You shoot at " + badGuy2.Name + ", ");
+                        Console.Write("You shoot at " + badGuy.Name + ", ");
                     }
-                    else if (ego2.EquippedWeapon.Class == "Polearm")
+                    else if (ego.EquippedWeapon.Class == "Polearm")
                     {
-                        Console.Write("You jab at " + badGuy2.Name + ", ");
+                        Console.Write("You jab at " + badGuy.Name + ", ");
                     }
-                    else if (ego2.EquippedWeapon.Class == "SlashBash")
+                    else if (ego.EquippedWeapon.Class == "SlashBash")
                     {
-                        Console.Write("You swing at " + badGuy2.Name + ", ");
+                        Console.Write("You swing at " + badGuy.Name + ", ");
                     }
                     Thread.Sleep(1500);
                     // A hit needs roll >= enemy AC minus ToHitMod and a roll below 20. With AC 15
                     // and ToHitMod 3, rolls 12–19 hit, 20 crits, and 1–11 miss.
-                    if (roll >= (badGuy2.ArmorClass - ego2.ToHitMod) && roll < 20)
+                    if (roll >= (badGuy.ArmorClass - ego.ToHitMod) && roll < 20)
                     {
                         // A hit with this weapon (re)starts the weakest damage-over-time tier, so
                         // each hit refreshes it to two turns of 5.
-                        if (ego2.EquippedWeapon.Name == "Assassin's Dagger")
+                        if (ego.EquippedWeapon.Name == "Assassin's Dagger")
                         {
-                            ego2.DotActive = 2;
+                            ego.DotActive = 2;
                         }
 
                         // A hit with this weapon starts the flurry loop below with a +5 threshold.
-                        if (ego2.EquippedWeapon.Name == "Pogo Stick")
+                        if (ego.EquippedWeapon.Name == "Pogo Stick")
                         {
-                            ego2.Flurry = ego2.Flurry + 5;
+                            ego.Flurry = ego.Flurry + 5;
                         }
 
                             
                         // Random.Next has an exclusive upper bound, so DamageDie + 1 gives a roll
                         // from 1 to DamageDie inclusive.
-                        damage = random.Next(1, ego2.DamageDie + 1) + ego2.Damage;
+                        damage = random.Next(1, ego.DamageDie + 1) + ego.Damage;
                         Console.Write("and hit for " + damage + " damage!");
-                        badGuy2.CurrentHitPoints = badGuy2.CurrentHitPoints - damage;
+                        badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - damage;
                         Console.WriteLine();
                         Console.WriteLine();
                         Console.Write("Press ENTER to continue");
@@ -618,29 +618,29 @@ namespace TELVOVIO
                     // also be reported as a miss.
                     if (roll >= 20)
                     {
-                        if (ego2.EquippedWeapon.Name == "Assassin's Dagger")
+                        if (ego.EquippedWeapon.Name == "Assassin's Dagger")
                         {
-                            ego2.DotActive = 2;
+                            ego.DotActive = 2;
                         }
 
-                        if (ego2.EquippedWeapon.Name == "Pogo Stick")
+                        if (ego.EquippedWeapon.Name == "Pogo Stick")
                         {
-                            ego2.Flurry = ego2.Flurry + 5;
+                            ego.Flurry = ego.Flurry + 5;
                         }
 
                             
                         // Crit damage is CritMultiplier × (die + Damage) × the enemy's CritResist,
                         // rounded. For example, 2 × (4 + 2) × 0.5 = 6. A CritResist below 1
                         // softens crits.
-                        damage = (int)Math.Round(ego2.CritMultiplier * (random.Next(1, ego2.DamageDie + 1) + ego2.Damage) * badGuy2.CritResist);
+                        damage = (int)Math.Round(ego.CritMultiplier * (random.Next(1, ego.DamageDie + 1) + ego.Damage) * badGuy.CritResist);
                         Console.Write("and critically hit for " + damage + " damage!");
-                        badGuy2.CurrentHitPoints = badGuy2.CurrentHitPoints - damage;
+                        badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - damage;
                         Console.WriteLine();
                         Console.WriteLine();
                         Console.Write("Press ENTER to continue");
                         Console.ReadLine();
                     }
-                    else if (roll < (badGuy2.ArmorClass - ego2.ToHitMod))
+                    else if (roll < (badGuy.ArmorClass - ego.ToHitMod))
                     {
                         Console.Write("but miss!");
                         Console.WriteLine();
@@ -649,25 +649,25 @@ namespace TELVOVIO
                         Console.ReadLine();
                     }
 
-                    // Flurry lives on ego2 rather than in a local, so it carries across turns. It
+                    // Flurry lives on ego rather than in a local, so it carries across turns. It
                     // is set back to 0 only by a miss. The loop ends only through that miss,
                     // because every hit raises the bar.
-                    while (ego2.Flurry > 0)
+                    while (ego.Flurry > 0)
                     {
                         roll = random.Next(1, 21);
                         Console.WriteLine();
                         Console.WriteLine();
-                        Console.Write("Your pogo stick executes a FLURRY of attacks on " + badGuy2.Name + ", ");
+                        Console.Write("Your pogo stick executes a FLURRY of attacks on " + badGuy.Name + ", ");
                         Thread.Sleep(1500);
                         // Each flurry hit adds 5 to the required roll. With AC 12, ToHitMod 2 and
                         // Flurry 5, a flurry swing needs 15+. After one hit it needs 20, and from
                         // then on only a natural 20 keeps it going.
-                        if (roll >= (badGuy2.ArmorClass + ego2.Flurry - ego2.ToHitMod) && roll < 20)
+                        if (roll >= (badGuy.ArmorClass + ego.Flurry - ego.ToHitMod) && roll < 20)
                         {
-                            ego2.Flurry = ego2.Flurry + 5;
-                            damage = random.Next(1, ego2.DamageDie + 1) + ego2.Damage;
+                            ego.Flurry = ego.Flurry + 5;
+                            damage = random.Next(1, ego.DamageDie + 1) + ego.Damage;
                             Console.Write("and hits for " + damage + " damage!");
-                            badGuy2.CurrentHitPoints = badGuy2.CurrentHitPoints - damage;
+                            badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - damage;
                             Console.WriteLine();
                             Console.WriteLine();
                             Console.Write("Press ENTER to continue");
@@ -675,18 +675,18 @@ namespace TELVOVIO
                         }
                         else if (roll == 20)
                         {
-                            ego2.Flurry = ego2.Flurry + 5;
-                            damage = (int)Math.Round(ego2.CritMultiplier * (random.Next(1, ego2.DamageDie + 1) + ego2.Damage) * badGuy2.CritResist);
+                            ego.Flurry = ego.Flurry + 5;
+                            damage = (int)Math.Round(ego.CritMultiplier * (random.Next(1, ego.DamageDie + 1) + ego.Damage) * badGuy.CritResist);
                             Console.Write("and critically hits for " + damage + " damage!");
-                            badGuy2.CurrentHitPoints = badGuy2.CurrentHitPoints - damage;
+                            badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - damage;
                             Console.WriteLine();
                             Console.WriteLine();
                             Console.Write("Press ENTER to continue");
                             Console.ReadLine();
                         }
-                        else if (roll < (badGuy2.ArmorClass + ego2.Flurry - ego2.ToHitMod))
+                        else if (roll < (badGuy.ArmorClass + ego.Flurry - ego.ToHitMod))
                         {
-                            ego2.Flurry = 0;
+                            ego.Flurry = 0;
                             Console.Write("but misses!");
                             Console.WriteLine();
                             Console.WriteLine();
@@ -702,13 +702,13 @@ namespace TELVOVIO
                 // and leaves the turn "incomplete", so the enemy does not strike.
                 if (action == "tap out")
                 {
-                    ego2.DotActive = 0;
+                    ego.DotActive = 0;
                     action = "incomplete";
                     battling = false;
-                    ego2.JustFled = true;
+                    ego.JustFled = true;
                     Console.WriteLine();
                     Console.WriteLine();
-                    Console.WriteLine("You tap and beg for mercy. " + badGuy2.Name + " drops his attack posture.");
+                    Console.WriteLine("You tap and beg for mercy. " + badGuy.Name + " drops his attack posture.");
                     Console.WriteLine();
                     Console.Write("Press ENTER to continue");
                     Console.ReadLine();
@@ -729,38 +729,38 @@ namespace TELVOVIO
                 // The damage-over-time tick only happens on turns that end as "Complete". Browsing
                 // the inventory, equipping, invalid input and tapping out leave "incomplete", so
                 // they neither tick it nor shorten it.
-                if (ego2.DotActive > 0 && action != "incomplete")
+                if (ego.DotActive > 0 && action != "incomplete")
                 {
                     Console.WriteLine();
                     Console.WriteLine();
                     // Same packing as HotActive. 1–2 deals 5, 3–4 deals 10, 5–6 deals 20, each for
                     // two turns. Starting at 6, it deals 20 (leaving 5), then 20 again, resets to
                     // 1 and drops to 0.
-                    if (ego2.DotActive < 3)
+                    if (ego.DotActive < 3)
                     {
-                        badGuy2.CurrentHitPoints = badGuy2.CurrentHitPoints - 5;
+                        badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - 5;
                         Console.WriteLine("Your enemy reels in pain and takes 5 points of damage!");
                     }
-                    else if (ego2.DotActive < 5)
+                    else if (ego.DotActive < 5)
                     {
-                        badGuy2.CurrentHitPoints = badGuy2.CurrentHitPoints - 10;
+                        badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - 10;
                         Console.WriteLine("Your enemy reels in pain and takes 10 points of damage!");
-                        if (ego2.DotActive == 3)
+                        if (ego.DotActive == 3)
                         {
-                            ego2.DotActive = 1;
+                            ego.DotActive = 1;
                         }
 
                     }
-                    else if (ego2.DotActive < 7)
+                    else if (ego.DotActive < 7)
                     {
-                        badGuy2.CurrentHitPoints = badGuy2.CurrentHitPoints - 20;
+                        badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - 20;
                         Console.WriteLine("Your enemy reels in pain and takes 20 points of damage!");
-                        if (ego2.DotActive == 5)
+                        if (ego.DotActive == 5)
                         {
-                            ego2.DotActive = 1;
+                            ego.DotActive = 1;
                         }
                     }
-                    ego2.DotActive--;
+                    ego.DotActive--;
                     Console.WriteLine();
                     Console.Write("Press ENTER to continue");
                     Console.ReadLine();
@@ -768,12 +768,12 @@ namespace TELVOVIO
 
                 // Heisenberg's turn replaces the generic enemy logic entirely, including its
                 // low-HP branches.
-                if (badGuy2.Name == "Heisenberg")
+                if (badGuy.Name == "Heisenberg")
                 {
-                    if (action == "Complete" && badGuy2.CurrentHitPoints > 0)
+                    if (action == "Complete" && badGuy.CurrentHitPoints > 0)
                     {
                         Console.WriteLine("____________________________________________________");
-                        healthRatio = (((double)badGuy2.CurrentHitPoints) / ((double)badGuy2.MaxHitPoints));
+                        healthRatio = (((double)badGuy.CurrentHitPoints) / ((double)badGuy.MaxHitPoints));
                         // The d10 selects the move. Move 1 removes his pants once, and that turn
                         // deals no damage. After that, 1 and 2 both throw the pizza, 3 is the
                         // sniper, 4 the bath, 5 the poison threat, and 6–10 a plain attack.
@@ -809,7 +809,7 @@ namespace TELVOVIO
                                 Console.WriteLine();
                                 Console.WriteLine("Heisenberg raises two fingers, and a red beam appears on your chest. He throws his fingers forward, and a gunshot is heard!");
                                 Thread.Sleep(4000);
-                                if (ego2.EquippedShield.Name == "The Mirror Shield")
+                                if (ego.EquippedShield.Name == "The Mirror Shield")
                                 {
                                     // With the mirror shield, -1 reroutes the shot. It is resolved
                                     // against Heisenberg's own AC and HP, and the player's
@@ -861,15 +861,15 @@ namespace TELVOVIO
                             roll = random.Next(1, 21);
                             if (heisenbergMove == -1)
                             {
-                                if (roll >= badGuy2.ArmorClass && roll < 20)
+                                if (roll >= badGuy.ArmorClass && roll < 20)
                                 {
-                                    damage = random.Next(1, badGuy2.DamageDie + 1) + badGuy2.Damage + bonusDamage;
+                                    damage = random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage + bonusDamage;
                                     if (damage < 0)
                                     {
                                         damage = 0;
                                     }
                                     Console.Write("and hits for " + damage + " damage!");
-                                    badGuy2.CurrentHitPoints = badGuy2.CurrentHitPoints - damage;
+                                    badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - damage;
                                     Console.WriteLine();
                                     Console.WriteLine();
                                     Console.Write("Press ENTER to continue");
@@ -877,19 +877,19 @@ namespace TELVOVIO
                                 }
                                 if (roll == 20)
                                 {
-                                    damage = (int)Math.Round(badGuy2.CritMultiplier * (random.Next(1, badGuy2.DamageDie + 1) + badGuy2.Damage) * badGuy2.CritResist);
+                                    damage = (int)Math.Round(badGuy.CritMultiplier * (random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage) * badGuy.CritResist);
                                     if (damage < 0)
                                     {
                                         damage = 0;
                                     }
                                     Console.Write("and critically hits for " + damage + " damage!");
-                                    badGuy2.CurrentHitPoints = badGuy2.CurrentHitPoints - damage;
+                                    badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - damage;
                                     Console.WriteLine();
                                     Console.WriteLine();
                                     Console.Write("Press ENTER to continue");
                                     Console.ReadLine();
                                 }
-                                else if (roll < badGuy2.ArmorClass)
+                                else if (roll < badGuy.ArmorClass)
                                 {
                                     Console.Write("but misses!");
                                     Console.WriteLine();
@@ -900,15 +900,15 @@ namespace TELVOVIO
                             }
                             else
                             {
-                                if (roll >= ego2.ArmorClass && roll < 20)
+                                if (roll >= ego.ArmorClass && roll < 20)
                                 {
-                                    damage = random.Next(1, badGuy2.DamageDie + 1) + badGuy2.Damage + bonusDamage - ego2.DamageReduction;
+                                    damage = random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage + bonusDamage - ego.DamageReduction;
                                     if (damage < 0)
                                     {
                                         damage = 0;
                                     }
                                     Console.Write("and hits for " + damage + " damage!");
-                                    ego2.CurrentHitPoints = ego2.CurrentHitPoints - damage;
+                                    ego.CurrentHitPoints = ego.CurrentHitPoints - damage;
                                     Console.WriteLine();
                                     Console.WriteLine();
                                     Console.Write("Press ENTER to continue");
@@ -918,19 +918,19 @@ namespace TELVOVIO
                                 // miss check chains from here, as in the player's attack.
                                 if (roll == 20)
                                 {
-                                    damage = (int)(Math.Round(badGuy2.CritMultiplier * (random.Next(1, badGuy2.DamageDie + 1) + badGuy2.Damage) * ego2.CritResist)) - ego2.DamageReduction;
+                                    damage = (int)(Math.Round(badGuy.CritMultiplier * (random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage) * ego.CritResist)) - ego.DamageReduction;
                                     if (damage < 0)
                                     {
                                         damage = 0;
                                     }
                                     Console.Write("and critically hits for " + damage + " damage!");
-                                    ego2.CurrentHitPoints = ego2.CurrentHitPoints - damage;
+                                    ego.CurrentHitPoints = ego.CurrentHitPoints - damage;
                                     Console.WriteLine();
                                     Console.WriteLine();
                                     Console.Write("Press ENTER to continue");
                                     Console.ReadLine();
                                 }
-                                else if (roll < ego2.ArmorClass)
+                                else if (roll < ego.ArmorClass)
                                 {
                                     Console.Write("but misses!");
                                     Console.WriteLine();
@@ -940,10 +940,10 @@ namespace TELVOVIO
                                 }
                             }
                         }
-                        else if (healthRatio <= .25 && healthRatio > 0 && badGuy2.PotionCount > 0)
+                        else if (healthRatio <= .25 && healthRatio > 0 && badGuy.PotionCount > 0)
                         {
-                            badGuy2.PotionCount--;
-                            MonsterDrinkPotion(badGuy2, badGuy2.PotionType);
+                            badGuy.PotionCount--;
+                            MonsterDrinkPotion(badGuy, badGuy.PotionType);
                         }
                         else if (healthRatio <= .25 && healthRatio > 0)
                         {
@@ -955,22 +955,22 @@ namespace TELVOVIO
                             Console.WriteLine();
                             Console.WriteLine("The gun fires!");
                             Thread.Sleep(1500);
-                            if (roll >= ego2.ArmorClass)
+                            if (roll >= ego.ArmorClass)
                             {
                                 Console.WriteLine();
                                 Console.WriteLine();
                                 // Every point by which the roll meets or beats the player's AC
                                 // adds another bullet. With roll 17 and AC 14, that is 4 hits,
                                 // each dealing 5–15 minus DamageReduction and clamped at 0.
-                                while (roll >= ego2.ArmorClass)
+                                while (roll >= ego.ArmorClass)
                                 {
-                                    damage = random.Next(5, 16) - ego2.DamageReduction;
+                                    damage = random.Next(5, 16) - ego.DamageReduction;
                                     if (damage < 0)
                                     {
                                         damage = 0;
                                     }
                                     Console.WriteLine("And hits for " + damage + " damage!");
-                                    ego2.CurrentHitPoints = ego2.CurrentHitPoints - damage;
+                                    ego.CurrentHitPoints = ego.CurrentHitPoints - damage;
                                     roll--;
                                     Thread.Sleep(500);
                                 }
@@ -979,7 +979,7 @@ namespace TELVOVIO
                                 Console.Write("Press ENTER to continue");
                                 Console.ReadLine();
                             }
-                            else if (roll < ego2.ArmorClass)
+                            else if (roll < ego.ArmorClass)
                             {
                                 Console.Write(" But misses!");
                                 Console.WriteLine();
@@ -992,13 +992,13 @@ namespace TELVOVIO
                 }
                 else
                 {
-                    if (action == "Complete" && badGuy2.CurrentHitPoints > 0)
+                    if (action == "Complete" && badGuy.CurrentHitPoints > 0)
                     {
                         // The ratio selects the enemy's behaviour. Above a quarter of max HP it
                         // attacks normally. At or below a quarter it drinks a potion while any
                         // remain, and after that it uses its desperate move. With Max 40 and
                         // Current 10 the ratio is exactly .25, which counts as low.
-                        healthRatio = (((double)badGuy2.CurrentHitPoints) / ((double)badGuy2.MaxHitPoints));
+                        healthRatio = (((double)badGuy.CurrentHitPoints) / ((double)badGuy.MaxHitPoints));
                         // Only this branch can start the enemy's flurry. The low-HP moves never
                         // chain.
                         if (healthRatio > .25)
@@ -1007,26 +1007,26 @@ namespace TELVOVIO
                             Console.WriteLine("____________________________________________________");
                             Console.WriteLine();
                             Console.WriteLine();
-                            Console.Write(badGuy2.Name + " attacks you, ");
+                            Console.Write(badGuy.Name + " attacks you, ");
                             Thread.Sleep(1500);
                             // Enemy hits need roll >= the player's current AC, so Defend and
                             // stance bonuses apply. The player's DamageReduction is subtracted,
                             // and negative damage is clamped to 0.
-                            if (roll >= ego2.ArmorClass && roll < 20)
+                            if (roll >= ego.ArmorClass && roll < 20)
                             {
                                 // Unlike the player's flurry, the enemy's flurry counter is local
                                 // to this battle and starts at 0.
-                                if (badGuy2.Weapon.Name == "Pogo Stick")
+                                if (badGuy.Weapon.Name == "Pogo Stick")
                                 {
                                     enemyFlurry += 5;
                                 }
-                                damage = random.Next(1, badGuy2.DamageDie + 1) + badGuy2.Damage - ego2.DamageReduction;
+                                damage = random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage - ego.DamageReduction;
                                 if (damage < 0)
                                 {
                                     damage = 0;
                                 }
                                 Console.Write("and hits for " + damage + " damage!");
-                                ego2.CurrentHitPoints = ego2.CurrentHitPoints - damage;
+                                ego.CurrentHitPoints = ego.CurrentHitPoints - damage;
                                 // While a flurry is pending, the ENTER prompt is skipped so the
                                 // chain reads as one volley.
                                 if (enemyFlurry > 0)
@@ -1043,19 +1043,19 @@ namespace TELVOVIO
                             }
                             if (roll == 20)
                             {
-                                if (badGuy2.Weapon.Name == "Pogo Stick")
+                                if (badGuy.Weapon.Name == "Pogo Stick")
                                 {
                                     enemyFlurry += 5;
                                 }
                                 // Crits use the enemy's multiplier and the player's CritResist,
                                 // then subtract DamageReduction after rounding.
-                                damage = (int)(Math.Round(badGuy2.CritMultiplier * (random.Next(1, badGuy2.DamageDie + 1) + badGuy2.Damage) * ego2.CritResist)) - ego2.DamageReduction;
+                                damage = (int)(Math.Round(badGuy.CritMultiplier * (random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage) * ego.CritResist)) - ego.DamageReduction;
                                 if (damage < 0)
                                 {
                                     damage = 0;
                                 }
                                 Console.Write("and critically hits for " + damage + " damage!");
-                                ego2.CurrentHitPoints = ego2.CurrentHitPoints - damage;
+                                ego.CurrentHitPoints = ego.CurrentHitPoints - damage;
                                 if (enemyFlurry > 0)
                                 {
                                     Thread.Sleep(1000);
@@ -1068,7 +1068,7 @@ namespace TELVOVIO
                                     Console.ReadLine();
                                 }
                             }
-                            else if (roll < ego2.ArmorClass)
+                            else if (roll < ego.ArmorClass)
                             {
                                 Console.Write("but misses!");
                                 Console.WriteLine();
@@ -1087,16 +1087,16 @@ namespace TELVOVIO
                                 // Each enemy flurry hit adds 5 to the required roll, as in the
                                 // player's flurry. Only a natural 20 carries it once the threshold
                                 // passes 20.
-                                if (roll >= (ego2.ArmorClass + enemyFlurry) && roll < 20)
+                                if (roll >= (ego.ArmorClass + enemyFlurry) && roll < 20)
                                 {
                                     enemyFlurry += 5;
-                                    damage = random.Next(1, badGuy2.DamageDie + 1) + badGuy2.Damage - ego2.DamageReduction;
+                                    damage = random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage - ego.DamageReduction;
                                     if (damage < 0)
                                     {
                                         damage = 0;
                                     }
                                     Console.Write("and hits for " + damage + " damage!");
-                                    ego2.CurrentHitPoints = ego2.CurrentHitPoints - damage;
+                                    ego.CurrentHitPoints = ego.CurrentHitPoints - damage;
                                     Thread.Sleep(1000);
                                     Console.WriteLine();
                                     Console.WriteLine();
@@ -1104,18 +1104,18 @@ namespace TELVOVIO
                                 else if (roll == 20)
                                 {
                                     enemyFlurry += 5;
-                                    damage = (int)(Math.Round(badGuy2.CritMultiplier * (random.Next(1, badGuy2.DamageDie + 1) + badGuy2.Damage) * ego2.CritResist)) - ego2.DamageReduction;
+                                    damage = (int)(Math.Round(badGuy.CritMultiplier * (random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage) * ego.CritResist)) - ego.DamageReduction;
                                     if (damage < 0)
                                     {
                                         damage = 0;
                                     }
                                     Console.Write("and critically hits for " + damage + " damage!");
-                                    ego2.CurrentHitPoints = ego2.CurrentHitPoints - damage;
+                                    ego.CurrentHitPoints = ego.CurrentHitPoints - damage;
                                     Thread.Sleep(1000);
                                     Console.WriteLine();
                                     Console.WriteLine();
                                 }
-                                else if (roll < (ego2.ArmorClass + enemyFlurry))
+                                else if (roll < (ego.ArmorClass + enemyFlurry))
                                 {
                                     enemyFlurry = 0;
                                     Console.Write("but misses!");
@@ -1126,10 +1126,10 @@ namespace TELVOVIO
                                 }
                             }
                         }
-                        else if (healthRatio <= .25 && healthRatio > 0 && badGuy2.PotionCount > 0)
+                        else if (healthRatio <= .25 && healthRatio > 0 && badGuy.PotionCount > 0)
                         {
-                            badGuy2.PotionCount--;
-                            MonsterDrinkPotion(badGuy2, badGuy2.PotionType);
+                            badGuy.PotionCount--;
+                            MonsterDrinkPotion(badGuy, badGuy.PotionType);
                         }
                         else if(healthRatio <= .25 && healthRatio > 0)
                         {
@@ -1137,7 +1137,7 @@ namespace TELVOVIO
                             // 15. It can never reach the crit branch, and it needs AC + 5 on the
                             // d20 to hit.
                             roll = random.Next(1, 21);
-                            if(badGuy2.Name == "Jesse")
+                            if(badGuy.Name == "Jesse")
                             {
                                 // Applied before the narration, so the shot's message is the same
                                 // whatever the roll.
@@ -1146,17 +1146,17 @@ namespace TELVOVIO
                             Console.WriteLine("____________________________________________________");
                             Console.WriteLine();
                             Console.WriteLine();
-                            if (badGuy2.Name == "Dude on a Pogo Stick")
+                            if (badGuy.Name == "Dude on a Pogo Stick")
                             {
-                                Console.Write(badGuy2.Name + " charges forward!");
+                                Console.Write(badGuy.Name + " charges forward!");
                             }
-                            else if (badGuy2.Name == "Jesse")
+                            else if (badGuy.Name == "Jesse")
                             {
-                                Console.Write(badGuy2.Name + " pulls out a gun and fires!");
+                                Console.Write(badGuy.Name + " pulls out a gun and fires!");
                             }
-                            else if (badGuy2.Name == "Narrator")
+                            else if (badGuy.Name == "Narrator")
                             {
-                                Console.Write(badGuy2.Name + " puts on some hip furs and radical shades! In sheer awe, you drop your guard; " + badGuy2.Name + " takes advantage and round-houses you in the face!");
+                                Console.Write(badGuy.Name + " puts on some hip furs and radical shades! In sheer awe, you drop your guard; " + badGuy.Name + " takes advantage and round-houses you in the face!");
                                 // Forcing the roll to 100 skips the normal-hit branch, which
                                 // requires a roll below 20, and always lands in the crit branch.
                                 // The round-house therefore cannot miss.
@@ -1165,27 +1165,27 @@ namespace TELVOVIO
                             }
                             else
                             {
-                                Console.Write(badGuy2.Name + " attacks you, ");
+                                Console.Write(badGuy.Name + " attacks you, ");
                             }
                             Thread.Sleep(1500);
-                            if (roll >= ego2.ArmorClass && roll < 20)
+                            if (roll >= ego.ArmorClass && roll < 20)
                             {
-                                if (badGuy2.Name == "Dude on a Pogo Stick")
+                                if (badGuy.Name == "Dude on a Pogo Stick")
                                 {
                                     // Damage is doubled before DamageReduction is subtracted. For
                                     // example, 2 × (3 + 2) − 1 = 9.
-                                    damage = (2 * (random.Next(1, badGuy2.DamageDie + 1) + badGuy2.Damage) - ego2.DamageReduction);
+                                    damage = (2 * (random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage) - ego.DamageReduction);
                                     if (damage < 0)
                                     {
                                         damage = 0;
                                     }
                                     Console.Write(" And hits for " + damage + " damage!");
                                 }
-                                else if (badGuy2.Name == "Jesse")
+                                else if (badGuy.Name == "Jesse")
                                 {
                                     // Damage is a flat 20–30 minus DamageReduction, ignoring the
                                     // enemy's die and Damage stats.
-                                    damage = (random.Next(20, 31) - ego2.DamageReduction);
+                                    damage = (random.Next(20, 31) - ego.DamageReduction);
                                     if (damage < 0)
                                     {
                                         damage = 0;
@@ -1194,13 +1194,13 @@ namespace TELVOVIO
                                 }
                                 else
                                 {
-                                    damage = (random.Next(1, badGuy2.DamageDie + 1) + badGuy2.Damage - ego2.DamageReduction);
+                                    damage = (random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage - ego.DamageReduction);
                                     if (damage < 0) {
                                         damage = 0;
                                     }
                                     Console.Write("and hits for " + damage + " damage!");
                                 }
-                                ego2.CurrentHitPoints = ego2.CurrentHitPoints - damage;
+                                ego.CurrentHitPoints = ego.CurrentHitPoints - damage;
                                 Console.WriteLine();
                                 Console.WriteLine();
                                 Console.Write("Press ENTER to continue");
@@ -1210,18 +1210,18 @@ namespace TELVOVIO
                             // 20.
                             if (roll >= 20)
                             {
-                                if (badGuy2.Name == "Dude on a Pogo Stick")
+                                if (badGuy.Name == "Dude on a Pogo Stick")
                                 {
-                                    damage = (int)(Math.Round(badGuy2.CritMultiplier * (random.Next(1, badGuy2.DamageDie + 1) + badGuy2.Damage) * ego2.CritResist)) - ego2.DamageReduction;
+                                    damage = (int)(Math.Round(badGuy.CritMultiplier * (random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage) * ego.CritResist)) - ego.DamageReduction;
                                     if (damage < 0)
                                     {
                                         damage = 0;
                                     }
                                     Console.Write(" And critically hits for " + damage + " damage!");
                                 }
-                                else if (badGuy2.Name == "Narrator")
+                                else if (badGuy.Name == "Narrator")
                                 {
-                                    damage = (int)(Math.Round(badGuy2.CritMultiplier * (random.Next(1, badGuy2.DamageDie + 1) + badGuy2.Damage) * ego2.CritResist)) - ego2.DamageReduction;
+                                    damage = (int)(Math.Round(badGuy.CritMultiplier * (random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage) * ego.CritResist)) - ego.DamageReduction;
                                     if (damage < 0)
                                     {
                                         damage = 0;
@@ -1231,22 +1231,22 @@ namespace TELVOVIO
                                 }
                                 else
                                 {
-                                    damage = (int)(Math.Round(badGuy2.CritMultiplier * (random.Next(1, badGuy2.DamageDie + 1) + badGuy2.Damage) * ego2.CritResist)) - ego2.DamageReduction;
+                                    damage = (int)(Math.Round(badGuy.CritMultiplier * (random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage) * ego.CritResist)) - ego.DamageReduction;
                                     if (damage < 0)
                                     {
                                         damage = 0;
                                     }
                                     Console.Write("and critically hits for " + damage + " damage!");
                                 }
-                                ego2.CurrentHitPoints = ego2.CurrentHitPoints - damage;
+                                ego.CurrentHitPoints = ego.CurrentHitPoints - damage;
                                 Console.WriteLine();
                                 Console.WriteLine();
                                 Console.Write("Press ENTER to continue");
                                 Console.ReadLine();
                             }
-                            else if (roll < ego2.ArmorClass)
+                            else if (roll < ego.ArmorClass)
                             {
-                                if(badGuy2.Name == "Dude on a Pogo Stick" || badGuy2.Name == "Jesse")
+                                if(badGuy.Name == "Dude on a Pogo Stick" || badGuy.Name == "Jesse")
                                 {
                                     Console.Write(" But misses!");
                                 }
@@ -1264,16 +1264,16 @@ namespace TELVOVIO
                 }
 
                 // The last opponent of the wave falling ends the battle. The stance AC is rolled
-                // back because ego2 and badGuy2 outlive this method.
-                if (badGuy2.CurrentHitPoints <= 0 && opponentsLeft == 1)
+                // back because ego and badGuy outlive this method.
+                if (badGuy.CurrentHitPoints <= 0 && opponentsLeft == 1)
                 {
-                    ego2.DotActive = 0;
+                    ego.DotActive = 0;
                     battling = false;
                     if (fightingDefensively == true)
                     {
                         fightingDefensively = false;
-                        ego2.ArmorClass = ego2.ArmorClass - 1;
-                        badGuy2.ArmorClass = badGuy2.ArmorClass - 1;
+                        ego.ArmorClass = ego.ArmorClass - 1;
+                        badGuy.ArmorClass = badGuy.ArmorClass - 1;
 
                     }
                     Console.WriteLine();
@@ -1282,18 +1282,18 @@ namespace TELVOVIO
                     Console.WriteLine("You won!");
                     Thread.Sleep(2000);
                 }
-                // In a wave, the same badGuy2 object is reused with full HP for the next opponent.
+                // In a wave, the same badGuy object is reused with full HP for the next opponent.
                 // Its AC, potion count and other stats carry over, and the damage-over-time effect
                 // is cleared.
-                if (badGuy2.CurrentHitPoints <= 0 && opponentsLeft > 1)
+                if (badGuy.CurrentHitPoints <= 0 && opponentsLeft > 1)
                 {
-                    ego2.DotActive = 0;
+                    ego.DotActive = 0;
                     opponentsLeft--;
-                    badGuy2.CurrentHitPoints = badGuy2.MaxHitPoints;
+                    badGuy.CurrentHitPoints = badGuy.MaxHitPoints;
                     Console.WriteLine();
                     Console.WriteLine();
                     Console.WriteLine();
-                    Console.WriteLine(badGuy2.Name + " has been defeated!");
+                    Console.WriteLine(badGuy.Name + " has been defeated!");
                     Console.WriteLine();
                     Thread.Sleep(1500);
                     Console.WriteLine("But another engages!");
@@ -1301,15 +1301,15 @@ namespace TELVOVIO
                 }
                 // The loss check runs after the win checks, every turn. Player HP at or below 0
                 // ends the battle, and the stance AC is restored as on a win.
-                if (ego2.CurrentHitPoints <= 0)
+                if (ego.CurrentHitPoints <= 0)
                 {
-                    ego2.DotActive = 0;
+                    ego.DotActive = 0;
                     battling = false;
                     if (fightingDefensively == true)
                     {
                         fightingDefensively = false;
-                        ego2.ArmorClass = ego2.ArmorClass - 1;
-                        badGuy2.ArmorClass = badGuy2.ArmorClass - 1;
+                        ego.ArmorClass = ego.ArmorClass - 1;
+                        badGuy.ArmorClass = badGuy.ArmorClass - 1;
 
                     }
                     Console.Clear();
@@ -1325,12 +1325,12 @@ namespace TELVOVIO
             // defensively, gives that AC back here.
             if (defending == true)
             {
-                ego2.ArmorClass = ego2.ArmorClass - 5;
+                ego.ArmorClass = ego.ArmorClass - 5;
             }
             if (fightingDefensively == true)
             {
-                ego2.ArmorClass = ego2.ArmorClass - 1;
-                badGuy2.ArmorClass = badGuy2.ArmorClass - 1;
+                ego.ArmorClass = ego.ArmorClass - 1;
+                badGuy.ArmorClass = badGuy.ArmorClass - 1;
             }
         }
     }

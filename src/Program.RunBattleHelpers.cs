@@ -25,25 +25,25 @@ namespace TELVOVIO
             return stateOfHealth;
         }
 
-        internal static void DrinkPotion(Stats ego3, Potion potion)
+        internal static void DrinkPotion(Stats ego, Potion potion)
         {
             Console.Clear();
 
             //Some potions have additional properties.
-            if (potion.Name == "Light Soothing Potion") { ego3.HotActive = 2; }
-            else if (potion.Name == "Soothing Potion") { ego3.HotActive = 4; }
-            else if (potion.Name == "Greater Soothing Potion") { ego3.HotActive = 6; }
+            if (potion.Name == "Light Soothing Potion") { ego.HotActive = 2; }
+            else if (potion.Name == "Soothing Potion") { ego.HotActive = 4; }
+            else if (potion.Name == "Greater Soothing Potion") { ego.HotActive = 6; }
 
             // Heal by full potency only when it stays under the cap; otherwise clamp to max. With
             // max 50 and potency 10, 35 HP becomes 45, while 42 HP becomes 50.
-            if (ego3.CurrentHitPoints < (ego3.MaxHitPoints - potion.Potency))
+            if (ego.CurrentHitPoints < (ego.MaxHitPoints - potion.Potency))
             {
-                ego3.CurrentHitPoints += potion.Potency;
+                ego.CurrentHitPoints += potion.Potency;
                 Console.WriteLine("You drink the " + potion.Name + ". You regain " + potion.Potency.ToString() + " HP!");
             }
             else
             {
-                ego3.CurrentHitPoints = ego3.MaxHitPoints;
+                ego.CurrentHitPoints = ego.MaxHitPoints;
                 Console.WriteLine("You drink the " + potion.Name + ". Your HP are maxed out!");
             }
 
@@ -93,7 +93,7 @@ namespace TELVOVIO
             Console.ReadLine();
         }
 
-        internal static void ThrowPotion(BadGuyStats badGuy3, Potion potion)
+        internal static void ThrowPotion(BadGuyStats badGuy, Potion potion)
         {
             Console.WriteLine("____________________________________________________");
             Console.WriteLine();
@@ -102,7 +102,7 @@ namespace TELVOVIO
             // Thrown potions carry negative potency, so potency -8 prints 8 damage here.
             Console.WriteLine("You throw the " + potion.Name + " and cause " + (potion.Potency*-1).ToString() + " damage!");
             // Adding the negative potency lowers HP, with no floor at zero.
-            badGuy3.CurrentHitPoints += potion.Potency;
+            badGuy.CurrentHitPoints += potion.Potency;
 
             Console.WriteLine();
             Console.Write("Press ENTER to continue");

@@ -14,7 +14,7 @@ namespace TELVOVIO
         /// enemy acts and damage-over-time ticks, "incomplete" means it was a free action with no
         /// enemy response. Any other value left after input handling is treated as unrecognised.
         /// </summary>
-        private static void RunCombat(Stats ego2, BadGuyStats badGuy2, List<Potion> potionBelt2, List<Armor> equippableArmor2, List<Weapon> equippableWeapon2, List<Shield> equippableShield2, ref Dice dice)
+        private static void RunCombat(Stats ego, BadGuyStats badGuy, List<Potion> potionBelt, List<Armor> equippableArmor, List<Weapon> equippableWeapon, List<Shield> equippableShield, ref Dice dice)
         {
             // Only the pogo-stick flurry rolls use this generator. All other rolls come from the
             // shared dice.
@@ -43,34 +43,34 @@ namespace TELVOVIO
                 // Heal-over-time counter. Potions set it to 2, 4 or 6, and the band it falls in
                 // picks the heal size: 1-2 heals 10, 3-4 heals 15, 5-6 heals 25. Each potion gives
                 // exactly two ticks of its own size.
-                if (ego2.HotActive > 0)
+                if (ego.HotActive > 0)
                 {
-                    if (ego2.HotActive < 3)
+                    if (ego.HotActive < 3)
                     {
                         // Healing caps at the maximum. With max 50 and current 45, 45 < 40 fails,
                         // so HP is set to 50 instead of 55.
-                        if (ego2.CurrentHitPoints < (ego2.MaxHitPoints - 10))
+                        if (ego.CurrentHitPoints < (ego.MaxHitPoints - 10))
                         {
-                            ego2.CurrentHitPoints = ego2.CurrentHitPoints + 10;
+                            ego.CurrentHitPoints = ego.CurrentHitPoints + 10;
                             Console.WriteLine("You feel the soothing effects of your potion. You regain 10 HP!");
                         }
                         else
                         {
-                            ego2.CurrentHitPoints = ego2.MaxHitPoints;
+                            ego.CurrentHitPoints = ego.MaxHitPoints;
 
                             Console.WriteLine("You feel the soothing effects of your potion. Your HP are maxed out!");
                         }
                     }
-                    else if (ego2.HotActive < 5)
+                    else if (ego.HotActive < 5)
                     {
-                        if (ego2.CurrentHitPoints < (ego2.MaxHitPoints - 15))
+                        if (ego.CurrentHitPoints < (ego.MaxHitPoints - 15))
                         {
-                            ego2.CurrentHitPoints = ego2.CurrentHitPoints + 15;
+                            ego.CurrentHitPoints = ego.CurrentHitPoints + 15;
                             Console.WriteLine("You feel the soothing effects of your potion. You regain 15 HP!");
                         }
                         else
                         {
-                            ego2.CurrentHitPoints = ego2.MaxHitPoints;
+                            ego.CurrentHitPoints = ego.MaxHitPoints;
 
                             Console.WriteLine("You feel the soothing effects of your potion. Your HP are maxed out!");
                         }
@@ -79,37 +79,37 @@ namespace TELVOVIO
                         // 1 so that the decrement below brings it to 0. Without this, it would
                         // fall into the 10-HP band and keep healing. The trace is 4 → heal 15 → 3
                         // → heal 15 → 0.
-                        if (ego2.HotActive == 3)
+                        if (ego.HotActive == 3)
                         {
-                            ego2.HotActive = 1;
+                            ego.HotActive = 1;
                         }
                     }
-                    else if (ego2.HotActive < 7)
+                    else if (ego.HotActive < 7)
                     {
-                        if (ego2.CurrentHitPoints < (ego2.MaxHitPoints - 25))
+                        if (ego.CurrentHitPoints < (ego.MaxHitPoints - 25))
                         {
-                            ego2.CurrentHitPoints = ego2.CurrentHitPoints + 25;
+                            ego.CurrentHitPoints = ego.CurrentHitPoints + 25;
                             Console.WriteLine("You feel the soothing effects of your potion. You regain 25 HP!");
                         }
                         else
                         {
-                            ego2.CurrentHitPoints = ego2.MaxHitPoints;
+                            ego.CurrentHitPoints = ego.MaxHitPoints;
 
                             Console.WriteLine("You feel the soothing effects of your potion. Your HP are maxed out!");
                         }
 
                         // Same as above for the top tier. The trace is 6 → heal 25 → 5 → heal 25 →
                         // 0.
-                        if (ego2.HotActive == 5)
+                        if (ego.HotActive == 5)
                         {
-                            ego2.HotActive = 1;
+                            ego.HotActive = 1;
                         }
                     }
 
                     // The tick happens at the start of every loop pass, including passes after a
                     // free action. So heal-over-time advances per menu prompt, not only per spent
                     // turn.
-                    --ego2.HotActive;
+                    --ego.HotActive;
                     Console.WriteLine();
                     Console.Write("Press ENTER to continue");
                     Console.ReadLine();
@@ -121,14 +121,14 @@ namespace TELVOVIO
                 // enemy's reply, so the bonus covered exactly that one counterattack.
                 if (gotDefBonuse == true)
                 {
-                    ego2.ArmorClass = ego2.ArmorClass - 5;
+                    ego.ArmorClass = ego.ArmorClass - 5;
                     gotDefBonuse = false;
                 }
-                string EnemyStatus = GetHealthStatus2(badGuy2.MaxHitPoints, badGuy2.CurrentHitPoints);
+                string EnemyStatus = GetHealthStatus2(badGuy.MaxHitPoints, badGuy.CurrentHitPoints);
 
                 //display enemy and PC status
-                Console.WriteLine("Your Hit Points: " + ego2.CurrentHitPoints.ToString() + " / " + ego2.MaxHitPoints.ToString());
-                Console.WriteLine(badGuy2.Name + "'s Status: " + EnemyStatus);
+                Console.WriteLine("Your Hit Points: " + ego.CurrentHitPoints.ToString() + " / " + ego.MaxHitPoints.ToString());
+                Console.WriteLine(badGuy.Name + "'s Status: " + EnemyStatus);
 
                 Console.WriteLine();
                 Console.WriteLine();
@@ -171,13 +171,13 @@ namespace TELVOVIO
                         Console.WriteLine("____________________________________________________");
                         Console.WriteLine();
                         Console.WriteLine("Equipment:");
-                        Console.WriteLine("Weapon: " + ego2.EquippedWeapon.Name);
-                        Console.WriteLine("Armor: " + ego2.EquippedArmor.Name);
+                        Console.WriteLine("Weapon: " + ego.EquippedWeapon.Name);
+                        Console.WriteLine("Armor: " + ego.EquippedArmor.Name);
                         // "Forearm" and "Unarmed" act as the empty shield and weapon. They are
                         // never listed and are shown as "None".
-                        if (ego2.EquippedShield.Name != "Forearm")
+                        if (ego.EquippedShield.Name != "Forearm")
                         {
-                            Console.WriteLine("Shield: " + ego2.EquippedShield.Name);
+                            Console.WriteLine("Shield: " + ego.EquippedShield.Name);
                         }
                         else
                         {
@@ -189,11 +189,11 @@ namespace TELVOVIO
                         Console.WriteLine("Inventory:");
                         Console.WriteLine();
 
-                        foreach (Armor element in equippableArmor2)
+                        foreach (Armor element in equippableArmor)
                         {
                             Console.WriteLine(element.Name);
                         }
-                        foreach (Weapon element in equippableWeapon2)
+                        foreach (Weapon element in equippableWeapon)
                         {
                             if (element.Name == "Unarmed")
                             {
@@ -204,7 +204,7 @@ namespace TELVOVIO
                                 Console.WriteLine(element.Name);
                             }
                         }
-                        foreach (Shield element in equippableShield2)
+                        foreach (Shield element in equippableShield)
                         {
                             if (element.Name == "Forearm")
                             {
@@ -215,7 +215,7 @@ namespace TELVOVIO
                                 Console.WriteLine(element.Name);
                             }
                         }
-                        foreach (Potion element in potionBelt2)
+                        foreach (Potion element in potionBelt)
                         {
                             Console.WriteLine(element.Name);
                         }
@@ -255,7 +255,7 @@ namespace TELVOVIO
 
                             // Armor, weapons and shields can be named here but have no use effect.
                             // They leave the turn free.
-                            foreach (var element in equippableArmor2)
+                            foreach (var element in equippableArmor)
                             {
                                 string todepAttemptedUse = element.Name;
                                 if (triedToUse == todepAttemptedUse)
@@ -271,7 +271,7 @@ namespace TELVOVIO
                                     break;
                                 }
                             }
-                            foreach (var element in equippableWeapon2)
+                            foreach (var element in equippableWeapon)
                             {
                                 string WeaponAttemptedUse = element.Name;
                                 if (triedToUse == WeaponAttemptedUse)
@@ -287,7 +287,7 @@ namespace TELVOVIO
                                     break;
                                 }
                             }
-                            foreach (var element in equippableShield2)
+                            foreach (var element in equippableShield)
                             {
                                 string ShieldAttemptedUse = element.Name;
                                 if (triedToUse == ShieldAttemptedUse)
@@ -305,7 +305,7 @@ namespace TELVOVIO
                             }
                             // Only potions spend the turn when used. Using one also closes the
                             // inventory so the enemy can reply.
-                            foreach (var element in potionBelt2)
+                            foreach (var element in potionBelt)
                             {
                                 string triedUseName = myTI.ToTitleCase(element.Name);
                                 if (triedToUse == triedUseName)
@@ -315,13 +315,13 @@ namespace TELVOVIO
                                     // The list is changed while it is being enumerated. This is
                                     // allowed only because the loop breaks right after, before the
                                     // enumerator advances.
-                                    potionBelt2.Remove(element);
+                                    potionBelt.Remove(element);
 
                                     // A positive Potency means the potion is drunk by the player.
                                     // Zero or less means it is thrown at the enemy.
                                     if (element.Potency > 0)
                                     {
-                                        DrinkPotion2(ego2, element);
+                                        DrinkPotion2(ego, element);
                                     }
                                     else
                                     {
@@ -333,27 +333,27 @@ namespace TELVOVIO
                                         {
                                             if (element.Name == "Light Vial of Corrosive")
                                             {
-                                                ego2.DotActive = 2;
+                                                ego.DotActive = 2;
                                             }
                                             if (element.Name == "Vial of Corrosive")
                                             {
-                                                ego2.DotActive = 4;
+                                                ego.DotActive = 4;
                                             }
                                             if (element.Name == "Greater Vial of Corrosive")
                                             {
-                                                ego2.DotActive = 6;
+                                                ego.DotActive = 6;
                                             }
                                             Console.WriteLine("____________________________________________________");
                                             Console.WriteLine();
                                             Console.WriteLine();
-                                            Console.WriteLine("You throw the " + element.Name + " at " + badGuy2.Name + " and it bursts onto his skin!");
+                                            Console.WriteLine("You throw the " + element.Name + " at " + badGuy.Name + " and it bursts onto his skin!");
                                             Console.WriteLine();
                                             Console.Write("Press ENTER to continue");
                                             Console.ReadLine();
                                         }
                                         else
                                         {
-                                            ThrowPotionAtBadGuy(badGuy2, element);
+                                            ThrowPotionAtBadGuy(badGuy, element);
                                         }
                                     }
                                     break;
@@ -422,33 +422,33 @@ namespace TELVOVIO
 
                             // Equipping is always a free action, whichever list the item came
                             // from.
-                            foreach (var element in equippableArmor2)
+                            foreach (var element in equippableArmor)
                             {
                                 string depAttemptedEquip = element.Name;
                                 if (triedToEquip == depAttemptedEquip)
                                 {
                                     action = "incomplete";
-                                    GetDressed(ego2, element, equippableArmor2);
+                                    GetDressed(ego, element, equippableArmor);
                                     break;
                                 }
                             }
-                            foreach (var element in equippableWeapon2)
+                            foreach (var element in equippableWeapon)
                             {
                                 string WeaponAttemptedEquip = element.Name;
                                 if (triedToEquip == WeaponAttemptedEquip)
                                 {
                                     action = "incomplete";
-                                    GetEquipped(ego2, element, equippableWeapon2, equippableArmor2, equippableShield2);
+                                    GetEquipped(ego, element, equippableWeapon, equippableArmor, equippableShield);
                                     break;
                                 }
                             }
-                            foreach (var element in equippableShield2)
+                            foreach (var element in equippableShield)
                             {
                                 string ShieldAttemptedEquip = element.Name;
                                 if (triedToEquip == ShieldAttemptedEquip)
                                 {
                                     action = "incomplete";
-                                    GetStrapped(ego2, element, equippableShield2);
+                                    GetStrapped(ego, element, equippableShield);
                                     break;
                                 }
                             }
@@ -484,7 +484,7 @@ namespace TELVOVIO
 
                             string triedToInspect = action.Remove(action.IndexOf("Inspect "), 8);
 
-                            foreach (var element in equippableArmor2)
+                            foreach (var element in equippableArmor)
                             {
                                 string depInspectName = element.Name;
                                 if (triedToInspect == depInspectName)
@@ -503,7 +503,7 @@ namespace TELVOVIO
                                     break;
                                 }
                             }
-                            foreach (var element in equippableWeapon2)
+                            foreach (var element in equippableWeapon)
                             {
                                 string WeaponAttemptedInspect = element.Name;
                                 if (triedToInspect == WeaponAttemptedInspect)
@@ -523,7 +523,7 @@ namespace TELVOVIO
                                     break;
                                 }
                             }
-                            foreach (var element in equippableShield2)
+                            foreach (var element in equippableShield)
                             {
                                 string triedInspectShield = element.Name;
                                 if (triedToInspect == triedInspectShield)
@@ -543,7 +543,7 @@ namespace TELVOVIO
                                 }
                             }
                             // Potions show only their description. There is no stat line for them.
-                            foreach (var element in potionBelt2)
+                            foreach (var element in potionBelt)
                             {
                                 string inspectName = myTI.ToTitleCase(element.Name);
                                 if (triedToInspect == inspectName)
@@ -585,8 +585,8 @@ namespace TELVOVIO
                     Console.WriteLine();
                     Console.WriteLine();
                     Console.WriteLine("You begin fighting defensively. Both you and your opponent gain 1 AC.");
-                    ego2.ArmorClass = ego2.ArmorClass + 1;
-                    badGuy2.ArmorClass = badGuy2.ArmorClass + 1;
+                    ego.ArmorClass = ego.ArmorClass + 1;
+                    badGuy.ArmorClass = badGuy.ArmorClass + 1;
                     defState = true;
                     Console.WriteLine();
                     Console.Write("Press ENTER to continue");
@@ -600,8 +600,8 @@ namespace TELVOVIO
                     Console.WriteLine();
                     Console.WriteLine();
                     Console.WriteLine("You begin fighting normally. Both your and your opponent's ACs return to normal.");
-                    ego2.ArmorClass = ego2.ArmorClass - 1;
-                    badGuy2.ArmorClass = badGuy2.ArmorClass - 1;
+                    ego.ArmorClass = ego.ArmorClass - 1;
+                    badGuy.ArmorClass = badGuy.ArmorClass - 1;
                     defState = false;
                     Console.WriteLine();
                     Console.Write("Press ENTER to continue");
@@ -616,7 +616,7 @@ namespace TELVOVIO
                     Console.WriteLine();
                     Console.WriteLine();
                     Console.WriteLine("You take a defensive stance. You gain 5 AC.");
-                    ego2.ArmorClass = ego2.ArmorClass + 5;
+                    ego.ArmorClass = ego.ArmorClass + 5;
 
                     Console.WriteLine();
                     Console.Write("Press ENTER to continue");
@@ -635,44 +635,44 @@ namespace TELVOVIO
                     Console.WriteLine();
                     Console.WriteLine();
 
-                    if (ego2.EquippedWeapon.Class == "Piercing")
+                    if (ego.EquippedWeapon.Class == "Piercing")
                     {
-                        Console.Write("You stab at " + badGuy2.Name + ", ");
+                        Console.Write("You stab at " + badGuy.Name + ", ");
                     }
-                    else if (ego2.EquippedWeapon.Class == "Ranged")
+                    else if (ego.EquippedWeapon.Class == "Ranged")
                     {
-                        Console.Write("You shoot at " + badGuy2.Name + ", ");
+                        Console.Write("You shoot at " + badGuy.Name + ", ");
                     }
-                    else if (ego2.EquippedWeapon.Class == "Polearm")
+                    else if (ego.EquippedWeapon.Class == "Polearm")
                     {
-                        Console.Write("You jab at " + badGuy2.Name + ", ");
+                        Console.Write("You jab at " + badGuy.Name + ", ");
                     }
-                    else if (ego2.EquippedWeapon.Class == "SlashBash")
+                    else if (ego.EquippedWeapon.Class == "SlashBash")
                     {
-                        Console.Write("You swing at " + badGuy2.Name + ", ");
+                        Console.Write("You swing at " + badGuy.Name + ", ");
                     }
                     Thread.Sleep(1500);
 
-                    if (toHitRoll >= (badGuy2.ArmorClass - ego2.ToHitMod) && toHitRoll < 20)
+                    if (toHitRoll >= (badGuy.ArmorClass - ego.ToHitMod) && toHitRoll < 20)
                     {
                         // A hit with this weapon starts two 5-damage ticks. It overwrites any
                         // stronger corrosive counter already running.
-                        if (ego2.EquippedWeapon.Name == "Assassin's Dagger")
+                        if (ego.EquippedWeapon.Name == "Assassin's Dagger")
                         {
-                            ego2.DotActive = 2;
+                            ego.DotActive = 2;
                         }
 
                         // Each hit with this weapon adds 5 to Flurry, which starts the
                         // bonus-attack loop below.
-                        if (ego2.EquippedWeapon.Name == "Pogo Stick")
+                        if (ego.EquippedWeapon.Name == "Pogo Stick")
                         {
-                            ego2.Flurry = ego2.Flurry + 5;
+                            ego.Flurry = ego.Flurry + 5;
                         }
                         // Despite the field's name, the upper bound comes from DamageDie, so the
                         // damage range is 1..DamageDie plus the flat Damage.
-                        damage = (dice.SixSidedDie.Next(1, ego2.DamageDie + 1)) + ego2.Damage;
+                        damage = (dice.SixSidedDie.Next(1, ego.DamageDie + 1)) + ego.Damage;
                         Console.Write("and hit for " + damage.ToString() + " damage!");
-                        badGuy2.CurrentHitPoints = badGuy2.CurrentHitPoints - damage;
+                        badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - damage;
 
                         Console.WriteLine();
                         Console.WriteLine();
@@ -682,21 +682,21 @@ namespace TELVOVIO
 
                     if (toHitRoll >= 20)
                     {
-                        if (ego2.EquippedWeapon.Name == "Assassin's Dagger")
+                        if (ego.EquippedWeapon.Name == "Assassin's Dagger")
                         {
-                            ego2.DotActive = 2;
+                            ego.DotActive = 2;
                         }
 
-                        if (ego2.EquippedWeapon.Name == "Pogo Stick")
+                        if (ego.EquippedWeapon.Name == "Pogo Stick")
                         {
-                            ego2.Flurry = ego2.Flurry + 5;
+                            ego.Flurry = ego.Flurry + 5;
                         }
                         // The multiplier applies to the whole roll, then the enemy's CritResist
                         // scales it. Math.Round rounds halves to even. For example, 2 × (4 + 3) ×
                         // 0.75 = 10.5, which rounds to 10.
-                        damage = (int)Math.Round((ego2.CritMultiplier * (dice.SixSidedDie.Next(1, ego2.DamageDie + 1) + ego2.Damage)) * (badGuy2.CritResist));
+                        damage = (int)Math.Round((ego.CritMultiplier * (dice.SixSidedDie.Next(1, ego.DamageDie + 1) + ego.Damage)) * (badGuy.CritResist));
                         Console.Write("and critically hit for " + damage.ToString() + " damage!");
-                        badGuy2.CurrentHitPoints = badGuy2.CurrentHitPoints - damage;
+                        badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - damage;
 
                         Console.WriteLine();
                         Console.WriteLine();
@@ -704,7 +704,7 @@ namespace TELVOVIO
                         Console.ReadLine();
                     }
 
-                    else if (toHitRoll < (badGuy2.ArmorClass - ego2.ToHitMod))
+                    else if (toHitRoll < (badGuy.ArmorClass - ego.ToHitMod))
                     {
                         Console.Write("but miss!");
 
@@ -718,24 +718,24 @@ namespace TELVOVIO
                     // each follow-up is harder. With AC 12 and ToHitMod 2, Flurry 5 needs 15,
                     // Flurry 10 needs 20, and after that only a natural 20 continues. A miss sets
                     // Flurry to 0, which ends the loop.
-                    while (ego2.Flurry > 0)
+                    while (ego.Flurry > 0)
                     {
                         toHitRoll = RandNumbGen.Next(1, 21);
 
                         Console.WriteLine();
                         Console.WriteLine();
-                        Console.Write("Your pogo stick executes a FLURRY of attacks on " + badGuy2.Name + ", ");
+                        Console.Write("Your pogo stick executes a FLURRY of attacks on " + badGuy.Name + ", ");
                         Thread.Sleep(1500);
 
                         // A flurry hit adds 5 before rolling damage. Damage itself does not depend
                         // on Flurry.
-                        if (toHitRoll >= (badGuy2.ArmorClass + ego2.Flurry - ego2.ToHitMod) && toHitRoll < 20)
+                        if (toHitRoll >= (badGuy.ArmorClass + ego.Flurry - ego.ToHitMod) && toHitRoll < 20)
                         {
-                            ego2.Flurry = ego2.Flurry + 5;
+                            ego.Flurry = ego.Flurry + 5;
 
-                            damage = (RandNumbGen.Next(1, ego2.DamageDie + 1)) + ego2.Damage;
+                            damage = (RandNumbGen.Next(1, ego.DamageDie + 1)) + ego.Damage;
                             Console.Write("and hits for " + damage.ToString() + " damage!");
-                            badGuy2.CurrentHitPoints = badGuy2.CurrentHitPoints - damage;
+                            badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - damage;
 
                             Console.WriteLine();
                             Console.WriteLine();
@@ -745,11 +745,11 @@ namespace TELVOVIO
 
                         else if (toHitRoll == 20)
                         {
-                            ego2.Flurry = ego2.Flurry + 5;
+                            ego.Flurry = ego.Flurry + 5;
 
-                            damage = (int)Math.Round((ego2.CritMultiplier * (RandNumbGen.Next(1, ego2.DamageDie + 1) + ego2.Damage)) * (badGuy2.CritResist));
+                            damage = (int)Math.Round((ego.CritMultiplier * (RandNumbGen.Next(1, ego.DamageDie + 1) + ego.Damage)) * (badGuy.CritResist));
                             Console.Write("and critically hits for " + damage.ToString() + " damage!");
-                            badGuy2.CurrentHitPoints = badGuy2.CurrentHitPoints - damage;
+                            badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - damage;
 
                             Console.WriteLine();
                             Console.WriteLine();
@@ -757,11 +757,11 @@ namespace TELVOVIO
                             Console.ReadLine();
                         }
 
-                        else if (toHitRoll < (badGuy2.ArmorClass + ego2.Flurry - ego2.ToHitMod))
+                        else if (toHitRoll < (badGuy.ArmorClass + ego.Flurry - ego.ToHitMod))
                         {
                             // This is the only way out of the flurry loop. A miss zeroes Flurry so
                             // the next attack starts fresh.
-                            ego2.Flurry = 0;
+                            ego.Flurry = 0;
 
                             Console.Write("but misses!");
                             Console.WriteLine();
@@ -777,34 +777,34 @@ namespace TELVOVIO
                 // damage-over-time is cleared.
                 if (action == "flee")
                 {
-                    ego2.DotActive = 0;
+                    ego.DotActive = 0;
                     action = "incomplete";
                     fighting = false;
-                    ego2.JustFled = true;
+                    ego.JustFled = true;
                     // The fight ends with the player moved to FleeLocation. JustFled is set for
                     // whatever handles the next location.
-                    ego2.Location = ego2.FleeLocation;
+                    ego.Location = ego.FleeLocation;
                     toHitRoll = dice.TwentySidedDie.Next(1, 21);
 
                     Console.WriteLine();
                     Console.WriteLine();
-                    Console.WriteLine("Before you can escape, " + badGuy2.Name + " gets in an attack!");
+                    Console.WriteLine("Before you can escape, " + badGuy.Name + " gets in an attack!");
                     Console.WriteLine();
                     Console.Write("Press ENTER to continue");
                     Console.ReadLine();
 
                     Console.WriteLine();
                     Console.WriteLine();
-                    Console.Write(badGuy2.Name + " attacks you, ");
+                    Console.Write(badGuy.Name + " attacks you, ");
                     Thread.Sleep(1500);
 
                     // Against the player, a natural 20 always crits, and otherwise the roll must
                     // reach the player's AC.
-                    if (toHitRoll >= ego2.ArmorClass && toHitRoll < 20)
+                    if (toHitRoll >= ego.ArmorClass && toHitRoll < 20)
                     {
-                        damage = (dice.SixSidedDie.Next(1, badGuy2.DamageDie + 1)) + badGuy2.Damage;
+                        damage = (dice.SixSidedDie.Next(1, badGuy.DamageDie + 1)) + badGuy.Damage;
                         Console.Write("and hits for " + damage.ToString() + " damage!");
-                        ego2.CurrentHitPoints = ego2.CurrentHitPoints - damage;
+                        ego.CurrentHitPoints = ego.CurrentHitPoints - damage;
 
                         Console.WriteLine();
                         Console.WriteLine();
@@ -814,9 +814,9 @@ namespace TELVOVIO
                     }
                     if (toHitRoll == 20)
                     {
-                        damage = (int)Math.Round((badGuy2.CritMultiplier * (dice.SixSidedDie.Next(1, badGuy2.DamageDie + 1) + badGuy2.Damage)) * ego2.CritResist);
+                        damage = (int)Math.Round((badGuy.CritMultiplier * (dice.SixSidedDie.Next(1, badGuy.DamageDie + 1) + badGuy.Damage)) * ego.CritResist);
                         Console.Write("and critically hits for " + damage.ToString() + " damage!");
-                        ego2.CurrentHitPoints = ego2.CurrentHitPoints - damage;
+                        ego.CurrentHitPoints = ego.CurrentHitPoints - damage;
 
                         Console.WriteLine();
                         Console.WriteLine();
@@ -824,7 +824,7 @@ namespace TELVOVIO
                         Console.ReadLine();
                     }
 
-                    else if (toHitRoll < ego2.ArmorClass)
+                    else if (toHitRoll < ego.ArmorClass)
                     {
                         Console.Write("but misses!");
                         Console.WriteLine();
@@ -849,10 +849,10 @@ namespace TELVOVIO
                 }
 
                 // The enemy replies only to a spent turn, and only if it is still alive.
-                if (action == "Complete" && badGuy2.CurrentHitPoints > 0)
+                if (action == "Complete" && badGuy.CurrentHitPoints > 0)
                 {
 
-                    percentHP = (double)badGuy2.CurrentHitPoints / (double)badGuy2.MaxHitPoints;
+                    percentHP = (double)badGuy.CurrentHitPoints / (double)badGuy.MaxHitPoints;
                     //Warrior's attack
                     if (percentHP > 0.25)
                     {
@@ -863,20 +863,20 @@ namespace TELVOVIO
                         Console.WriteLine();
                         Console.WriteLine();
 
-                        Console.Write(badGuy2.Name + " attacks you, ");
+                        Console.Write(badGuy.Name + " attacks you, ");
                         Thread.Sleep(1500);
 
-                        if (toHitRoll >= ego2.ArmorClass && toHitRoll < 20)
+                        if (toHitRoll >= ego.ArmorClass && toHitRoll < 20)
                         {
                             // DamageReduction is subtracted after the roll. The result is floored
                             // at 0, so heavy armor cannot heal the player.
-                            damage = (dice.SixSidedDie.Next(1, badGuy2.DamageDie + 1)) + badGuy2.Damage - ego2.DamageReduction;
+                            damage = (dice.SixSidedDie.Next(1, badGuy.DamageDie + 1)) + badGuy.Damage - ego.DamageReduction;
                             if (damage < 0)
                             {
                                 damage = 0;
                             }
                             Console.Write("and hits for " + damage.ToString() + " damage!");
-                            ego2.CurrentHitPoints = ego2.CurrentHitPoints - damage;
+                            ego.CurrentHitPoints = ego.CurrentHitPoints - damage;
 
                             Console.WriteLine();
                             Console.WriteLine();
@@ -887,13 +887,13 @@ namespace TELVOVIO
                         {
                             // For crits, reduction comes after the rounded, crit-scaled value. For
                             // example, a crit of 10 against DamageReduction 3 deals 7.
-                            damage = (int)Math.Round((badGuy2.CritMultiplier * (dice.SixSidedDie.Next(1, badGuy2.DamageDie + 1) + badGuy2.Damage)) * ego2.CritResist) - ego2.DamageReduction;
+                            damage = (int)Math.Round((badGuy.CritMultiplier * (dice.SixSidedDie.Next(1, badGuy.DamageDie + 1) + badGuy.Damage)) * ego.CritResist) - ego.DamageReduction;
                             if (damage < 0)
                             {
                                 damage = 0;
                             }
                             Console.Write("and critically hits for " + damage.ToString() + " damage!");
-                            ego2.CurrentHitPoints = ego2.CurrentHitPoints - damage;
+                            ego.CurrentHitPoints = ego.CurrentHitPoints - damage;
 
                             Console.WriteLine();
                             Console.WriteLine();
@@ -901,7 +901,7 @@ namespace TELVOVIO
                             Console.ReadLine();
                         }
 
-                        else if (toHitRoll < ego2.ArmorClass)
+                        else if (toHitRoll < ego.ArmorClass)
                         {
                             Console.Write("but misses!");
                             Console.WriteLine();
@@ -912,10 +912,10 @@ namespace TELVOVIO
                     }
 
                     //After hitting 25 percent or less
-                    if (percentHP <= 0.25 && percentHP > 0 && badGuy2.PotionCount > 0)
+                    if (percentHP <= 0.25 && percentHP > 0 && badGuy.PotionCount > 0)
                     {
-                        badGuy2.PotionCount--;
-                        DrinkPotionForBadGuy(badGuy2, badGuy2.PotionType);
+                        badGuy.PotionCount--;
+                        DrinkPotionForBadGuy(badGuy, badGuy.PotionType);
                     }
 
                     //attack if less than 25% but no potions
@@ -927,18 +927,18 @@ namespace TELVOVIO
                         Console.WriteLine();
                         Console.WriteLine();
 
-                        Console.Write(badGuy2.Name + " attacks you, ");
+                        Console.Write(badGuy.Name + " attacks you, ");
                         Thread.Sleep(1500);
 
-                        if (toHitRoll >= ego2.ArmorClass && toHitRoll < 20)
+                        if (toHitRoll >= ego.ArmorClass && toHitRoll < 20)
                         {
-                            damage = (dice.SixSidedDie.Next(1, badGuy2.DamageDie + 1)) + badGuy2.Damage - ego2.DamageReduction;
+                            damage = (dice.SixSidedDie.Next(1, badGuy.DamageDie + 1)) + badGuy.Damage - ego.DamageReduction;
                             if (damage < 0)
                             {
                                 damage = 0;
                             }
                             Console.Write("and hits for " + damage.ToString() + " damage!");
-                            ego2.CurrentHitPoints = ego2.CurrentHitPoints - damage;
+                            ego.CurrentHitPoints = ego.CurrentHitPoints - damage;
 
                             Console.WriteLine();
                             Console.WriteLine();
@@ -947,13 +947,13 @@ namespace TELVOVIO
                         }
                         if (toHitRoll == 20)
                         {
-                            damage = (int)Math.Round((badGuy2.CritMultiplier * (dice.SixSidedDie.Next(1, badGuy2.DamageDie + 1) + badGuy2.Damage)) * ego2.CritResist) - ego2.DamageReduction;
+                            damage = (int)Math.Round((badGuy.CritMultiplier * (dice.SixSidedDie.Next(1, badGuy.DamageDie + 1) + badGuy.Damage)) * ego.CritResist) - ego.DamageReduction;
                             if (damage < 0)
                             {
                                 damage = 0;
                             }
                             Console.Write("and critically hits for " + damage.ToString() + " damage!");
-                            ego2.CurrentHitPoints = ego2.CurrentHitPoints - damage;
+                            ego.CurrentHitPoints = ego.CurrentHitPoints - damage;
 
                             Console.WriteLine();
                             Console.WriteLine();
@@ -961,7 +961,7 @@ namespace TELVOVIO
                             Console.ReadLine();
                         }
 
-                        else if (toHitRoll < ego2.ArmorClass)
+                        else if (toHitRoll < ego.ArmorClass)
                         {
                             Console.Write("but misses!");
                             Console.WriteLine();
@@ -974,38 +974,38 @@ namespace TELVOVIO
 
                 //This is where the dot neckros apply, like vials of corrosive oil
 
-                if (ego2.DotActive > 0 && action != "incomplete")
+                if (ego.DotActive > 0 && action != "incomplete")
                 {
                     Console.WriteLine();
                     Console.WriteLine();
-                    if (ego2.DotActive < 3)
+                    if (ego.DotActive < 3)
                     {
-                        badGuy2.CurrentHitPoints = badGuy2.CurrentHitPoints - 5;
+                        badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - 5;
                         Console.WriteLine("Your enemy reels in pain and takes 5 points of damage!");
                     }
-                    else if (ego2.DotActive < 5)
+                    else if (ego.DotActive < 5)
                     {
-                        badGuy2.CurrentHitPoints = badGuy2.CurrentHitPoints - 10;
+                        badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - 10;
                         Console.WriteLine("Your enemy reels in pain and takes 10 points of damage!");
                         // On the second mid-tier tick the counter is set to 1 so the decrement
                         // ends it, instead of dropping into the 5-damage band. The trace is 4 → 10
                         // → 3 → 10 → 0.
-                        if (ego2.DotActive == 3)
+                        if (ego.DotActive == 3)
                         {
-                            ego2.DotActive = 1;
+                            ego.DotActive = 1;
                         }
                     }
-                    else if (ego2.DotActive < 7)
+                    else if (ego.DotActive < 7)
                     {
-                        badGuy2.CurrentHitPoints = badGuy2.CurrentHitPoints - 20;
+                        badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - 20;
                         Console.WriteLine("Your enemy reels in pain and takes 20 points of damage!");
-                        if (ego2.DotActive == 5)
+                        if (ego.DotActive == 5)
                         {
-                            ego2.DotActive = 1;
+                            ego.DotActive = 1;
                         }
                     }
 
-                    --ego2.DotActive;
+                    --ego.DotActive;
                     Console.WriteLine();
                     Console.Write("Press ENTER to continue");
                     Console.ReadLine();
@@ -1013,17 +1013,17 @@ namespace TELVOVIO
 
                 // The win check runs before the loss check. If both sides are at 0 or below on the
                 // same turn, both messages are shown.
-                if (badGuy2.CurrentHitPoints <= 0)
+                if (badGuy.CurrentHitPoints <= 0)
                 {
-                    ego2.DotActive = 0;
+                    ego.DotActive = 0;
                     fighting = false;
                     // The stance is undone here so the after-loop cleanup does not remove it a
                     // second time.
                     if (defState == true)
                     {
                         defState = false;
-                        ego2.ArmorClass = ego2.ArmorClass - 1;
-                        badGuy2.ArmorClass = badGuy2.ArmorClass - 1;
+                        ego.ArmorClass = ego.ArmorClass - 1;
+                        badGuy.ArmorClass = badGuy.ArmorClass - 1;
                     }
                     Console.WriteLine();
                     Console.WriteLine();
@@ -1032,15 +1032,15 @@ namespace TELVOVIO
                     Thread.Sleep(2000);
                 }
 
-                if (ego2.CurrentHitPoints <= 0)
+                if (ego.CurrentHitPoints <= 0)
                 {
-                    ego2.DotActive = 0;
+                    ego.DotActive = 0;
                     fighting = false;
                     if (defState == true)
                     {
                         defState = false;
-                        ego2.ArmorClass = ego2.ArmorClass - 1;
-                        badGuy2.ArmorClass = badGuy2.ArmorClass - 1;
+                        ego.ArmorClass = ego.ArmorClass - 1;
+                        badGuy.ArmorClass = badGuy.ArmorClass - 1;
                     }
                     Console.Clear();
                     Console.WriteLine("...Shoot. You lost.");
@@ -1055,14 +1055,14 @@ namespace TELVOVIO
             // the loop could take back the bonus.
             if (gotDefBonuse == true)
             {
-                ego2.ArmorClass = ego2.ArmorClass - 5;
+                ego.ArmorClass = ego.ArmorClass - 5;
             }
             // Only reached with defState still set when the player fled. Win and loss already
             // undid the stance above.
             if (defState == true)
             {
-                ego2.ArmorClass = ego2.ArmorClass - 1;
-                badGuy2.ArmorClass = badGuy2.ArmorClass - 1;
+                ego.ArmorClass = ego.ArmorClass - 1;
+                badGuy.ArmorClass = badGuy.ArmorClass - 1;
             }
         }
 
@@ -1105,7 +1105,7 @@ namespace TELVOVIO
         /// Drinks a potion: heals its Potency at once and, for the soothing kinds, starts two
         /// further heal-over-time ticks. The first tick comes at the start of the next loop pass.
         /// </summary>
-        internal static void DrinkPotion2(Stats ego3, Potion potion)
+        internal static void DrinkPotion2(Stats ego, Potion potion)
         {
             Console.Clear();
 
@@ -1113,26 +1113,26 @@ namespace TELVOVIO
             // HotActive unchanged.
             if (potion.Name == "Light Soothing Potion")
             {
-                ego3.HotActive = 2;
+                ego.HotActive = 2;
             }
             else if (potion.Name == "Soothing Potion")
             {
-                ego3.HotActive = 4;
+                ego.HotActive = 4;
             }
             else if (potion.Name == "Greater Soothing Potion")
             {
-                ego3.HotActive = 6;
+                ego.HotActive = 6;
             }
 
             //Chugs the potion
-            if (ego3.CurrentHitPoints < (ego3.MaxHitPoints - potion.Potency))
+            if (ego.CurrentHitPoints < (ego.MaxHitPoints - potion.Potency))
             {
-                ego3.CurrentHitPoints = ego3.CurrentHitPoints + potion.Potency;
+                ego.CurrentHitPoints = ego.CurrentHitPoints + potion.Potency;
                 Console.WriteLine("You drink the " + potion.Name + ". You regain " + potion.Potency.ToString() + " HP!");
             }
             else
             {
-                ego3.CurrentHitPoints = ego3.MaxHitPoints;
+                ego.CurrentHitPoints = ego.MaxHitPoints;
 
                 Console.WriteLine("You drink the " + potion.Name + ". Your HP are maxed out!");
             }
