@@ -15,37 +15,31 @@ namespace TELVOVIO
         {
             // Dice is assigned field by field before use; both dice fields must be set before it
             // is passed by ref to RunCombat.
-            Dice Rofl;
-            Random d20rng = new Random();
-            Rofl.TwentySidedDie = new Random();
-            Random hpBoosterRNG = new Random();
-            Rofl.SixSidedDie = new Random();
-            Random EnemyHPDieRNG = new Random();
+            Dice dice;
+            Random percentileRng = new Random();
+            dice.TwentySidedDie = new Random();
+            dice.SixSidedDie = new Random();
+            Random purseRng = new Random();
 
-            string Player;
+            string choice;
 
             bool keepGoing = true;
 
-            Weapon siemsUnarmed = new Weapon("Unarmed", 0, 1, 0, true, false, 0, "Fists of fury.", "SlashBash");
             Weapon club = new Weapon("Club", 15, 2, 0, false, false, 500, "Known to be used by frequent party-goers.", "SlashBash");
-            Armor rags = new Armor("Rags", 0, 0.95, false, 0, "These are your clothes, but with a fancier name.");
-            Weapon none = new Weapon(null, 0, 0, 0, true, false, 0, "'Tis nothing but spun sugar and bootblack.", "SlashBash");
-            Armor Nada = new Armor(null, 0, 0, false, 0, "'Tis nothing but spun sugar and bootblack.");
+            Weapon noWeapon = new Weapon(null, 0, 0, 0, true, false, 0, "'Tis nothing but spun sugar and bootblack.", "SlashBash");
+            Armor noArmor = new Armor(null, 0, 0, false, 0, "'Tis nothing but spun sugar and bootblack.");
             Potion measly = new Potion("Light Healing Potion", 20, "This potion will recover 20 HP.");
             Potion potion = new Potion("Healing Potion", 30, "This potion will recover 30 HP.");
-            Potion better = new Potion("Greater Healing Potion", 50, "This potion will recover 50 HP.");
             Weapon pointyStick = new Weapon("Pointy Stick", 0, 4, 2, true, false, 10, "Brilliant use of \"force over surface area\" wouldn't you say?", "Piercing");
-            Weapon knife = new Weapon("Hunting Knife", 0, 4, 3, true, false, 50, "THAT'S a knife.", "Piercing");
-            Armor leather = new Armor("Leather Armor", 1, .85, false, 70, "Provides a bit of protection, but still no match for a good stabbing.");
             
             // Placeholder foe with null-named weapon and armor. Every branch that reaches the
             // prompt replaces it, so the placeholder itself is never fought.
-            BadGuyStats opp = new BadGuyStats(null, 0, 0, 0, 0, 0, 0, 0, 0, 0, measly, none, Nada, null);
+            BadGuyStats opp = new BadGuyStats(null, 0, 0, 0, 0, 0, 0, 0, 0, 0, measly, noWeapon, noArmor, null);
 
-            // Despite the name this is a percentile roll from 1 to 100, and the chain below treats
-            // it as a chance out of 100 (below 16 is 15%).
-            int DieRoll = d20rng.Next(1, 101);            
-            int gamageamageamage = 1;
+            // A percentile roll from 1 to 100: the chain below treats it as a chance out of 100
+            // (below 16 is 15%).
+            int DieRoll = percentileRng.Next(1, 101);            
+            int damage = 1;
 
             // Random Encounters begin here:
             #region TheCreeperinTheDarkIntro
@@ -56,7 +50,7 @@ namespace TELVOVIO
                 {
                     // The order of the chain sets priority: while the Creeper is unbeaten only
                     // this 15% branch can fire, whatever else is defeated.
-                    opp = opp.RewriteBadGuy("The Creeper in the Dark", 20, 20, 0, .95, 6, 2, 2, EnemyHPDieRNG.Next(11), 0, measly, pointyStick, Nada, "From the far corner of the room emerges a creeper in the dark. He begins closing in with a weapon pointed at you.");
+                    opp = opp.RewriteBadGuy("The Creeper in the Dark", 20, 20, 0, .95, 6, 2, 2, purseRng.Next(11), 0, measly, pointyStick, noArmor, "From the far corner of the room emerges a creeper in the dark. He begins closing in with a weapon pointed at you.");
                 }
             }
             #endregion
@@ -67,17 +61,17 @@ namespace TELVOVIO
                     // Monger, and 4 to 7 the Brute.
                     if (DieRoll < 2)
                     {
-                        opp = opp.RewriteBadGuy("The Creeper in the Dark", 20, 20, 0, .95, 6, 2, 2, EnemyHPDieRNG.Next(11), 0, measly, pointyStick, Nada, "From the far corner of the room emerges a creeper in the dark. He begins closing in with a weapon pointed at you.");
+                        opp = opp.RewriteBadGuy("The Creeper in the Dark", 20, 20, 0, .95, 6, 2, 2, purseRng.Next(11), 0, measly, pointyStick, noArmor, "From the far corner of the room emerges a creeper in the dark. He begins closing in with a weapon pointed at you.");
 
                     }
                     else if (DieRoll < 4)
                     {
-                        opp = opp.RewriteBadGuy("An Aggressive Peace Monger", 40, 40, 2, .85, 8, 4, 3, EnemyHPDieRNG.Next(10, 21), 1, measly, none, Nada, "An Aggressive Peace Monger approaches with determination in his eyes. He forcefully encourages you to fall into line!");
+                        opp = opp.RewriteBadGuy("An Aggressive Peace Monger", 40, 40, 2, .85, 8, 4, 3, purseRng.Next(10, 21), 1, measly, noWeapon, noArmor, "An Aggressive Peace Monger approaches with determination in his eyes. He forcefully encourages you to fall into line!");
                     }
                     else if (DieRoll < 8)
                     {
                     
-                    opp = opp.RewriteBadGuy("A Big Burly Brute", 60, 60, 2, .85, 10, 6, 2, EnemyHPDieRNG.Next(10, 21), 2, potion, club, Nada, "A Big, Burly Brute grunts as he charges at you with a club!");
+                    opp = opp.RewriteBadGuy("A Big Burly Brute", 60, 60, 2, .85, 10, 6, 2, purseRng.Next(10, 21), 2, potion, club, noArmor, "A Big, Burly Brute grunts as he charges at you with a club!");
                    
                     }
                 }
@@ -89,12 +83,12 @@ namespace TELVOVIO
                 // tier never rolls the Brute.
                 if (DieRoll < 4)
                 {
-                    opp = opp.RewriteBadGuy("The Creeper in the Dark", 20, 20, 0, .95, 6, 2, 2, EnemyHPDieRNG.Next(11), 0, measly, pointyStick, Nada, "From the far corner of the room emerges a creeper in the dark. He begins closing in with a weapon pointed at you.");
+                    opp = opp.RewriteBadGuy("The Creeper in the Dark", 20, 20, 0, .95, 6, 2, 2, purseRng.Next(11), 0, measly, pointyStick, noArmor, "From the far corner of the room emerges a creeper in the dark. He begins closing in with a weapon pointed at you.");
 
                 }
                 else if (DieRoll < 8)
                 {
-                    opp = opp.RewriteBadGuy("An Aggressive Peace Monger", 40, 40, 2, .85, 8, 4, 3, EnemyHPDieRNG.Next(10, 21), 1, measly, none, Nada, "An Aggressive Peace Monger approaches with determination in his eyes. He forcefully encourages you to fall into line!");
+                    opp = opp.RewriteBadGuy("An Aggressive Peace Monger", 40, 40, 2, .85, 8, 4, 3, purseRng.Next(10, 21), 1, measly, noWeapon, noArmor, "An Aggressive Peace Monger approaches with determination in his eyes. He forcefully encourages you to fall into line!");
                 }
             }
             #endregion
@@ -109,15 +103,15 @@ namespace TELVOVIO
             Console.WriteLine("Fight or Flee?");
             Console.WriteLine();
             Console.Write("> ");
-            Player = Console.ReadLine();
+            choice = Console.ReadLine();
             // ReadLine returns null at end of input, and ToLower would then throw.
-            Player = Player.ToLower();
-            Player = Player.Trim();
+            choice = choice.ToLower();
+            choice = choice.Trim();
            
             // Loops until a fight starts or a first flee succeeds; any other input asks again.
             while (keepGoing)
             {
-                if (Player == "fight")
+                if (choice == "fight")
                 {
                     keepGoing = false;
                     Console.WriteLine();
@@ -131,7 +125,7 @@ namespace TELVOVIO
                         Console.WriteLine("You clench your fists and prepare for battle.");
                     }
                     Thread.Sleep(2000);
-                    RunCombat(ego, opp, potionBelt, equippableArmor, equippableWeapon, equippableShield, ref Rofl);
+                    RunCombat(ego, opp, potionBelt, equippableArmor, equippableWeapon, equippableShield, ref dice);
                     #region JanesProtectability
                     // Protection granted during combat lasts for one fight only. It is cleared
                     // here together with the armor class point it was holding.
@@ -168,8 +162,8 @@ namespace TELVOVIO
                         ego.BlueCrystals = ego.BlueCrystals + opp.BlueCrystals;
                         Thread.Sleep(3000);
                         Console.WriteLine();
-                        // A null Name marks an empty slot, as with none and Nada. When both are
-                        // null no present message is shown.
+                        // A null Name marks an empty slot, as with noWeapon and noArmor. When both
+                        // are null no present message is shown.
                         if ((opp.Weapon.Name == null) && (opp.Armor.Name != null))
                         {
                             Console.WriteLine("____________________________________________________");
@@ -207,7 +201,7 @@ namespace TELVOVIO
                         Console.Clear();
                     }
                 }
-                else if (Player == "flee")
+                else if (choice == "flee")
                 {
                     // Fleeing works only once in a row. With JustFled set the player is pushed
                     // back toward fighting. This method never clears the flag.
@@ -220,11 +214,11 @@ namespace TELVOVIO
                         ego.JustFled = true;
                         // Percentile roll: 1 to 24 on 1 to 100 gives the foe a parting attack
                         // about 24% of the time.
-                        if (d20rng.Next(1, 101) < 25)
+                        if (percentileRng.Next(1, 101) < 25)
                         {
                             // Reuses DieRoll as a d20 result from 1 to 20, since its
                             // encounter-picking job is finished.
-                            DieRoll = Rofl.TwentySidedDie.Next(1, 21);
+                            DieRoll = dice.TwentySidedDie.Next(1, 21);
 
                             Console.WriteLine();
                             Console.WriteLine();
@@ -242,9 +236,9 @@ namespace TELVOVIO
                             {
                                 // The upper bound is exclusive, so this rolls the die and adds
                                 // Damage. Example: DamageDie 6 and Damage 2 give 3 to 8.
-                                gamageamageamage = Rofl.SixSidedDie.Next(1, opp.DamageDie + 1) + opp.Damage;
-                                Console.Write("and hits for " + gamageamageamage + " damage!");
-                                ego.CurrentHitPoints = ego.CurrentHitPoints - gamageamageamage;
+                                damage = dice.SixSidedDie.Next(1, opp.DamageDie + 1) + opp.Damage;
+                                Console.Write("and hits for " + damage + " damage!");
+                                ego.CurrentHitPoints = ego.CurrentHitPoints - damage;
                                 Console.WriteLine();
                                 Console.WriteLine();
                                 Console.Write("Press ENTER to continue");
@@ -256,9 +250,9 @@ namespace TELVOVIO
                                 // scales by the foe's CritMultiplier, then by the hero's
                                 // CritResist, and rounds. Example: multiplier 2, roll 4, Damage 2,
                                 // resist 0.95 gives 2*6*0.95 = 11.4, which rounds to 11.
-                                gamageamageamage = (int)Math.Round(opp.CritMultiplier * (Rofl.SixSidedDie.Next(1, opp.DamageDie + 1) + opp.Damage) * ego.CritResist);
-                                Console.Write("and critically hits for " + gamageamageamage + " damage!");
-                                ego.CurrentHitPoints = ego.CurrentHitPoints - gamageamageamage;
+                                damage = (int)Math.Round(opp.CritMultiplier * (dice.SixSidedDie.Next(1, opp.DamageDie + 1) + opp.Damage) * ego.CritResist);
+                                Console.Write("and critically hits for " + damage + " damage!");
+                                ego.CurrentHitPoints = ego.CurrentHitPoints - damage;
                                 Console.WriteLine();
                                 Console.WriteLine();
                                 Console.Write("Press ENTER to continue");
@@ -307,9 +301,9 @@ namespace TELVOVIO
                         Console.Write("Well?");
                         Console.WriteLine();
                         Console.WriteLine("> ");
-                        Player = Console.ReadLine();
-                        Player = Player.ToLower();
-                        Player = Player.Trim();
+                        choice = Console.ReadLine();
+                        choice = choice.ToLower();
+                        choice = choice.Trim();
                     }
                 }
                 else
@@ -318,14 +312,14 @@ namespace TELVOVIO
                     Console.WriteLine("____________________________________________________");
                     Console.WriteLine();
                     Console.WriteLine();
-                    Console.WriteLine("OH HO! You've uncovered the super secret hidden battle option! You now can use " + '\u0022' + Player + '\u0022' + " in all fights from here on!");
+                    Console.WriteLine("OH HO! You've uncovered the super secret hidden battle option! You now can use " + '\u0022' + choice + '\u0022' + " in all fights from here on!");
                     Console.WriteLine();
                     Console.WriteLine("Not really. No hidden parser secret or joke here. Just pick one.");
                     Console.WriteLine();
                     Console.Write("> ");
-                    Player = Console.ReadLine();
-                    Player = Player.ToLower();
-                    Player = Player.Trim();
+                    choice = Console.ReadLine();
+                    choice = choice.ToLower();
+                    choice = choice.Trim();
                     Console.WriteLine();
                 }
             }           
