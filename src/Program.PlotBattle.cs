@@ -22,18 +22,18 @@ namespace TELVOVIO
             bool fightingDefensively = false;
             bool defended = false;
             string action;
-            bool modifying;
+            bool browsingInventory;
             int actionRoll = 1;
             int damage = 0;
             double healthPercentage = 1;
             // Extra flurry difficulty for an enemy wielding a Pogo Stick. It is never reset to 0
             // between rounds except by a missed flurry swing, so a flurry that ends on a hit
             // carries over.
-            int grabByThePogo = 0;
+            int enemyFlurry = 0;
             // The en-US TextInfo title-cases inventory commands, and the potion names they are
             // matched against, so that "use light vial of corrosive" finds "Light Vial of
             // Corrosive".
-            TextInfo textInfo = new System.Globalization.CultureInfo("en-US", false).TextInfo;
+            TextInfo textInfo = new CultureInfo("en-US", false).TextInfo;
 
             Console.Clear();
             Console.WriteLine(badGuy.BattleIntro);
@@ -161,10 +161,10 @@ namespace TELVOVIO
 
                 if (action == "inventory")
                 {
-                    modifying = true;
+                    browsingInventory = true;
                     // Browsing the inventory takes no turn. Only using a potion sets action to
                     // "Complete" and leaves this menu, which then triggers the enemy's reply.
-                    while (modifying == true)
+                    while (browsingInventory == true)
                     {
                         Console.WriteLine();
                         Console.WriteLine("____________________________________________________");
@@ -243,7 +243,7 @@ namespace TELVOVIO
                         if (action == "Return")
                         {
                             action = "incomplete";
-                            modifying = false;
+                            browsingInventory = false;
                         }
 
 
@@ -311,7 +311,7 @@ namespace TELVOVIO
                                 {
 
                                     action = "Complete";
-                                    modifying = false;
+                                    browsingInventory = false;
                                     // The potion is removed before the foreach ends. The break
                                     // below is what keeps the enumerator from throwing after the
                                     // list has been modified.
@@ -558,8 +558,9 @@ namespace TELVOVIO
                                 }
 
                             }
-                            // Here an unknown item sets "Complete" but does not clear modifying.
-                            // The menu keeps looping, and the next input overwrites action.
+                            // Here an unknown item sets "Complete" but does not clear
+                            // browsingInventory. The menu keeps looping, and the next input
+                            // overwrites action.
                             if (action != "Complete" && action != "incomplete")
                             {
                                 action = "Complete";
@@ -839,7 +840,7 @@ namespace TELVOVIO
                 // special move.
                 if (action == "Complete" && badGuy.CurrentHitPoints > 0)
                 {
-                    healthPercentage = (double)badGuy.CurrentHitPoints / (double)badGuy.MaxHitPoints;
+                    healthPercentage = (double)badGuy.CurrentHitPoints / badGuy.MaxHitPoints;
                     if (healthPercentage > 0.25)
                     {
                         actionRoll = rand.Next(1, 21);
@@ -852,7 +853,7 @@ namespace TELVOVIO
                         {
                             if (badGuy.Weapon.Name == "Pogo Stick")
                             {
-                                grabByThePogo = grabByThePogo + 5;
+                                enemyFlurry = enemyFlurry + 5;
                             }
                             // Unlike the player's attacks, enemy damage is reduced by the player's
                             // DamageReduction and clamped at 0. A reduction larger than the roll
@@ -867,7 +868,7 @@ namespace TELVOVIO
 
                             // If a flurry is about to follow, the prompt is skipped so the
                             // follow-up swings print straight after this one.
-                            if (grabByThePogo > 0)
+                            if (enemyFlurry > 0)
                             {
                                 Thread.Sleep(1000);
                             }
@@ -884,7 +885,7 @@ namespace TELVOVIO
                         {
                             if (badGuy.Weapon.Name == "Pogo Stick")
                             {
-                                grabByThePogo = grabByThePogo + 5;
+                                enemyFlurry = enemyFlurry + 5;
                             }
                             damage = (int)(Math.Round(badGuy.CritMultiplier * (rand.Next(1, badGuy.DamageDie + 1) + badGuy.Damage) * ego.CritResist)) - ego.DamageReduction;
                             if (damage < 0)
@@ -893,7 +894,7 @@ namespace TELVOVIO
                             }
                             Console.Write("and critically hits for " + damage.ToString() + " damage!");
                             ego.CurrentHitPoints = ego.CurrentHitPoints - damage;
-                            if (grabByThePogo > 0)
+                            if (enemyFlurry > 0)
                             {
                                 Thread.Sleep(1000);
                             }
@@ -914,10 +915,10 @@ namespace TELVOVIO
                             Console.ReadLine();
                         }
                         // The enemy's Pogo flurry mirrors the player's. Each further swing must
-                        // beat ego AC + grabByThePogo, and a hit adds 5. This loop is entered only
+                        // beat ego AC + enemyFlurry, and a hit adds 5. This loop is entered only
                         // from this branch, so it never runs while the enemy is drinking a potion
                         // or using its special move.
-                        while (grabByThePogo > 0)
+                        while (enemyFlurry > 0)
                         {
                             actionRoll = rand.Next(1, 21);
                             Console.WriteLine();
@@ -925,9 +926,9 @@ namespace TELVOVIO
                             Console.WriteLine();
                             Console.Write("The pogo stick executes a FLURRY of attacks, ");
                             Thread.Sleep(1500);
-                            if (actionRoll >= (ego.ArmorClass + grabByThePogo) && actionRoll < 20)
+                            if (actionRoll >= (ego.ArmorClass + enemyFlurry) && actionRoll < 20)
                             {
-                                grabByThePogo = grabByThePogo + 5;
+                                enemyFlurry = enemyFlurry + 5;
                                 damage = (rand.Next(1, badGuy.DamageDie + 1) + badGuy.Damage) - ego.DamageReduction;
                                 if (damage < 0)
                                 {
@@ -941,7 +942,7 @@ namespace TELVOVIO
                             }
                             else if (actionRoll == 20)
                             {
-                                grabByThePogo = grabByThePogo + 5;
+                                enemyFlurry = enemyFlurry + 5;
                                 damage = (int)(Math.Round(badGuy.CritMultiplier * (rand.Next(1, badGuy.DamageDie + 1) + badGuy.Damage) * ego.CritResist)) - ego.DamageReduction;
                                 if (damage < 0)
                                 {
@@ -953,9 +954,9 @@ namespace TELVOVIO
                                 Console.WriteLine();
                                 Console.WriteLine();
                             }
-                            else if (actionRoll < (ego.ArmorClass + grabByThePogo))
+                            else if (actionRoll < (ego.ArmorClass + enemyFlurry))
                             {
-                                grabByThePogo = 0;
+                                enemyFlurry = 0;
                                 Console.Write("but misses!");
                                 Console.WriteLine();
                                 Console.WriteLine();
