@@ -20,12 +20,12 @@ namespace TELVOVIO
         {
             // One Random per fight. Every d20 roll, damage roll and special-attack pick draws from
             // it in turn.
-            var randomnebulator = new Random();
+            var random = new Random();
             bool battleRaging = true;
             bool fightDefensively = false;
             bool defending = false;
             string action;
-            bool inventing;
+            bool browsingInventory;
             // toHit is a d20 roll: Next(1, 21) returns 1..20. A 20 is a critical hit and is
             // handled apart from normal hits.
             int toHit = 1;
@@ -35,16 +35,16 @@ namespace TELVOVIO
             double healthLevel = 1d;
             // d10 roll that picks the villain's move. It is set to -1 when the mirror shield
             // reflects the sniper shot.
-            int chemicalWarfare = 1;
+            int heisenbergMove = 1;
             // Extra damage added by a special attack. A plain attack (roll 6..10) sets it to 0.
-            int gunFeint = 1;
+            int bonusDamage = 1;
             // The pants taunt can happen only once per fight. It costs the villain his attack that
             // turn.
-            bool heisenNudeChallenge = false;
+            bool pantsOff = false;
             // Inventory input is title-cased with this before matching, and so are the potion
             // names. Example: "use light vial of corrosive" becomes "Use Light Vial Of Corrosive",
             // which finds "Light Vial of Corrosive".
-            TextInfo title = new CultureInfo("en-US", false).TextInfo;
+            TextInfo textInfo = new CultureInfo("en-US", false).TextInfo;
 
 
             while (battleRaging)
@@ -128,10 +128,10 @@ namespace TELVOVIO
 
 
 
-                string badGuyHP = GetHealthDescriptionAlt(badGuy.MaxHitPoints, badGuy.CurrentHitPoints);
+                string badGuyStatus = GetHealthDescriptionAlt(badGuy.MaxHitPoints, badGuy.CurrentHitPoints);
 
                 Console.WriteLine("Your Hit Points: " + ego.CurrentHitPoints.ToString() + " / " + ego.MaxHitPoints.ToString());
-                Console.WriteLine(badGuy.Name + "'s Status: " + badGuyHP);
+                Console.WriteLine(badGuy.Name + "'s Status: " + badGuyStatus);
                 Console.WriteLine();
                 Console.WriteLine();
                 Console.WriteLine();
@@ -167,9 +167,9 @@ namespace TELVOVIO
                 // leaves with "incomplete", so browsing costs no turn.
                 if (action == "inventory")
                 {
-                    inventing = true;
+                    browsingInventory = true;
 
-                    while (inventing)
+                    while (browsingInventory)
                     {
                         Console.WriteLine();
                         Console.WriteLine("____________________________________________________");
@@ -191,35 +191,35 @@ namespace TELVOVIO
                         Console.WriteLine();
                         Console.WriteLine("Inventory:");
                         Console.WriteLine();
-                        foreach (Armor x in equippableArmor)
+                        foreach (Armor armor in equippableArmor)
                         {
-                            Console.WriteLine(x.Name);
+                            Console.WriteLine(armor.Name);
                         }
-                        foreach (Weapon x in equippableWeapon)
+                        foreach (Weapon weapon in equippableWeapon)
                         {
-                            if (x.Name == "Unarmed")
+                            if (weapon.Name == "Unarmed")
                             {
 
                             }
                             else
                             {
-                                Console.WriteLine(x.Name);
+                                Console.WriteLine(weapon.Name);
                             }
                         }
-                        foreach (Shield x in equippableShield)
+                        foreach (Shield shield in equippableShield)
                         {
-                            if (x.Name == "Forearm")
+                            if (shield.Name == "Forearm")
                             {
 
                             }
                             else
                             {
-                                Console.WriteLine(x.Name);
+                                Console.WriteLine(shield.Name);
                             }
                         }
-                        foreach (Potion y in potionBelt)
+                        foreach (Potion potion in potionBelt)
                         {
-                            Console.WriteLine(y.Name);
+                            Console.WriteLine(potion.Name);
                         }
 
                         Console.WriteLine();
@@ -236,24 +236,24 @@ namespace TELVOVIO
                         action = action.ToLower();
                         // ToTitleCase leaves all-caps words alone, but the input was lower-cased
                         // first, so every word comes out capitalised.
-                        action = title.ToTitleCase(action);
+                        action = textInfo.ToTitleCase(action);
                         if (action == "Return")
                         {
                             action = "incomplete";
-                            inventing = false;
+                            browsingInventory = false;
                         }
                         else if (action.StartsWith("Use "))
                         {
                             // Strips the leading "Use " prefix (4 characters). IndexOf finds it at
                             // 0, because StartsWith was just checked.
-                            string useThis = action.Remove(action.IndexOf("Use "), 4);
+                            string itemName = action.Remove(action.IndexOf("Use "), 4);
 
                             // Armor, weapons and shields cannot be used. Matching one only prints
                             // a message and sets "incomplete", so no turn passes.
-                            foreach (Armor x in equippableArmor)
+                            foreach (Armor armor in equippableArmor)
                             {
-                                string useCheck = x.Name;
-                                if (useThis == useCheck)
+                                string useCheck = armor.Name;
+                                if (itemName == useCheck)
                                 {
                                     action = "incomplete";
                                     Console.WriteLine();
@@ -265,10 +265,10 @@ namespace TELVOVIO
                                     break;
                                 }
                             }
-                            foreach (Weapon x in equippableWeapon)
+                            foreach (Weapon weapon in equippableWeapon)
                             {
-                                string useCheck = x.Name;
-                                if (useThis == useCheck)
+                                string useCheck = weapon.Name;
+                                if (itemName == useCheck)
                                 {
                                     action = "incomplete";
                                     Console.WriteLine();
@@ -280,10 +280,10 @@ namespace TELVOVIO
                                     break;
                                 }
                             }
-                            foreach (Shield x in equippableShield)
+                            foreach (Shield shield in equippableShield)
                             {
-                                string useCheck = x.Name;
-                                if (useThis == useCheck)
+                                string useCheck = shield.Name;
+                                if (itemName == useCheck)
                                 {
                                     action = "incomplete";
                                     Console.WriteLine();
@@ -299,50 +299,50 @@ namespace TELVOVIO
                             // ("Complete"). It closes the menu, so the villain then acts. break is
                             // needed right after Remove, because changing potionBelt while the
                             // foreach continues would throw.
-                            foreach (Potion y in potionBelt)
+                            foreach (Potion potion in potionBelt)
                             {
-                                string useCheck = title.ToTitleCase(y.Name);
-                                if (useThis == useCheck)
+                                string useCheck = textInfo.ToTitleCase(potion.Name);
+                                if (itemName == useCheck)
                                 {
                                     action = "Complete";
-                                    inventing = false;
-                                    potionBelt.Remove(y);
+                                    browsingInventory = false;
+                                    potionBelt.Remove(potion);
                                     // A positive Potency marks a healing potion the player drinks.
                                     // Potency 0 or less is either a named corrosive vial that
                                     // starts damage-over-time, or any other potion, which is
                                     // thrown at the villain.
-                                    if (y.Potency > 0)
+                                    if (potion.Potency > 0)
                                     {
-                                        DrinkSoothingPotionForEgoAlt(ego, y);
+                                        DrinkSoothingPotionForEgoAlt(ego, potion);
                                     }
-                                    else if (y.Name == "Light Vial of Corrosive" || y.Name == "Vial of Corrosive" || y.Name == "Greater Vial of Corrosive")
+                                    else if (potion.Name == "Light Vial of Corrosive" || potion.Name == "Vial of Corrosive" || potion.Name == "Greater Vial of Corrosive")
                                     {
                                         // DotActive tiers match the tick table below: 2 gives two
                                         // 5-damage ticks, 4 gives two 10-damage ticks, and 6 gives
                                         // two 20-damage ticks.
-                                        if (y.Name == "Light Vial of Corrosive")
+                                        if (potion.Name == "Light Vial of Corrosive")
                                         {
                                             ego.DotActive = 2;
                                         }
-                                        else if (y.Name == "Vial of Corrosive")
+                                        else if (potion.Name == "Vial of Corrosive")
                                         {
                                             ego.DotActive = 4;
                                         }
-                                        else if (y.Name == "Greater Vial of Corrosive")
+                                        else if (potion.Name == "Greater Vial of Corrosive")
                                         {
                                             ego.DotActive = 6;
                                         }
                                         Console.WriteLine("____________________________________________________");
                                         Console.WriteLine();
                                         Console.WriteLine();
-                                        Console.WriteLine("You throw the " + y.Name + " at " + badGuy.Name + " and it bursts onto his skin!");
+                                        Console.WriteLine("You throw the " + potion.Name + " at " + badGuy.Name + " and it bursts onto his skin!");
                                         Console.WriteLine();
                                         Console.Write("Press ENTER to continue");
                                         Console.ReadLine();
                                     }
                                     else
                                     {
-                                        ThrowPotionAtBadGuyThird(badGuy, y);
+                                        ThrowPotionAtBadGuyThird(badGuy, potion);
                                     }
                                     break;
                                 }
@@ -398,35 +398,35 @@ namespace TELVOVIO
                         {
                             // Strips the "Equip " prefix (6 characters). The name still has to
                             // match exactly, with title-cased words.
-                            string getSomething = action.Remove(action.IndexOf("Equip "), 6);
+                            string itemName = action.Remove(action.IndexOf("Equip "), 6);
 
-                            foreach (Armor x in equippableArmor)
+                            foreach (Armor armor in equippableArmor)
                             {
-                                string equipCheck = x.Name;
-                                if (getSomething == equipCheck)
+                                string equipCheck = armor.Name;
+                                if (itemName == equipCheck)
                                 {
                                     action = "incomplete";
-                                    GetDressed(ego, x, equippableArmor);
+                                    GetDressed(ego, armor, equippableArmor);
                                     break;
                                 }
                             }
-                            foreach (Weapon x in equippableWeapon)
+                            foreach (Weapon weapon in equippableWeapon)
                             {
-                                string equipCheck = x.Name;
-                                if (getSomething == equipCheck)
+                                string equipCheck = weapon.Name;
+                                if (itemName == equipCheck)
                                 {
                                     action = "incomplete";
-                                    GetEquipped(ego, x, equippableWeapon, equippableArmor, equippableShield);
+                                    GetEquipped(ego, weapon, equippableWeapon, equippableArmor, equippableShield);
                                     break;
                                 }
                             }
-                            foreach (Shield x in equippableShield)
+                            foreach (Shield shield in equippableShield)
                             {
-                                string equipCheck = x.Name;
-                                if (getSomething == equipCheck)
+                                string equipCheck = shield.Name;
+                                if (itemName == equipCheck)
                                 {
                                     action = "incomplete";
-                                    GetStrapped(ego, x, equippableShield);
+                                    GetStrapped(ego, shield, equippableShield);
                                     break;
                                 }
                             }
@@ -457,38 +457,38 @@ namespace TELVOVIO
                         else if (action.StartsWith("Inspect "))
                         {
                             // Strips the "Inspect " prefix (8 characters).
-                            string gogoGadget = action.Remove(action.IndexOf("Inspect "), 8);
+                            string itemName = action.Remove(action.IndexOf("Inspect "), 8);
 
-                            foreach (Armor x in equippableArmor)
+                            foreach (Armor armor in equippableArmor)
                             {
-                                string armorCheck = x.Name;
-                                if (gogoGadget == armorCheck)
+                                string armorCheck = armor.Name;
+                                if (itemName == armorCheck)
                                 {
                                     action = "incomplete";
                                     Console.WriteLine();
                                     Console.WriteLine();
-                                    Console.WriteLine(x.Description);
+                                    Console.WriteLine(armor.Description);
                                     Console.WriteLine();
-                                    Console.WriteLine(x.Name);
-                                    Console.WriteLine("Dmg Reduction: " + x.DamageReduction + "  " + "Crit Resist: " + x.CritResist);
+                                    Console.WriteLine(armor.Name);
+                                    Console.WriteLine("Dmg Reduction: " + armor.DamageReduction + "  " + "Crit Resist: " + armor.CritResist);
                                     Console.WriteLine();
                                     Console.Write("Press ENTER to continue");
                                     Console.ReadLine();
                                     break;
                                 }
                             }
-                            foreach (Weapon x in equippableWeapon)
+                            foreach (Weapon weapon in equippableWeapon)
                             {
-                                string weaponCheck = x.Name;
-                                if (gogoGadget == weaponCheck)
+                                string weaponCheck = weapon.Name;
+                                if (itemName == weaponCheck)
                                 {
                                     action = "incomplete";
                                     Console.WriteLine();
                                     Console.WriteLine();
-                                    Console.WriteLine(x.Description);
+                                    Console.WriteLine(weapon.Description);
                                     Console.WriteLine();
-                                    Console.WriteLine(x.Name);
-                                    Console.WriteLine("Damage Bonus: " + x.Damage + "  " + "Crit Multiplier: " + x.CritMultiplier);
+                                    Console.WriteLine(weapon.Name);
+                                    Console.WriteLine("Damage Bonus: " + weapon.Damage + "  " + "Crit Multiplier: " + weapon.CritMultiplier);
                                     Console.WriteLine();
                                     Console.Write("Press ENTER to continue");
                                     Console.WriteLine();
@@ -496,33 +496,33 @@ namespace TELVOVIO
                                     break;
                                 }
                             }
-                            foreach (Shield x in equippableShield)
+                            foreach (Shield shield in equippableShield)
                             {
-                                string shieldCheck = x.Name;
-                                if (gogoGadget == shieldCheck)
+                                string shieldCheck = shield.Name;
+                                if (itemName == shieldCheck)
                                 {
                                     action = "incomplete";
                                     Console.WriteLine();
                                     Console.WriteLine();
-                                    Console.WriteLine(x.Description);
+                                    Console.WriteLine(shield.Description);
                                     Console.WriteLine();
-                                    Console.WriteLine(x.Name);
-                                    Console.WriteLine("AC: " + x.ArmorClass + "  " + "Crit Resist: " + x.CritResist);
+                                    Console.WriteLine(shield.Name);
+                                    Console.WriteLine("AC: " + shield.ArmorClass + "  " + "Crit Resist: " + shield.CritResist);
                                     Console.WriteLine();
                                     Console.Write("Press ENTER to continue");
                                     Console.ReadLine();
                                     break;
                                 }
                             }
-                            foreach (Potion y in potionBelt)
+                            foreach (Potion potion in potionBelt)
                             {
-                                string uninspectedPotion = title.ToTitleCase(y.Name);
-                                if (gogoGadget == uninspectedPotion)
+                                string potionName = textInfo.ToTitleCase(potion.Name);
+                                if (itemName == potionName)
                                 {
                                     action = "incomplete";
                                     Console.WriteLine();
                                     Console.WriteLine();
-                                    Console.WriteLine(y.Description);
+                                    Console.WriteLine(potion.Description);
                                     Console.WriteLine();
                                     Console.Write("Press ENTER to continue");
                                     Console.ReadLine();
@@ -592,7 +592,7 @@ namespace TELVOVIO
                 if (action == "attack" || action == "fight" || action == "kill")
                 {
                     action = "Complete";
-                    toHit = randomnebulator.Next(1, 21);
+                    toHit = random.Next(1, 21);
                     Console.WriteLine();
                     Console.WriteLine();
                     // Only these four weapon classes print an opening. Any other class prints the
@@ -635,7 +635,7 @@ namespace TELVOVIO
                         }
                         // Damage is 1..DamageDie plus the flat Damage bonus. The villain's damage
                         // reduction is not subtracted.
-                        damage = randomnebulator.Next(1, (ego.DamageDie + 1)) + ego.Damage;
+                        damage = random.Next(1, (ego.DamageDie + 1)) + ego.Damage;
                         Console.Write("and hit for " + damage.ToString() + " damage!");
                         badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - damage;
                         Console.WriteLine();
@@ -657,7 +657,7 @@ namespace TELVOVIO
                         }
                         // Crit damage is CritMultiplier × (die + bonus) × the villain's
                         // CritResist, rounded. Example: 2 × (4+3) × 0.5 = 7.
-                        damage = (int)Math.Round((ego.CritMultiplier * (randomnebulator.Next(1, (ego.DamageDie + 1)) + ego.Damage) * badGuy.CritResist));
+                        damage = (int)Math.Round((ego.CritMultiplier * (random.Next(1, (ego.DamageDie + 1)) + ego.Damage) * badGuy.CritResist));
                         Console.Write("and critically hit for " + damage.ToString() + " damage!");
                         badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - damage;
                         Console.WriteLine();
@@ -680,7 +680,7 @@ namespace TELVOVIO
                     // can continue. A miss resets Flurry to 0.
                     while (ego.Flurry > 0)
                     {
-                        toHit = randomnebulator.Next(1, 21);
+                        toHit = random.Next(1, 21);
                         Console.WriteLine();
                         Console.WriteLine();
                         Console.Write("Your pogo stick executes a FLURRY of attacks on " + badGuy.Name + ", ");
@@ -689,7 +689,7 @@ namespace TELVOVIO
                         if (toHit >= ((badGuy.ArmorClass + ego.Flurry) - ego.ToHitMod) && toHit < 20)
                         {
                             ego.Flurry = ego.Flurry + 5;
-                            damage = randomnebulator.Next(1, (ego.DamageDie + 1)) + ego.Damage;
+                            damage = random.Next(1, (ego.DamageDie + 1)) + ego.Damage;
                             Console.Write("and hits for " + damage.ToString() + " damage!");
                             badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - damage;
                             Console.WriteLine();
@@ -700,7 +700,7 @@ namespace TELVOVIO
                         else if (toHit == 20)
                         {
                             ego.Flurry = ego.Flurry + 5;
-                            damage = (int)Math.Round((ego.CritMultiplier * (randomnebulator.Next(1, (ego.DamageDie + 1)) + ego.Damage) * badGuy.CritResist));
+                            damage = (int)Math.Round((ego.CritMultiplier * (random.Next(1, (ego.DamageDie + 1)) + ego.Damage) * badGuy.CritResist));
                             Console.Write("and critically hits for " + damage.ToString() + " damage!");
                             badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - damage;
                             Console.WriteLine();
@@ -732,7 +732,7 @@ namespace TELVOVIO
                     ego.Location = ego.FleeLocation;
                     // The villain's to-hit roll against the player's AC has no modifier, unlike
                     // the player's roll.
-                    toHit = randomnebulator.Next(1, 21);
+                    toHit = random.Next(1, 21);
                     Console.WriteLine();
                     Console.WriteLine();
                     Console.WriteLine("Before you can escape, " + badGuy.Name + " gets in an attack!");
@@ -747,7 +747,7 @@ namespace TELVOVIO
 
                     if (toHit >= ego.ArmorClass && toHit < 20)
                     {
-                        damage = randomnebulator.Next(1, (badGuy.DamageDie + 1)) + badGuy.Damage;
+                        damage = random.Next(1, (badGuy.DamageDie + 1)) + badGuy.Damage;
                         Console.Write("and hits for " + damage.ToString() + " damage!");
                         ego.CurrentHitPoints = ego.CurrentHitPoints - damage;
                         Console.WriteLine();
@@ -757,7 +757,7 @@ namespace TELVOVIO
                     }
                     if (toHit == 20)
                     {
-                        damage = (int)Math.Round((badGuy.CritMultiplier * (randomnebulator.Next(1, (badGuy.DamageDie + 1)) + badGuy.Damage) * ego.CritResist));
+                        damage = (int)Math.Round((badGuy.CritMultiplier * (random.Next(1, (badGuy.DamageDie + 1)) + badGuy.Damage) * ego.CritResist));
                         Console.Write("and critically hits for " + damage.ToString() + " damage!");
                         ego.CurrentHitPoints = ego.CurrentHitPoints - damage;
                         Console.WriteLine();
@@ -792,15 +792,15 @@ namespace TELVOVIO
                 // The villain acts only after a turn-ending action, and only if he is still alive.
                 if (action == "Complete" && badGuy.CurrentHitPoints > 0)
                 {
-                    healthLevel = (double)badGuy.CurrentHitPoints / (double)badGuy.MaxHitPoints;
+                    healthLevel = (double)badGuy.CurrentHitPoints / badGuy.MaxHitPoints;
                     // d10 move table while above 25% HP. A 1 (only the first time) is the taunt.
                     // 1-2 is the pizza with +1..5 extra, 3 the sniper with +10..20, 4 the bath
                     // with +15..25, 5 the poison with +10..15, and 6-10 a plain attack.
-                    chemicalWarfare = randomnebulator.Next(1, 11);
+                    heisenbergMove = random.Next(1, 11);
 
-                    if (healthLevel > .25d && chemicalWarfare == 1 && heisenNudeChallenge == false)
+                    if (healthLevel > .25d && heisenbergMove == 1 && pantsOff == false)
                     {
-                        heisenNudeChallenge = true;
+                        pantsOff = true;
                         Console.WriteLine("____________________________________________________");
                         Console.WriteLine();
                         Console.WriteLine();
@@ -810,9 +810,9 @@ namespace TELVOVIO
 
                     else if (healthLevel > .25d)
                     {
-                        if (chemicalWarfare < 3)
+                        if (heisenbergMove < 3)
                         {
-                            gunFeint = randomnebulator.Next(1, 6);
+                            bonusDamage = random.Next(1, 6);
 
                             Console.WriteLine("____________________________________________________");
                             Console.WriteLine();
@@ -822,9 +822,9 @@ namespace TELVOVIO
                             Console.WriteLine();
                             Console.Write("It falls straight at your face, ");
                         }
-                        else if (chemicalWarfare == 3)
+                        else if (heisenbergMove == 3)
                         {
-                            gunFeint = randomnebulator.Next(10, 21);
+                            bonusDamage = random.Next(10, 21);
 
                             Console.WriteLine("____________________________________________________");
                             Console.WriteLine();
@@ -832,11 +832,11 @@ namespace TELVOVIO
                             Console.WriteLine("Heisenberg raises two fingers, and a red beam appears on your chest. He throws his fingers forward, and a gunshot is heard!");
                             Thread.Sleep(4000);
                             // The mirror shield turns the sniper shot back on the villain.
-                            // chemicalWarfare is set to -1 so the roll below resolves against the
+                            // heisenbergMove is set to -1 so the roll below resolves against the
                             // villain's AC and HP.
                             if (ego.EquippedShield.Name == "The Mirror Shield")
                             {
-                                chemicalWarfare = -1;
+                                heisenbergMove = -1;
                                 Console.WriteLine();
                                 Console.WriteLine();
                                 Console.WriteLine("Unbeknownst to Heisenberg, the sniper's beam drifted onto your mirror shield, and reflected onto him!");
@@ -850,9 +850,9 @@ namespace TELVOVIO
                                 Console.Write("The sniper fires at you, ");
                             }
                         }
-                        else if (chemicalWarfare == 4)
+                        else if (heisenbergMove == 4)
                         {
-                            gunFeint = randomnebulator.Next(15, 26);
+                            bonusDamage = random.Next(15, 26);
 
                             Console.WriteLine("____________________________________________________");
                             Console.WriteLine();
@@ -862,9 +862,9 @@ namespace TELVOVIO
                             Console.WriteLine();
                             Console.Write("He pours the chemicals, ");
                         }
-                        else if (chemicalWarfare == 5)
+                        else if (heisenbergMove == 5)
                         {
-                            gunFeint = randomnebulator.Next(10, 16);
+                            bonusDamage = random.Next(10, 16);
 
                             Console.WriteLine("____________________________________________________");
                             Console.WriteLine();
@@ -876,7 +876,7 @@ namespace TELVOVIO
                         }
                         else
                         {
-                            gunFeint = 0;
+                            bonusDamage = 0;
                             Console.WriteLine("____________________________________________________");
                             Console.WriteLine();
                             Console.WriteLine();
@@ -886,15 +886,15 @@ namespace TELVOVIO
                         Thread.Sleep(1500);
 
 
-                        toHit = randomnebulator.Next(1, 21);
-                        if (chemicalWarfare == -1) //shield reflection
+                        toHit = random.Next(1, 21);
+                        if (heisenbergMove == -1) //shield reflection
                         {
                             // A reflected hit adds the sniper bonus. A reflected crit, though,
-                            // uses the normal crit formula with no gunFeint, scaled by the
+                            // uses the normal crit formula with no bonusDamage, scaled by the
                             // villain's own CritResist.
                             if (toHit >= badGuy.ArmorClass && toHit < 20)
                             {
-                                damage = randomnebulator.Next(1, (badGuy.DamageDie + 1)) + badGuy.Damage + gunFeint;
+                                damage = random.Next(1, (badGuy.DamageDie + 1)) + badGuy.Damage + bonusDamage;
                                 if (damage < 0)
                                 {
                                     damage = 0;
@@ -908,7 +908,7 @@ namespace TELVOVIO
                             }
                             if (toHit == 20)
                             {
-                                damage = ((int)(Math.Round(badGuy.CritMultiplier * (randomnebulator.Next(1, (badGuy.DamageDie + 1)) + badGuy.Damage) * badGuy.CritResist)));
+                                damage = ((int)(Math.Round(badGuy.CritMultiplier * (random.Next(1, (badGuy.DamageDie + 1)) + badGuy.Damage) * badGuy.CritResist)));
                                 if (damage < 0)
                                 {
                                     damage = 0;
@@ -931,12 +931,12 @@ namespace TELVOVIO
                         }
                         else
                         {
-                            // A normal hit is die + Damage + gunFeint − DamageReduction, floored
-                            // at 0. Example: die 6, Damage 4, gunFeint 12, DR 5 gives 17. The crit
-                            // formula below leaves out gunFeint.
+                            // A normal hit is die + Damage + bonusDamage − DamageReduction,
+                            // floored at 0. Example: die 6, Damage 4, bonusDamage 12, DR 5 gives
+                            // 17. The crit formula below leaves out bonusDamage.
                             if (toHit >= ego.ArmorClass && toHit < 20)
                             {
-                                damage = randomnebulator.Next(1, (badGuy.DamageDie + 1)) + badGuy.Damage + gunFeint - ego.DamageReduction;
+                                damage = random.Next(1, (badGuy.DamageDie + 1)) + badGuy.Damage + bonusDamage - ego.DamageReduction;
                                 if (damage < 0)
                                 {
                                     damage = 0;
@@ -950,7 +950,7 @@ namespace TELVOVIO
                             }
                             if (toHit == 20)
                             {
-                                damage = ((int)(Math.Round(badGuy.CritMultiplier * (randomnebulator.Next(1, (badGuy.DamageDie + 1)) + badGuy.Damage) * ego.CritResist))) - ego.DamageReduction;
+                                damage = ((int)(Math.Round(badGuy.CritMultiplier * (random.Next(1, (badGuy.DamageDie + 1)) + badGuy.Damage) * ego.CritResist))) - ego.DamageReduction;
                                 if (damage < 0)
                                 {
                                     damage = 0;
@@ -983,7 +983,7 @@ namespace TELVOVIO
                         // which the d20 meets or beats the player's AC. Example: roll 17 against
                         // AC 14 gives four hits of 5..15 − DR each. A natural 20 has no special
                         // meaning here.
-                        toHit = randomnebulator.Next(1, 21);
+                        toHit = random.Next(1, 21);
                         Console.WriteLine("____________________________________________________");
                         Console.WriteLine();
                         Console.WriteLine();
@@ -1000,7 +1000,7 @@ namespace TELVOVIO
                             Console.WriteLine();
                             while (toHit >= ego.ArmorClass)
                             {
-                                damage = randomnebulator.Next(5, 16) - ego.DamageReduction;
+                                damage = random.Next(5, 16) - ego.DamageReduction;
                                 if (damage < 0)
                                 {
                                     damage = 0;
