@@ -1,8 +1,7 @@
 using System;
-using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
+using System.Threading;
 
 namespace TELVOVIO
 {
@@ -18,7 +17,7 @@ namespace TELVOVIO
         /// </summary>
         static void GanonBattle(Stats ego, BadGuyStats badGuy, List<Potion> potionBelt, List<Armor> equippableArmor, List<Weapon> equippableWeapon, List<Shield> equippableShield)
         {
-            var gen = new Random();
+            var random = new Random();
             bool battle = true;
 
             bool fightingDefensively = false;
@@ -36,19 +35,19 @@ namespace TELVOVIO
             int ganonAtk = 1;
             int ganonDamage = 1;
 
-            bool weakenedGanon = false;
+            bool ganonEmpowered = false;
 
-            TextInfo ti = new CultureInfo("en-US", false).TextInfo;
-            // Jesse's HP and AC are kept in locals rather than a stats object. FinalBossHP also
+            TextInfo textInfo = new CultureInfo("en-US", false).TextInfo;
+            // Jesse's HP and AC are kept in locals rather than a stats object. jesseHP also
             // encodes his knocked-out state through the -32001 sentinel.
-            int FinalBossHP = 150;
-            int FinalBossAC = 4;
+            int jesseHP = 150;
+            int jesseAC = 4;
             // Jesse can heal himself this many times, 30 HP each, once he drops to 60 HP or lower.
-            int fbNumPots = 3;
+            int jessePotions = 3;
 
             // Picks the target of Ganon's attack: 1 means Jesse, 0 means the player. It is
             // rerolled every Ganon turn and forced to whichever side is still standing.
-            int GaggedGanonAtk = 0;
+            int ganonTarget = 0;
 
             while (battle)
             {
@@ -146,7 +145,7 @@ namespace TELVOVIO
                 // -32001 is the knocked-out sentinel, set at the end of a round. A fallen player
                 // is given "Complete" automatically, so Jesse and Ganon keep taking turns without
                 // input.
-                if ((ego.CurrentHitPoints < -32000) && (FinalBossHP >= -32000))
+                if ((ego.CurrentHitPoints < -32000) && (jesseHP >= -32000))
                 {
                     command = "Complete";
                     Console.WriteLine(badGuy.Name + "'s Status: " + badGuyHPStatus);
@@ -154,7 +153,7 @@ namespace TELVOVIO
                     Console.WriteLine();
                     Console.WriteLine();
                     Console.WriteLine("You have fallen, but Jesse continues the fight!");
-                    System.Threading.Thread.Sleep(2500);
+                    Thread.Sleep(2500);
                     Console.WriteLine();
                     Console.WriteLine();
                 }
@@ -271,7 +270,7 @@ namespace TELVOVIO
                             command = command.ToLower();
                             // After ToTitleCase, the prefixes "Use ", "Equip " and "Inspect "
                             // match typed input in any casing.
-                            command = ti.ToTitleCase(command);
+                            command = textInfo.ToTitleCase(command);
 
                             if (command == "Return")
                             {
@@ -282,14 +281,14 @@ namespace TELVOVIO
                             {
                                 // The prefix is always at index 0 because of StartsWith, so this
                                 // strips exactly the 4-character "Use ".
-                                string useObject = command.Remove(command.IndexOf("Use "), 4);
+                                string itemToUse = command.Remove(command.IndexOf("Use "), 4);
 
                                 // Using armor, weapons or shields only prints a message and costs
                                 // no turn. Only potions set "Complete".
                                 foreach (Armor armor in equippableArmor)
                                 {
                                     string itemName = armor.Name;
-                                    if (useObject == itemName)
+                                    if (itemToUse == itemName)
                                     {
                                         command = "incomplete";
                                         Console.WriteLine();
@@ -305,7 +304,7 @@ namespace TELVOVIO
                                 foreach (Weapon weapon in equippableWeapon)
                                 {
                                     string itemName = weapon.Name;
-                                    if (useObject == itemName)
+                                    if (itemToUse == itemName)
                                     {
                                         command = "incomplete";
                                         Console.WriteLine();
@@ -321,7 +320,7 @@ namespace TELVOVIO
                                 foreach (Shield shield in equippableShield)
                                 {
                                     string itemName = shield.Name;
-                                    if (useObject == itemName)
+                                    if (itemToUse == itemName)
                                     {
                                         command = "incomplete";
                                         Console.WriteLine();
@@ -336,8 +335,8 @@ namespace TELVOVIO
 
                                 foreach (Potion potion in potionBelt)
                                 {
-                                    string itemName = ti.ToTitleCase(potion.Name);
-                                    if (useObject == itemName)
+                                    string itemName = textInfo.ToTitleCase(potion.Name);
+                                    if (itemToUse == itemName)
                                     {
                                         command = "Complete";
                                         invOpen = false;
@@ -567,7 +566,7 @@ namespace TELVOVIO
 
                                 foreach (Potion potion in potionBelt)
                                 {
-                                    string itemName = ti.ToTitleCase(potion.Name);
+                                    string itemName = textInfo.ToTitleCase(potion.Name);
                                     if (itemToInspect == itemName)
                                     {
                                         command = "incomplete";
@@ -678,7 +677,7 @@ namespace TELVOVIO
                         // A d20 roll. 20 is always a critical hit, whatever the AC. Otherwise a
                         // hit needs roll >= target AC - ToHitMod. For example, AC 14 and ToHitMod
                         // 3 need 11 or more.
-                        attackRoll = gen.Next(1, 21);
+                        attackRoll = random.Next(1, 21);
 
                         Console.WriteLine();
 
@@ -703,7 +702,7 @@ namespace TELVOVIO
                             Console.Write("You swing at " + badGuy.Name + ", ");
                         }
 
-                        System.Threading.Thread.Sleep(1500);
+                        Thread.Sleep(1500);
 
                         if ((attackRoll >= (badGuy.ArmorClass - ego.ToHitMod)) && (attackRoll < 20))
                         {
@@ -724,7 +723,7 @@ namespace TELVOVIO
                                 ego.Flurry = ego.Flurry + 5;
                             }
 
-                            actualDamage = gen.Next(1, ego.DamageDie + 1) + ego.Damage;
+                            actualDamage = random.Next(1, ego.DamageDie + 1) + ego.Damage;
 
                             Console.Write("and hit for " + actualDamage.ToString() + " damage!");
                             badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - actualDamage;
@@ -749,7 +748,7 @@ namespace TELVOVIO
 
                             // Crit damage is CritMultiplier × (die + bonus) × the target's
                             // CritResist, rounded. For example, 2 × (6 + 4) × 0.75 = 15.
-                            actualDamage = (int)Math.Round(ego.CritMultiplier * (gen.Next(1, ego.DamageDie + 1) + ego.Damage) * badGuy.CritResist);
+                            actualDamage = (int)Math.Round(ego.CritMultiplier * (random.Next(1, ego.DamageDie + 1) + ego.Damage) * badGuy.CritResist);
                             Console.Write("and critically hit for " + actualDamage.ToString() + " damage!");
                             badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - actualDamage;
                             Console.WriteLine();
@@ -771,7 +770,7 @@ namespace TELVOVIO
                         // Flurry plus AC passes 20, only a natural 20 can keep it going.
                         while (ego.Flurry > 0)
                         {
-                            attackRoll = gen.Next(1, 21);
+                            attackRoll = random.Next(1, 21);
 
                             Console.WriteLine();
 
@@ -779,14 +778,14 @@ namespace TELVOVIO
 
                             Console.Write("Your pogo stick executes a FLURRY of attacks on " + badGuy.Name + ", ");
 
-                            System.Threading.Thread.Sleep(1500);
+                            Thread.Sleep(1500);
 
                             if ((attackRoll >= ((badGuy.ArmorClass + ego.Flurry) - ego.ToHitMod)) && (attackRoll < 20))
                             {
 
                                 ego.Flurry = ego.Flurry + 5;
 
-                                actualDamage = gen.Next(1, ego.DamageDie + 1) + ego.Damage;
+                                actualDamage = random.Next(1, ego.DamageDie + 1) + ego.Damage;
 
                                 Console.Write("and hits for " + actualDamage.ToString() + " damage!");
                                 badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - actualDamage;
@@ -800,7 +799,7 @@ namespace TELVOVIO
                             {
                                 ego.Flurry = ego.Flurry + 5;
 
-                                actualDamage = (int)Math.Round(ego.CritMultiplier * (gen.Next(1, ego.DamageDie + 1) + ego.Damage) * badGuy.CritResist);
+                                actualDamage = (int)Math.Round(ego.CritMultiplier * (random.Next(1, ego.DamageDie + 1) + ego.Damage) * badGuy.CritResist);
                                 Console.Write("and critically hits for " + actualDamage.ToString() + " damage!");
                                 badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - actualDamage;
                                 Console.WriteLine();
@@ -849,21 +848,21 @@ namespace TELVOVIO
 
                         Console.Write(badGuy.Name + " attacks you, ");
 
-                        System.Threading.Thread.Sleep(1500);
+                        Thread.Sleep(1500);
 
                         battle = false;
                         ego.JustFled = true;
 
                         ego.Location = ego.FleeLocation;
 
-                        attackRoll = gen.Next(1, 21);
+                        attackRoll = random.Next(1, 21);
 
                         // Ganon's free attack uses the raw roll against the player's AC, with no
                         // damage reduction.
                         if ((attackRoll >= ego.ArmorClass) && (attackRoll < 20))
                         {
 
-                            actualDamage = gen.Next(1, badGuy.DamageDie + 1) + badGuy.Damage;
+                            actualDamage = random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage;
                             Console.Write("and hits for " + actualDamage.ToString() + " damage!");
                             ego.CurrentHitPoints = ego.CurrentHitPoints - actualDamage;
                             Console.WriteLine();
@@ -874,7 +873,7 @@ namespace TELVOVIO
 
                         if (attackRoll == 20)
                         {
-                            actualDamage = (int)Math.Round(badGuy.CritMultiplier * (gen.Next(1, badGuy.DamageDie + 1) + badGuy.Damage) * ego.CritResist);
+                            actualDamage = (int)Math.Round(badGuy.CritMultiplier * (random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage) * ego.CritResist);
                             Console.Write("and critically hits for " + actualDamage.ToString() + " damage!");
                             ego.CurrentHitPoints = ego.CurrentHitPoints - actualDamage;
                             Console.WriteLine();
@@ -921,10 +920,10 @@ namespace TELVOVIO
 
                     // A knocked-out Jesse (-32001) fails every branch here, so he skips his
                     // action.
-                    if (FinalBossHP > 60)
+                    if (jesseHP > 60)
                     {
 
-                        attackRoll = gen.Next(1, 21);
+                        attackRoll = random.Next(1, 21);
 
                         Console.WriteLine("____________________________________________________");
                         Console.WriteLine();
@@ -933,14 +932,14 @@ namespace TELVOVIO
 
                         Console.Write("Jesse swings with an axe!");
 
-                        System.Threading.Thread.Sleep(1500);
+                        Thread.Sleep(1500);
 
                         if ((attackRoll >= badGuy.ArmorClass) && (attackRoll < 20))
 
                         {
 
                             // Random.Next has an exclusive upper bound, so this is 8 to 15 damage.
-                            actualDamage = gen.Next(8, 16);
+                            actualDamage = random.Next(8, 16);
 
                             Console.Write(" And hits for " + actualDamage.ToString() + " damage!");
                             badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - actualDamage;
@@ -953,7 +952,7 @@ namespace TELVOVIO
 
                         if (attackRoll == 20)
                         {
-                            actualDamage = (int)Math.Round(1.5 * gen.Next(8, 16) * badGuy.CritResist);
+                            actualDamage = (int)Math.Round(1.5 * random.Next(8, 16) * badGuy.CritResist);
 
                             Console.Write(" And critically hits for " + actualDamage.ToString() + " damage!");
                             badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - actualDamage;
@@ -973,11 +972,11 @@ namespace TELVOVIO
                             Console.ReadLine();
                         }
                     }
-                    else if ((FinalBossHP > 0) && (fbNumPots > 0))
+                    else if ((jesseHP > 0) && (jessePotions > 0))
                     {
                         // Jesse's healing has no cap. From 60 HP he can reach 90.
-                        FinalBossHP = FinalBossHP + 30;
-                        fbNumPots--;
+                        jesseHP = jesseHP + 30;
+                        jessePotions--;
 
                         Console.WriteLine("____________________________________________________");
                         Console.WriteLine();
@@ -992,9 +991,9 @@ namespace TELVOVIO
                         Console.Write("Press ENTER to continue");
                         Console.ReadLine();
                     }
-                    else if (FinalBossHP > 0)
+                    else if (jesseHP > 0)
                     {
-                        attackRoll = gen.Next(1, 21);
+                        attackRoll = random.Next(1, 21);
 
                         Console.WriteLine("____________________________________________________");
                         Console.WriteLine();
@@ -1003,13 +1002,13 @@ namespace TELVOVIO
 
                         Console.Write("Jesse pulls out a gun and fires!");
 
-                        System.Threading.Thread.Sleep(1500);
+                        Thread.Sleep(1500);
 
                         if ((attackRoll >= badGuy.ArmorClass + 5) && (attackRoll < 20))
 
                         {
 
-                            actualDamage = gen.Next(20, 31);
+                            actualDamage = random.Next(20, 31);
 
                             Console.Write(" And hits for " + actualDamage.ToString() + " damage!");
                             badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - actualDamage;
@@ -1022,7 +1021,7 @@ namespace TELVOVIO
 
                         if (attackRoll == 20)
                         {
-                            actualDamage = (int)Math.Round(1.5 * gen.Next(20, 31) * badGuy.CritResist);
+                            actualDamage = (int)Math.Round(1.5 * random.Next(20, 31) * badGuy.CritResist);
 
                             Console.Write(" And critically hits for " + actualDamage.ToString() + " damage!");
                             badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - actualDamage;
@@ -1050,22 +1049,22 @@ namespace TELVOVIO
 
                 if ((command == "Complete") && (badGuy.CurrentHitPoints > 0))
                 {
-                    badGuyHealthPct = ((double)badGuy.CurrentHitPoints / (double)badGuy.MaxHitPoints);
-                    GaggedGanonAtk = gen.Next(0, 2);
+                    badGuyHealthPct = (double)badGuy.CurrentHitPoints / badGuy.MaxHitPoints;
+                    ganonTarget = random.Next(0, 2);
 
                     // The target is forced to whoever is still up. The player check runs last, so
                     // if both are down the target is Jesse.
-                    if (FinalBossHP <= 0) { GaggedGanonAtk = 0; }
-                    if (ego.CurrentHitPoints <= 0) { GaggedGanonAtk = 1; }
+                    if (jesseHP <= 0) { ganonTarget = 0; }
+                    if (ego.CurrentHitPoints <= 0) { ganonTarget = 1; }
 
-                    ganonAtk = gen.Next(1, 11);
+                    ganonAtk = random.Next(1, 11);
 
                     // Empowerment lowers Ganon's AC by 2, adds 5 to his damage, and lets a roll of
                     // 19 count as a crit for the rest of the fight. It uses up his attack for this
                     // turn.
-                    if ((badGuyHealthPct <= 0.75) && (badGuyHealthPct > 0.15) && (ganonAtk == 1) && (weakenedGanon == false))
+                    if ((badGuyHealthPct <= 0.75) && (badGuyHealthPct > 0.15) && (ganonAtk == 1) && (ganonEmpowered == false))
                     {
-                        weakenedGanon = true;
+                        ganonEmpowered = true;
                         badGuy.ArmorClass = badGuy.ArmorClass - 2;
                         badGuy.Damage = badGuy.Damage + 5;
 
@@ -1075,20 +1074,20 @@ namespace TELVOVIO
                         Console.WriteLine();
 
                         Console.Write("An image of the triforce of power appears on the back of Ganon's hand! His eyes flash a sickly yellow before turning to a deep, dark red.");
-                        System.Threading.Thread.Sleep(3000);
+                        Thread.Sleep(3000);
                         Console.WriteLine();
                         Console.WriteLine();
                         Console.WriteLine();
                         Console.Write("Ganon's damage increases!");
-                        System.Threading.Thread.Sleep(500);
+                        Thread.Sleep(500);
                         Console.WriteLine();
                         Console.WriteLine();
                         Console.Write("Ganon's crit chance increases!");
-                        System.Threading.Thread.Sleep(500);
+                        Thread.Sleep(500);
                         Console.WriteLine();
                         Console.WriteLine();
                         Console.Write("Ganon's AC decreases!");
-                        System.Threading.Thread.Sleep(1000);
+                        Thread.Sleep(1000);
                         Console.WriteLine();
                         Console.WriteLine();
                         Console.WriteLine();
@@ -1102,13 +1101,13 @@ namespace TELVOVIO
                         {
                             // The shadow copies the player's own damage die and bonus. This
                             // becomes extra damage added on top of Ganon's base hit.
-                            ganonDamage = gen.Next(1, ego.DamageDie + 1) + ego.Damage;
+                            ganonDamage = random.Next(1, ego.DamageDie + 1) + ego.Damage;
                             Console.WriteLine("____________________________________________________");
                             Console.WriteLine();
 
                             Console.WriteLine();
 
-                            if (GaggedGanonAtk == 1)
+                            if (ganonTarget == 1)
                             {
                                 Console.WriteLine("Ganon conjures Jesse's shadow into a living being!");
                             }
@@ -1116,9 +1115,9 @@ namespace TELVOVIO
                             {
                                 Console.WriteLine("Ganon conjures your shadow into a living being!");
                             }
-                            System.Threading.Thread.Sleep(2000);
+                            Thread.Sleep(2000);
                             Console.WriteLine();
-                            if (GaggedGanonAtk == 1)
+                            if (ganonTarget == 1)
                             {
                                 Console.Write("Jesse's shadow attacks, ");
                             }
@@ -1130,26 +1129,26 @@ namespace TELVOVIO
                         }
                         else if (ganonAtk == 3)
                         {
-                            ganonDamage = gen.Next(10, 21);
+                            ganonDamage = random.Next(10, 21);
                             Console.WriteLine("____________________________________________________");
                             Console.WriteLine();
 
                             Console.WriteLine();
 
                             Console.WriteLine("Ganon draws a device of ancient origin, locks on, and unleashes a beam of incredible energy!");
-                            System.Threading.Thread.Sleep(4000);
+                            Thread.Sleep(4000);
 
                             // The beam is reflected only when it is aimed at the player and the
                             // Mirror Shield is equipped. ganonAtk = -1 then sends the hit roll
                             // against Ganon's own AC and HP.
-                            if ((ego.EquippedShield.Name == "The Mirror Shield") && (GaggedGanonAtk == 0))
+                            if ((ego.EquippedShield.Name == "The Mirror Shield") && (ganonTarget == 0))
                             {
                                 ganonAtk = -1;
                                 Console.WriteLine();
                                 Console.WriteLine();
 
                                 Console.WriteLine("Using your mirror shield, you slam the beam and reflect it back at him!");
-                                System.Threading.Thread.Sleep(3000);
+                                Thread.Sleep(3000);
                                 Console.WriteLine();
 
                                 Console.Write("The beam comes at Ganon, ");
@@ -1157,7 +1156,7 @@ namespace TELVOVIO
                             else
                             {
                                 Console.WriteLine();
-                                if (GaggedGanonAtk == 1)
+                                if (ganonTarget == 1)
                                 {
                                     Console.Write("The beam comes at Jesse, ");
                                 }
@@ -1169,13 +1168,13 @@ namespace TELVOVIO
                         }
                         else if (ganonAtk == 4)
                         {
-                            ganonDamage = gen.Next(8, 16);
+                            ganonDamage = random.Next(8, 16);
                             Console.WriteLine("____________________________________________________");
                             Console.WriteLine();
 
                             Console.WriteLine();
 
-                            if (GaggedGanonAtk == 1)
+                            if (ganonTarget == 1)
                             {
                                 Console.WriteLine("Ganon whirls his trident overhead, and throws it at Jesse!");
                             }
@@ -1184,10 +1183,10 @@ namespace TELVOVIO
                                 Console.WriteLine("Ganon whirls his trident overhead, and throws it at you!");
                             }
 
-                            System.Threading.Thread.Sleep(3000);
+                            Thread.Sleep(3000);
                             Console.WriteLine();
 
-                            if (GaggedGanonAtk == 1)
+                            if (ganonTarget == 1)
                             {
                                 Console.Write("The trident strikes at Jesse, ");
                             }
@@ -1196,10 +1195,10 @@ namespace TELVOVIO
                                 Console.Write("The trident strikes at you, ");
                             }
                         }
-                        else if ((ganonAtk == 5) && (ego.CurrentHitPoints > 0) && (FinalBossHP > 0))
+                        else if ((ganonAtk == 5) && (ego.CurrentHitPoints > 0) && (jesseHP > 0))
                         {
-                            ganonDamage = gen.Next(10, 16);
-                            GaggedGanonAtk = 1;
+                            ganonDamage = random.Next(10, 16);
+                            ganonTarget = 1;
                             Console.WriteLine("____________________________________________________");
                             Console.WriteLine();
 
@@ -1207,7 +1206,7 @@ namespace TELVOVIO
 
                             Console.WriteLine("Ganon takes a massive swing!");
 
-                            System.Threading.Thread.Sleep(1500);
+                            Thread.Sleep(1500);
                             Console.WriteLine();
 
                             Console.Write("Ganon attacks you, ");
@@ -1218,7 +1217,7 @@ namespace TELVOVIO
                             Console.WriteLine();
 
                             Console.WriteLine();
-                            if (GaggedGanonAtk == 1)
+                            if (ganonTarget == 1)
                             {
                                 Console.Write("Ganon attacks Jesse, ");
                             }
@@ -1227,12 +1226,12 @@ namespace TELVOVIO
                                 Console.Write("Ganon attacks you, ");
                             }
                         }
-                        System.Threading.Thread.Sleep(1500);
+                        Thread.Sleep(1500);
 
-                        attackRoll = gen.Next(1, 21);
+                        attackRoll = random.Next(1, 21);
                         // After empowerment, 19 is promoted to a crit. This is the raised crit
                         // chance the empowerment message announces.
-                        if ((weakenedGanon == true) && (attackRoll == 19))
+                        if ((ganonEmpowered == true) && (attackRoll == 19))
                         {
                             attackRoll = 20;
                         }
@@ -1243,7 +1242,7 @@ namespace TELVOVIO
                             if ((attackRoll >= badGuy.ArmorClass) && (attackRoll < 20))
                             {
 
-                                actualDamage = gen.Next(1, badGuy.DamageDie + 1) + badGuy.Damage + ganonDamage;
+                                actualDamage = random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage + ganonDamage;
                                 if (actualDamage < 0) { actualDamage = 0; }
                                 Console.Write("and hits for " + actualDamage.ToString() + " damage!");
                                 badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - actualDamage;
@@ -1257,7 +1256,7 @@ namespace TELVOVIO
                             {
                                 // A reflected crit does not include the beam's bonus damage, while
                                 // a normal reflected hit does.
-                                actualDamage = (int)Math.Round(badGuy.CritMultiplier * (gen.Next(1, badGuy.DamageDie + 1) + badGuy.Damage) * badGuy.CritResist);
+                                actualDamage = (int)Math.Round(badGuy.CritMultiplier * (random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage) * badGuy.CritResist);
                                 if (actualDamage < 0) { actualDamage = 0; }
                                 Console.Write("and critically hits for " + actualDamage.ToString() + " damage!");
                                 badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - actualDamage;
@@ -1284,11 +1283,11 @@ namespace TELVOVIO
 
                                     // Hits on the player subtract DamageReduction after all other
                                     // terms, and the result is floored at 0.
-                                    actualDamage = gen.Next(1, badGuy.DamageDie + 1) + badGuy.Damage + ganonDamage - ego.DamageReduction;
+                                    actualDamage = random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage + ganonDamage - ego.DamageReduction;
                                     if (actualDamage < 0) { actualDamage = 0; }
                                     Console.Write("and hits for " + actualDamage.ToString() + " damage!");
                                     ego.CurrentHitPoints = ego.CurrentHitPoints - actualDamage;
-                                    System.Threading.Thread.Sleep(1500);
+                                    Thread.Sleep(1500);
                                     Console.WriteLine();
                                     Console.WriteLine();
                                     Console.Write("Ganon attacks Jesse, ");
@@ -1296,11 +1295,11 @@ namespace TELVOVIO
 
                                 else if (attackRoll == 20)
                                 {
-                                    actualDamage = (int)Math.Round(badGuy.CritMultiplier * (gen.Next(1, badGuy.DamageDie + 1) + badGuy.Damage) * ego.CritResist) - ego.DamageReduction;
+                                    actualDamage = (int)Math.Round(badGuy.CritMultiplier * (random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage) * ego.CritResist) - ego.DamageReduction;
                                     if (actualDamage < 0) { actualDamage = 0; }
                                     Console.Write("and critically hits for " + actualDamage.ToString() + " damage!");
                                     ego.CurrentHitPoints = ego.CurrentHitPoints - actualDamage;
-                                    System.Threading.Thread.Sleep(1500);
+                                    Thread.Sleep(1500);
                                     Console.WriteLine();
                                     Console.WriteLine();
                                     Console.Write("Ganon attacks Jesse, ");
@@ -1309,29 +1308,29 @@ namespace TELVOVIO
                                 else if (attackRoll < ego.ArmorClass)
                                 {
                                     Console.Write("but misses!");
-                                    System.Threading.Thread.Sleep(1500);
+                                    Thread.Sleep(1500);
                                     Console.WriteLine();
                                     Console.WriteLine();
                                     Console.Write("Ganon attacks Jesse, ");
                                 }
 
-                                System.Threading.Thread.Sleep(1500);
+                                Thread.Sleep(1500);
 
                                 // The second roll for the follow-up on Jesse. It falls through to
-                                // the GaggedGanonAtk check below, which is now 1.
-                                attackRoll = gen.Next(1, 21);
-                                if ((weakenedGanon == true) && (attackRoll == 19))
+                                // the ganonTarget check below, which is now 1.
+                                attackRoll = random.Next(1, 21);
+                                if ((ganonEmpowered == true) && (attackRoll == 19))
                                 {
                                     attackRoll = 20;
                                 }
                             }
 
-                            if (GaggedGanonAtk == 0)
+                            if (ganonTarget == 0)
                             {
                                 if ((attackRoll >= ego.ArmorClass) && (attackRoll < 20))
                                 {
 
-                                    actualDamage = gen.Next(1, badGuy.DamageDie + 1) + badGuy.Damage + ganonDamage - ego.DamageReduction;
+                                    actualDamage = random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage + ganonDamage - ego.DamageReduction;
                                     if (actualDamage < 0) { actualDamage = 0; }
                                     Console.Write("and hits for " + actualDamage.ToString() + " damage!");
                                     ego.CurrentHitPoints = ego.CurrentHitPoints - actualDamage;
@@ -1343,7 +1342,7 @@ namespace TELVOVIO
 
                                 else if (attackRoll == 20)
                                 {
-                                    actualDamage = (int)Math.Round(badGuy.CritMultiplier * (gen.Next(1, badGuy.DamageDie + 1) + badGuy.Damage) * ego.CritResist) - ego.DamageReduction;
+                                    actualDamage = (int)Math.Round(badGuy.CritMultiplier * (random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage) * ego.CritResist) - ego.DamageReduction;
                                     if (actualDamage < 0) { actualDamage = 0; }
                                     Console.Write("and critically hits for " + actualDamage.ToString() + " damage!");
                                     ego.CurrentHitPoints = ego.CurrentHitPoints - actualDamage;
@@ -1365,15 +1364,15 @@ namespace TELVOVIO
                             }
                             else
                             {
-                                if ((attackRoll >= FinalBossAC) && (attackRoll < 20))
+                                if ((attackRoll >= jesseAC) && (attackRoll < 20))
                                 {
 
                                     // Jesse's damage reduction is a fixed 5, and his crit
                                     // resistance a fixed 0.85.
-                                    actualDamage = gen.Next(1, badGuy.DamageDie + 1) + badGuy.Damage + ganonDamage - 5;
+                                    actualDamage = random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage + ganonDamage - 5;
                                     if (actualDamage < 0) { actualDamage = 0; }
                                     Console.Write("and hits for " + actualDamage.ToString() + " damage!");
-                                    FinalBossHP -= actualDamage;
+                                    jesseHP -= actualDamage;
                                     Console.WriteLine();
                                     Console.WriteLine();
                                     Console.Write("Press ENTER to continue");
@@ -1383,10 +1382,10 @@ namespace TELVOVIO
 
                                 else if (attackRoll == 20)
                                 {
-                                    actualDamage = (int)Math.Round(badGuy.CritMultiplier * (gen.Next(1, badGuy.DamageDie + 1) + badGuy.Damage) * 0.85) - 5;
+                                    actualDamage = (int)Math.Round(badGuy.CritMultiplier * (random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage) * 0.85) - 5;
                                     if (actualDamage < 0) { actualDamage = 0; }
                                     Console.Write("and critically hits for " + actualDamage.ToString() + " damage!");
-                                    FinalBossHP -= actualDamage;
+                                    jesseHP -= actualDamage;
                                     Console.WriteLine();
                                     Console.WriteLine();
                                     Console.Write("Press ENTER to continue");
@@ -1412,16 +1411,16 @@ namespace TELVOVIO
                         // damage is rerolled.
                         if (ganonAtk == 4)
                         {
-                            ganonDamage = gen.Next(8, 16);
+                            ganonDamage = random.Next(8, 16);
                             Console.WriteLine("____________________________________________________");
                             Console.WriteLine();
 
                             Console.WriteLine();
 
                             Console.WriteLine("The trident returns for another pass!");
-                            System.Threading.Thread.Sleep(2000);
+                            Thread.Sleep(2000);
                             Console.WriteLine();
-                            if (GaggedGanonAtk == 1)
+                            if (ganonTarget == 1)
                             {
                                 Console.Write("The trident strikes at Jesse, ");
                             }
@@ -1430,20 +1429,20 @@ namespace TELVOVIO
                                 Console.Write("The trident strikes at you, ");
                             }
 
-                            System.Threading.Thread.Sleep(1500);
+                            Thread.Sleep(1500);
 
-                            attackRoll = gen.Next(1, 21);
-                            if ((weakenedGanon == true) && (attackRoll == 19))
+                            attackRoll = random.Next(1, 21);
+                            if ((ganonEmpowered == true) && (attackRoll == 19))
                             {
                                 attackRoll = 20;
                             }
 
-                            if (GaggedGanonAtk == 0)
+                            if (ganonTarget == 0)
                             {
                                 if ((attackRoll >= ego.ArmorClass) && (attackRoll < 20))
                                 {
 
-                                    actualDamage = gen.Next(1, badGuy.DamageDie + 1) + badGuy.Damage + ganonDamage - ego.DamageReduction;
+                                    actualDamage = random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage + ganonDamage - ego.DamageReduction;
                                     if (actualDamage < 0) { actualDamage = 0; }
                                     Console.Write("and hits for " + actualDamage.ToString() + " damage!");
                                     ego.CurrentHitPoints = ego.CurrentHitPoints - actualDamage;
@@ -1455,7 +1454,7 @@ namespace TELVOVIO
 
                                 else if (attackRoll == 20)
                                 {
-                                    actualDamage = (int)Math.Round(badGuy.CritMultiplier * (gen.Next(1, badGuy.DamageDie + 1) + badGuy.Damage) * ego.CritResist) - ego.DamageReduction;
+                                    actualDamage = (int)Math.Round(badGuy.CritMultiplier * (random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage) * ego.CritResist) - ego.DamageReduction;
                                     if (actualDamage < 0) { actualDamage = 0; }
                                     Console.Write("and critically hits for " + actualDamage.ToString() + " damage!");
                                     ego.CurrentHitPoints = ego.CurrentHitPoints - actualDamage;
@@ -1477,13 +1476,13 @@ namespace TELVOVIO
                             }
                             else
                             {
-                                if ((attackRoll >= FinalBossAC) && (attackRoll < 20))
+                                if ((attackRoll >= jesseAC) && (attackRoll < 20))
                                 {
 
-                                    actualDamage = gen.Next(1, badGuy.DamageDie + 1) + badGuy.Damage + ganonDamage - 5;
+                                    actualDamage = random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage + ganonDamage - 5;
                                     if (actualDamage < 0) { actualDamage = 0; }
                                     Console.Write("and hits for " + actualDamage.ToString() + " damage!");
-                                    FinalBossHP -= actualDamage;
+                                    jesseHP -= actualDamage;
                                     Console.WriteLine();
                                     Console.WriteLine();
                                     Console.Write("Press ENTER to continue");
@@ -1492,10 +1491,10 @@ namespace TELVOVIO
 
                                 else if (attackRoll == 20)
                                 {
-                                    actualDamage = (int)Math.Round(badGuy.CritMultiplier * (gen.Next(1, badGuy.DamageDie + 1) + badGuy.Damage) * 0.85) - 5;
+                                    actualDamage = (int)Math.Round(badGuy.CritMultiplier * (random.Next(1, badGuy.DamageDie + 1) + badGuy.Damage) * 0.85) - 5;
                                     if (actualDamage < 0) { actualDamage = 0; }
                                     Console.Write("and critically hits for " + actualDamage.ToString() + " damage!");
-                                    FinalBossHP -= actualDamage;
+                                    jesseHP -= actualDamage;
                                     Console.WriteLine();
                                     Console.WriteLine();
                                     Console.Write("Press ENTER to continue");
@@ -1529,7 +1528,7 @@ namespace TELVOVIO
                         // Shots keep coming, decreasing by 1 each, while the value is at or above
                         // either target's AC. For example, with a roll of 12 and both ACs at 10,
                         // there are 3 shots.
-                        ganonAtk = gen.Next(1, 21);
+                        ganonAtk = random.Next(1, 21);
 
 
                         Console.WriteLine();
@@ -1537,49 +1536,49 @@ namespace TELVOVIO
                         Console.WriteLine();
 
                         Console.Write("Ganon turns invisible and teleports around the room, firing balls of energy from all around you!");
-                        System.Threading.Thread.Sleep(3000);
+                        Thread.Sleep(3000);
                         Console.WriteLine();
                         Console.WriteLine();
 
                         Console.Write("Ganon strikes!");
 
-                        System.Threading.Thread.Sleep(1000);
+                        Thread.Sleep(1000);
 
                         Console.WriteLine();
 
 
                         Console.WriteLine();
-                        if ((ganonAtk < ego.ArmorClass) && (ganonAtk < FinalBossAC))
+                        if ((ganonAtk < ego.ArmorClass) && (ganonAtk < jesseAC))
                         {
                             Console.WriteLine("But misses!");
 
                         }
                         else
                         {
-                            while ((ganonAtk >= ego.ArmorClass) || (ganonAtk >= FinalBossAC))
+                            while ((ganonAtk >= ego.ArmorClass) || (ganonAtk >= jesseAC))
                             {
                                 // Each shot picks its target again. A shot at a target whose AC is
                                 // above the current value misses but still counts down.
-                                GaggedGanonAtk = gen.Next(0, 2);
+                                ganonTarget = random.Next(0, 2);
 
-                                if (FinalBossHP <= 0) { GaggedGanonAtk = 0; }
-                                if (ego.CurrentHitPoints <= 0) { GaggedGanonAtk = 1; }
+                                if (jesseHP <= 0) { ganonTarget = 0; }
+                                if (ego.CurrentHitPoints <= 0) { ganonTarget = 1; }
 
 
-                                if (GaggedGanonAtk == 1)
+                                if (ganonTarget == 1)
                                 {
-                                    if (ganonAtk >= FinalBossAC)
+                                    if (ganonAtk >= jesseAC)
                                     {
 
                                         // Barrage damage is 5-15, minus the target's damage
                                         // reduction, floored at 0.
-                                        actualDamage = gen.Next(5, 16) - 5;
+                                        actualDamage = random.Next(5, 16) - 5;
                                         if (actualDamage < 0) { actualDamage = 0; }
 
                                         Console.Write("And hits Jesse for " + actualDamage.ToString() + " damage!");
-                                        FinalBossHP -= actualDamage;
+                                        jesseHP -= actualDamage;
                                         ganonAtk--;
-                                        System.Threading.Thread.Sleep(500);
+                                        Thread.Sleep(500);
                                         Console.WriteLine();
 
 
@@ -1590,7 +1589,7 @@ namespace TELVOVIO
                                     {
                                         Console.Write("But misses!");
                                         ganonAtk--;
-                                        System.Threading.Thread.Sleep(500);
+                                        Thread.Sleep(500);
                                         Console.WriteLine();
                                     }
                                 }
@@ -1599,13 +1598,13 @@ namespace TELVOVIO
                                     if (ganonAtk >= ego.ArmorClass)
                                     {
 
-                                        actualDamage = gen.Next(5, 16) - ego.DamageReduction;
+                                        actualDamage = random.Next(5, 16) - ego.DamageReduction;
                                         if (actualDamage < 0) { actualDamage = 0; }
 
                                         Console.Write("And hits you for " + actualDamage.ToString() + " damage!");
                                         ego.CurrentHitPoints = ego.CurrentHitPoints - actualDamage;
                                         ganonAtk--;
-                                        System.Threading.Thread.Sleep(500);
+                                        Thread.Sleep(500);
                                         Console.WriteLine();
 
 
@@ -1616,7 +1615,7 @@ namespace TELVOVIO
                                     {
                                         Console.Write("But misses!");
                                         ganonAtk--;
-                                        System.Threading.Thread.Sleep(500);
+                                        Thread.Sleep(500);
                                         Console.WriteLine();
                                     }
                                 }
@@ -1634,13 +1633,13 @@ namespace TELVOVIO
 
                 // A knockout is recorded once, as -32001. The window above -32000 stops this block
                 // from firing again on later rounds.
-                if ((FinalBossHP <= 0) && (FinalBossHP > -32000))
+                if ((jesseHP <= 0) && (jesseHP > -32000))
                 {
-                    FinalBossHP = -32001;
+                    jesseHP = -32001;
                     Console.WriteLine();
                     Console.WriteLine();
                     Console.Write("Jesse has fallen!");
-                    System.Threading.Thread.Sleep(1500);
+                    Thread.Sleep(1500);
                     Console.WriteLine();
 
                 }
@@ -1654,14 +1653,14 @@ namespace TELVOVIO
                     Console.WriteLine();
                     Console.WriteLine();
                     Console.Write("You have fallen!");
-                    System.Threading.Thread.Sleep(1500);
+                    Thread.Sleep(1500);
                     Console.WriteLine();
 
                 }
 
                 // The damage-over-time tick skips turns that spent no action. It runs while at
                 // least one of the player and Jesse is standing.
-                if ((ego.DotActive > 0) && (command != "incomplete") && ((ego.CurrentHitPoints != -32001) || (!(FinalBossHP == -32001))))
+                if ((ego.DotActive > 0) && (command != "incomplete") && ((ego.CurrentHitPoints != -32001) || (!(jesseHP == -32001))))
                 {
                     Console.WriteLine();
                     Console.WriteLine();
@@ -1733,9 +1732,9 @@ namespace TELVOVIO
                     Console.WriteLine();
                     // Only one knockout can be pending here. If both were down, the round would
                     // already have been handled as a loss.
-                    if (FinalBossHP == -32001)
+                    if (jesseHP == -32001)
                     {
-                        FinalBossHP = 150;
+                        jesseHP = 150;
                         Console.WriteLine("a light envelops Jesse, and he is revived!");
                         Console.WriteLine();
                     }
@@ -1782,20 +1781,20 @@ namespace TELVOVIO
                     Console.WriteLine("Heisenberg:");
                     Console.WriteLine();
                     Console.Write("\"Million dollar shot, Jesse.\"");
-                    System.Threading.Thread.Sleep(1500);
+                    Thread.Sleep(1500);
                     Console.WriteLine();
-                    System.Threading.Thread.Sleep(100);
+                    Thread.Sleep(100);
                     Console.WriteLine();
-                    System.Threading.Thread.Sleep(100);
+                    Thread.Sleep(100);
                     Console.WriteLine();
-                    System.Threading.Thread.Sleep(100);
+                    Thread.Sleep(100);
                     Console.WriteLine("You won!");
-                    System.Threading.Thread.Sleep(2000);
+                    Thread.Sleep(2000);
                 }
 
                 // Defeat needs both the player and Jesse knocked out. The loop then ends with no
                 // victory text.
-                if ((ego.CurrentHitPoints == -32001) && (FinalBossHP == -32001))
+                if ((ego.CurrentHitPoints == -32001) && (jesseHP == -32001))
                 {
                     battle = false;
                     ego.DotActive = 0;
@@ -1810,7 +1809,7 @@ namespace TELVOVIO
                     Console.Clear();
 
                     Console.WriteLine("...Shoot. You lost.");
-                    System.Threading.Thread.Sleep(1000);
+                    Thread.Sleep(1000);
                     Console.WriteLine();
                     Console.WriteLine("Press ENTER to continue");
                     Console.ReadLine();
