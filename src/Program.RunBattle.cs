@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Threading;
 
 namespace TELVOVIO
@@ -30,7 +31,7 @@ namespace TELVOVIO
             int bonusDamage = 1;
             int enemyFlurry = 0;
             // The fixed culture keeps title-casing of typed item names the same on every machine.
-            System.Globalization.TextInfo textInfo = new System.Globalization.CultureInfo("en-US", false).TextInfo;
+            TextInfo textInfo = new CultureInfo("en-US", false).TextInfo;
             Console.Clear();
             Console.WriteLine();
             Console.WriteLine();
@@ -773,7 +774,7 @@ namespace TELVOVIO
                     if (action == "Complete" && badGuy.CurrentHitPoints > 0)
                     {
                         Console.WriteLine("____________________________________________________");
-                        healthRatio = (((double)badGuy.CurrentHitPoints) / ((double)badGuy.MaxHitPoints));
+                        healthRatio = (double)badGuy.CurrentHitPoints / badGuy.MaxHitPoints;
                         // The d10 selects the move. Move 1 removes his pants once, and that turn
                         // deals no damage. After that, 1 and 2 both throw the pizza, 3 is the
                         // sniper, 4 the bath, 5 the poison threat, and 6–10 a plain attack.
@@ -998,7 +999,7 @@ namespace TELVOVIO
                         // attacks normally. At or below a quarter it drinks a potion while any
                         // remain, and after that it uses its desperate move. With Max 40 and
                         // Current 10 the ratio is exactly .25, which counts as low.
-                        healthRatio = (((double)badGuy.CurrentHitPoints) / ((double)badGuy.MaxHitPoints));
+                        healthRatio = (double)badGuy.CurrentHitPoints / badGuy.MaxHitPoints;
                         // Only this branch can start the enemy's flurry. The low-HP moves never
                         // chain.
                         if (healthRatio > .25)
