@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
 using System.Threading;
 
 namespace TELVOVIO
@@ -18,12 +17,12 @@ namespace TELVOVIO
         {
             // Only the pogo-stick flurry rolls use this generator. All other rolls come from the
             // shared dice.
-            Random RandNumbGen = new Random();
+            Random random = new Random();
             bool fighting = true;
-            bool defState = false;
+            bool fightingDefensively = false;
             // True only during the round in which the player chose Defend. It tells the next pass
             // to take back the +5 AC.
-            bool gotDefBonuse = false;
+            bool defended = false;
             string action;
             bool inventoryOpen;
             int toHitRoll = 1;
@@ -33,7 +32,7 @@ namespace TELVOVIO
             double percentHP = 1;
             // A fixed en-US culture, so the title-casing of inventory commands does not change
             // with the machine's culture settings.
-            TextInfo myTI = new CultureInfo("en-US", false).TextInfo;
+            TextInfo textInfo = new CultureInfo("en-US", false).TextInfo;
 
             while (fighting)
             {
@@ -119,16 +118,16 @@ namespace TELVOVIO
 
                 // Takes back the +5 AC from last round's Defend. This is done here, after the
                 // enemy's reply, so the bonus covered exactly that one counterattack.
-                if (gotDefBonuse == true)
+                if (defended == true)
                 {
                     ego.ArmorClass = ego.ArmorClass - 5;
-                    gotDefBonuse = false;
+                    defended = false;
                 }
-                string EnemyStatus = GetHealthStatus2(badGuy.MaxHitPoints, badGuy.CurrentHitPoints);
+                string enemyStatus = GetHealthStatus2(badGuy.MaxHitPoints, badGuy.CurrentHitPoints);
 
                 //display enemy and PC status
                 Console.WriteLine("Your Hit Points: " + ego.CurrentHitPoints.ToString() + " / " + ego.MaxHitPoints.ToString());
-                Console.WriteLine(badGuy.Name + "'s Status: " + EnemyStatus);
+                Console.WriteLine(badGuy.Name + "'s Status: " + enemyStatus);
 
                 Console.WriteLine();
                 Console.WriteLine();
@@ -140,12 +139,12 @@ namespace TELVOVIO
                 Console.WriteLine("Attack");
                 Console.WriteLine("Defend");
                 // Only the stance the player can switch to is offered. The stance handlers below
-                // also check defState, so typing the current stance gets no response.
-                if (defState == false)
+                // also check fightingDefensively, so typing the current stance gets no response.
+                if (fightingDefensively == false)
                 {
                     Console.WriteLine("Fight defensively");
                 }
-                if (defState == true)
+                if (fightingDefensively == true)
                 {
                     Console.WriteLine("Fight normally");
                 }
@@ -189,35 +188,35 @@ namespace TELVOVIO
                         Console.WriteLine("Inventory:");
                         Console.WriteLine();
 
-                        foreach (Armor element in equippableArmor)
+                        foreach (Armor armor in equippableArmor)
                         {
-                            Console.WriteLine(element.Name);
+                            Console.WriteLine(armor.Name);
                         }
-                        foreach (Weapon element in equippableWeapon)
+                        foreach (Weapon weapon in equippableWeapon)
                         {
-                            if (element.Name == "Unarmed")
+                            if (weapon.Name == "Unarmed")
                             {
 
                             }
                             else
                             {
-                                Console.WriteLine(element.Name);
+                                Console.WriteLine(weapon.Name);
                             }
                         }
-                        foreach (Shield element in equippableShield)
+                        foreach (Shield shield in equippableShield)
                         {
-                            if (element.Name == "Forearm")
+                            if (shield.Name == "Forearm")
                             {
 
                             }
                             else
                             {
-                                Console.WriteLine(element.Name);
+                                Console.WriteLine(shield.Name);
                             }
                         }
-                        foreach (Potion element in potionBelt)
+                        foreach (Potion potion in potionBelt)
                         {
-                            Console.WriteLine(element.Name);
+                            Console.WriteLine(potion.Name);
                         }
                         Console.WriteLine();
                         Console.WriteLine();
@@ -235,7 +234,7 @@ namespace TELVOVIO
                         // must match character for character. For example, "use soothing potion"
                         // becomes "Use Soothing Potion", and the lookup then searches for
                         // "Soothing Potion".
-                        action = myTI.ToTitleCase(action);
+                        action = textInfo.ToTitleCase(action);
 
                         //Returning from inventory
                         if (action == "Return")
@@ -251,14 +250,14 @@ namespace TELVOVIO
                         {
                             // Removes only the first "Use " prefix, which is at index 0 because
                             // StartsWith succeeded. The rest is the item name.
-                            string triedToUse = action.Remove(action.IndexOf("Use "), 4);
+                            string itemName = action.Remove(action.IndexOf("Use "), 4);
 
                             // Armor, weapons and shields can be named here but have no use effect.
                             // They leave the turn free.
-                            foreach (var element in equippableArmor)
+                            foreach (var armor in equippableArmor)
                             {
-                                string todepAttemptedUse = element.Name;
-                                if (triedToUse == todepAttemptedUse)
+                                string armorName = armor.Name;
+                                if (itemName == armorName)
                                 {
                                     action = "incomplete";
 
@@ -271,10 +270,10 @@ namespace TELVOVIO
                                     break;
                                 }
                             }
-                            foreach (var element in equippableWeapon)
+                            foreach (var weapon in equippableWeapon)
                             {
-                                string WeaponAttemptedUse = element.Name;
-                                if (triedToUse == WeaponAttemptedUse)
+                                string weaponName = weapon.Name;
+                                if (itemName == weaponName)
                                 {
                                     action = "incomplete";
 
@@ -287,10 +286,10 @@ namespace TELVOVIO
                                     break;
                                 }
                             }
-                            foreach (var element in equippableShield)
+                            foreach (var shield in equippableShield)
                             {
-                                string ShieldAttemptedUse = element.Name;
-                                if (triedToUse == ShieldAttemptedUse)
+                                string shieldName = shield.Name;
+                                if (itemName == shieldName)
                                 {
                                     action = "incomplete";
 
@@ -305,23 +304,23 @@ namespace TELVOVIO
                             }
                             // Only potions spend the turn when used. Using one also closes the
                             // inventory so the enemy can reply.
-                            foreach (var element in potionBelt)
+                            foreach (var potion in potionBelt)
                             {
-                                string triedUseName = myTI.ToTitleCase(element.Name);
-                                if (triedToUse == triedUseName)
+                                string potionName = textInfo.ToTitleCase(potion.Name);
+                                if (itemName == potionName)
                                 {
                                     action = "Complete";
                                     inventoryOpen = false;
                                     // The list is changed while it is being enumerated. This is
                                     // allowed only because the loop breaks right after, before the
                                     // enumerator advances.
-                                    potionBelt.Remove(element);
+                                    potionBelt.Remove(potion);
 
                                     // A positive Potency means the potion is drunk by the player.
                                     // Zero or less means it is thrown at the enemy.
-                                    if (element.Potency > 0)
+                                    if (potion.Potency > 0)
                                     {
-                                        DrinkPotion2(ego, element);
+                                        DrinkPotion2(ego, potion);
                                     }
                                     else
                                     {
@@ -329,31 +328,31 @@ namespace TELVOVIO
                                         // set the damage-over-time counter to 2, 4 or 6, which
                                         // means two ticks of 5, 10 or 20 damage. This overwrites
                                         // any counter already running.
-                                        if (element.Name == "Light Vial of Corrosive" || element.Name == "Vial of Corrosive" || element.Name == "Greater Vial of Corrosive")
+                                        if (potion.Name == "Light Vial of Corrosive" || potion.Name == "Vial of Corrosive" || potion.Name == "Greater Vial of Corrosive")
                                         {
-                                            if (element.Name == "Light Vial of Corrosive")
+                                            if (potion.Name == "Light Vial of Corrosive")
                                             {
                                                 ego.DotActive = 2;
                                             }
-                                            if (element.Name == "Vial of Corrosive")
+                                            if (potion.Name == "Vial of Corrosive")
                                             {
                                                 ego.DotActive = 4;
                                             }
-                                            if (element.Name == "Greater Vial of Corrosive")
+                                            if (potion.Name == "Greater Vial of Corrosive")
                                             {
                                                 ego.DotActive = 6;
                                             }
                                             Console.WriteLine("____________________________________________________");
                                             Console.WriteLine();
                                             Console.WriteLine();
-                                            Console.WriteLine("You throw the " + element.Name + " at " + badGuy.Name + " and it bursts onto his skin!");
+                                            Console.WriteLine("You throw the " + potion.Name + " at " + badGuy.Name + " and it bursts onto his skin!");
                                             Console.WriteLine();
                                             Console.Write("Press ENTER to continue");
                                             Console.ReadLine();
                                         }
                                         else
                                         {
-                                            ThrowPotionAtBadGuy(badGuy, element);
+                                            ThrowPotionAtBadGuy(badGuy, potion);
                                         }
                                     }
                                     break;
@@ -418,37 +417,37 @@ namespace TELVOVIO
                         //equipping specifically
                         if (action.StartsWith("Equip "))
                         {
-                            string triedToEquip = action.Remove(action.IndexOf("Equip "), 6);
+                            string itemName = action.Remove(action.IndexOf("Equip "), 6);
 
                             // Equipping is always a free action, whichever list the item came
                             // from.
-                            foreach (var element in equippableArmor)
+                            foreach (var armor in equippableArmor)
                             {
-                                string depAttemptedEquip = element.Name;
-                                if (triedToEquip == depAttemptedEquip)
+                                string armorName = armor.Name;
+                                if (itemName == armorName)
                                 {
                                     action = "incomplete";
-                                    GetDressed(ego, element, equippableArmor);
+                                    GetDressed(ego, armor, equippableArmor);
                                     break;
                                 }
                             }
-                            foreach (var element in equippableWeapon)
+                            foreach (var weapon in equippableWeapon)
                             {
-                                string WeaponAttemptedEquip = element.Name;
-                                if (triedToEquip == WeaponAttemptedEquip)
+                                string weaponName = weapon.Name;
+                                if (itemName == weaponName)
                                 {
                                     action = "incomplete";
-                                    GetEquipped(ego, element, equippableWeapon, equippableArmor, equippableShield);
+                                    GetEquipped(ego, weapon, equippableWeapon, equippableArmor, equippableShield);
                                     break;
                                 }
                             }
-                            foreach (var element in equippableShield)
+                            foreach (var shield in equippableShield)
                             {
-                                string ShieldAttemptedEquip = element.Name;
-                                if (triedToEquip == ShieldAttemptedEquip)
+                                string shieldName = shield.Name;
+                                if (itemName == shieldName)
                                 {
                                     action = "incomplete";
-                                    GetStrapped(ego, element, equippableShield);
+                                    GetStrapped(ego, shield, equippableShield);
                                     break;
                                 }
                             }
@@ -482,40 +481,40 @@ namespace TELVOVIO
                         if (action.StartsWith("Inspect "))
                         {
 
-                            string triedToInspect = action.Remove(action.IndexOf("Inspect "), 8);
+                            string itemName = action.Remove(action.IndexOf("Inspect "), 8);
 
-                            foreach (var element in equippableArmor)
+                            foreach (var armor in equippableArmor)
                             {
-                                string depInspectName = element.Name;
-                                if (triedToInspect == depInspectName)
+                                string armorName = armor.Name;
+                                if (itemName == armorName)
                                 {
                                     action = "incomplete";
 
                                     Console.WriteLine();
                                     Console.WriteLine();
-                                    Console.WriteLine(element.Description);
+                                    Console.WriteLine(armor.Description);
                                     Console.WriteLine();
-                                    Console.WriteLine(element.Name);
-                                    Console.WriteLine("Dmg Reduction: {0}  Crit Resist: {1}", element.DamageReduction, element.CritResist);
+                                    Console.WriteLine(armor.Name);
+                                    Console.WriteLine("Dmg Reduction: {0}  Crit Resist: {1}", armor.DamageReduction, armor.CritResist);
                                     Console.WriteLine();
                                     Console.Write("Press ENTER to continue");
                                     Console.ReadLine();
                                     break;
                                 }
                             }
-                            foreach (var element in equippableWeapon)
+                            foreach (var weapon in equippableWeapon)
                             {
-                                string WeaponAttemptedInspect = element.Name;
-                                if (triedToInspect == WeaponAttemptedInspect)
+                                string weaponName = weapon.Name;
+                                if (itemName == weaponName)
                                 {
                                     action = "incomplete";
 
                                     Console.WriteLine();
                                     Console.WriteLine();
-                                    Console.WriteLine(element.Description);
+                                    Console.WriteLine(weapon.Description);
                                     Console.WriteLine();
-                                    Console.WriteLine(element.Name);
-                                    Console.WriteLine("Damage Bonus: {0}  Crit Multiplier: {1}", element.Damage, element.CritMultiplier);
+                                    Console.WriteLine(weapon.Name);
+                                    Console.WriteLine("Damage Bonus: {0}  Crit Multiplier: {1}", weapon.Damage, weapon.CritMultiplier);
                                     Console.WriteLine();
                                     Console.Write("Press ENTER to continue");
                                     Console.WriteLine();
@@ -523,19 +522,19 @@ namespace TELVOVIO
                                     break;
                                 }
                             }
-                            foreach (var element in equippableShield)
+                            foreach (var shield in equippableShield)
                             {
-                                string triedInspectShield = element.Name;
-                                if (triedToInspect == triedInspectShield)
+                                string shieldName = shield.Name;
+                                if (itemName == shieldName)
                                 {
                                     action = "incomplete";
 
                                     Console.WriteLine();
                                     Console.WriteLine();
-                                    Console.WriteLine(element.Description);
+                                    Console.WriteLine(shield.Description);
                                     Console.WriteLine();
-                                    Console.WriteLine(element.Name);
-                                    Console.WriteLine("AC: {0}  Crit Resist: {1}", element.ArmorClass, element.CritResist);
+                                    Console.WriteLine(shield.Name);
+                                    Console.WriteLine("AC: {0}  Crit Resist: {1}", shield.ArmorClass, shield.CritResist);
                                     Console.WriteLine();
                                     Console.Write("Press ENTER to continue");
                                     Console.ReadLine();
@@ -543,16 +542,16 @@ namespace TELVOVIO
                                 }
                             }
                             // Potions show only their description. There is no stat line for them.
-                            foreach (var element in potionBelt)
+                            foreach (var potion in potionBelt)
                             {
-                                string inspectName = myTI.ToTitleCase(element.Name);
-                                if (triedToInspect == inspectName)
+                                string potionName = textInfo.ToTitleCase(potion.Name);
+                                if (itemName == potionName)
                                 {
                                     action = "incomplete";
 
                                     Console.WriteLine();
                                     Console.WriteLine();
-                                    Console.WriteLine(element.Description);
+                                    Console.WriteLine(potion.Description);
                                     Console.WriteLine();
                                     Console.Write("Press ENTER to continue");
                                     Console.ReadLine();
@@ -579,7 +578,7 @@ namespace TELVOVIO
                 //INVENTORY operations done
 
                 //Defensive Action for fighting defensively
-                if (action == "fight defensively" && defState == false)
+                if (action == "fight defensively" && fightingDefensively == false)
                 {
                     action = "incomplete";
                     Console.WriteLine();
@@ -587,14 +586,14 @@ namespace TELVOVIO
                     Console.WriteLine("You begin fighting defensively. Both you and your opponent gain 1 AC.");
                     ego.ArmorClass = ego.ArmorClass + 1;
                     badGuy.ArmorClass = badGuy.ArmorClass + 1;
-                    defState = true;
+                    fightingDefensively = true;
                     Console.WriteLine();
                     Console.Write("Press ENTER to continue");
                     Console.ReadLine();
                 }
 
                 //Defensive Action for fighting normally
-                if (action == "fight normally" && defState == true)
+                if (action == "fight normally" && fightingDefensively == true)
                 {
                     action = "incomplete";
                     Console.WriteLine();
@@ -602,7 +601,7 @@ namespace TELVOVIO
                     Console.WriteLine("You begin fighting normally. Both your and your opponent's ACs return to normal.");
                     ego.ArmorClass = ego.ArmorClass - 1;
                     badGuy.ArmorClass = badGuy.ArmorClass - 1;
-                    defState = false;
+                    fightingDefensively = false;
                     Console.WriteLine();
                     Console.Write("Press ENTER to continue");
                     Console.ReadLine();
@@ -612,7 +611,7 @@ namespace TELVOVIO
                 if (action == "defend")
                 {
                     action = "Complete";
-                    gotDefBonuse = true;
+                    defended = true;
                     Console.WriteLine();
                     Console.WriteLine();
                     Console.WriteLine("You take a defensive stance. You gain 5 AC.");
@@ -720,7 +719,7 @@ namespace TELVOVIO
                     // Flurry to 0, which ends the loop.
                     while (ego.Flurry > 0)
                     {
-                        toHitRoll = RandNumbGen.Next(1, 21);
+                        toHitRoll = random.Next(1, 21);
 
                         Console.WriteLine();
                         Console.WriteLine();
@@ -733,7 +732,7 @@ namespace TELVOVIO
                         {
                             ego.Flurry = ego.Flurry + 5;
 
-                            damage = (RandNumbGen.Next(1, ego.DamageDie + 1)) + ego.Damage;
+                            damage = (random.Next(1, ego.DamageDie + 1)) + ego.Damage;
                             Console.Write("and hits for " + damage.ToString() + " damage!");
                             badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - damage;
 
@@ -747,7 +746,7 @@ namespace TELVOVIO
                         {
                             ego.Flurry = ego.Flurry + 5;
 
-                            damage = (int)Math.Round((ego.CritMultiplier * (RandNumbGen.Next(1, ego.DamageDie + 1) + ego.Damage)) * (badGuy.CritResist));
+                            damage = (int)Math.Round((ego.CritMultiplier * (random.Next(1, ego.DamageDie + 1) + ego.Damage)) * (badGuy.CritResist));
                             Console.Write("and critically hits for " + damage.ToString() + " damage!");
                             badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - damage;
 
@@ -852,7 +851,7 @@ namespace TELVOVIO
                 if (action == "Complete" && badGuy.CurrentHitPoints > 0)
                 {
 
-                    percentHP = (double)badGuy.CurrentHitPoints / (double)badGuy.MaxHitPoints;
+                    percentHP = (double)badGuy.CurrentHitPoints / badGuy.MaxHitPoints;
                     //Warrior's attack
                     if (percentHP > 0.25)
                     {
@@ -1019,9 +1018,9 @@ namespace TELVOVIO
                     fighting = false;
                     // The stance is undone here so the after-loop cleanup does not remove it a
                     // second time.
-                    if (defState == true)
+                    if (fightingDefensively == true)
                     {
-                        defState = false;
+                        fightingDefensively = false;
                         ego.ArmorClass = ego.ArmorClass - 1;
                         badGuy.ArmorClass = badGuy.ArmorClass - 1;
                     }
@@ -1036,9 +1035,9 @@ namespace TELVOVIO
                 {
                     ego.DotActive = 0;
                     fighting = false;
-                    if (defState == true)
+                    if (fightingDefensively == true)
                     {
-                        defState = false;
+                        fightingDefensively = false;
                         ego.ArmorClass = ego.ArmorClass - 1;
                         badGuy.ArmorClass = badGuy.ArmorClass - 1;
                     }
@@ -1053,13 +1052,13 @@ namespace TELVOVIO
 
             // Covers a fight that ended in the same round the player defended, before the top of
             // the loop could take back the bonus.
-            if (gotDefBonuse == true)
+            if (defended == true)
             {
                 ego.ArmorClass = ego.ArmorClass - 5;
             }
-            // Only reached with defState still set when the player fled. Win and loss already
-            // undid the stance above.
-            if (defState == true)
+            // Only reached with fightingDefensively still set when the player fled. Win and loss
+            // already undid the stance above.
+            if (fightingDefensively == true)
             {
                 ego.ArmorClass = ego.ArmorClass - 1;
                 badGuy.ArmorClass = badGuy.ArmorClass - 1;
@@ -1070,35 +1069,35 @@ namespace TELVOVIO
         internal static string GetHealthStatus2(int max, int current)
         {
             double percentage = (double)current / max;
-            string theCategory = "Uninjured";
+            string stateOfHealth = "Uninjured";
 
             if (percentage == 1)
             {
-                theCategory = "Uninjured";
+                stateOfHealth = "Uninjured";
             }
             // The "!= 1" check leaves exactly 1.0 as "Uninjured". Values above 1, from
             // over-healing, fall into "Healthy".
             if (percentage >= 0.75 && percentage != 1)
             {
-                theCategory = "Healthy";
+                stateOfHealth = "Healthy";
             }
             if (percentage >= 0.50 && percentage < 0.75)
             {
-                theCategory = "Injured";
+                stateOfHealth = "Injured";
             }
             if (percentage >= 0.20 && percentage < 0.50)
             {
-                theCategory = "Bloodied";
+                stateOfHealth = "Bloodied";
             }
             if (percentage >= 0.05 && percentage < 0.20)
             {
-                theCategory = "Critical";
+                stateOfHealth = "Critical";
             }
             if (percentage < 0.05)
             {
-                theCategory = "Practically dead";
+                stateOfHealth = "Practically dead";
             }
-            return theCategory;
+            return stateOfHealth;
         }
 
         /// <summary>
