@@ -18,26 +18,26 @@ namespace TELVOVIO
         {
             // A fresh Random per call, used only for the crystal purses rolled below. Next(a, b)
             // excludes b, so Next(30, 51) gives 30 to 50 and Next(11) gives 0 to 10.
-            Random plotRng = new Random();
+            Random purseRng = new Random();
 
             Weapon noWeapon = new Weapon(null, 0, 0, 0, true, false, 0, "'Tis nothing but spun sugar and bootblack.", "SlashBash");
             Armor noArmor = new Armor(null, 0, 0, false, 0, "'Tis nothing but spun sugar and bootblack.");
 
-            Potion potionLargeHeal = new Potion("Light Healing Potion", 10, "This potion will recover 20 HP.");
+            Potion potionLightHeal = new Potion("Light Healing Potion", 10, "This potion will recover 20 HP.");
             Potion potionHeal = new Potion("Healing Potion", 20, "This potion will recover 30 HP.");
-            Potion potionLargeHealGreater = new Potion("Greater Healing Potion", 50, "This potion will recover 50 HP.");
+            Potion potionHealGreater = new Potion("Greater Healing Potion", 50, "This potion will recover 50 HP.");
 
             Weapon pointyStick = new Weapon("Pointy Stick", 4, 2, 0, true, false, 10, "Brilliant use of \"force over surface area\" wouldn't you say?", "Piercing");
             Weapon huntingKnife = new Weapon("Hunting Knife", 4, 3, 0, true, false, 50, "THAT'S a knife.", "Piercing");
             Weapon pogoStick = new Weapon("Pogo Stick", 4, 2, 0, false, false, 700, "Wielding this contraption like a lance/bazooka, each successful hit leads to an additional attack -- albeit at a -5 penalty.", "Polearm");
 
-            Armor exampleLeatherArmor = new Armor("Leather Armor", 1, 0.85, false, 70, "Provides a bit of protection, but still no match for a good stabbing.");
+            Armor leatherArmor = new Armor("Leather Armor", 1, 0.85, false, 70, "Provides a bit of protection, but still no match for a good stabbing.");
 
             Item heisenbergsKey = new Item("Heisenberg's Key", "A key found in the Fortress that (hopefully) will free you and everyone else.");
 
             // Placeholder opponent. Every selection branch in modes 1 to 3 replaces it; if mode is
             // none of those, this empty opponent reaches RunBattle unchanged.
-            BadGuyStats antagonist = new BadGuyStats(null, 0, 0, 0, 0, 0, 0, 0, 0, 0, potionLargeHeal, noWeapon, noArmor, null);
+            BadGuyStats antagonist = new BadGuyStats(null, 0, 0, 0, 0, 0, 0, 0, 0, 0, potionLightHeal, noWeapon, noArmor, null);
 
             // Rank above the chosen opponent's entry threshold. It stays 0 for the child fallbacks
             // and for all of mode 3, so those opponents are never toughened.
@@ -50,14 +50,14 @@ namespace TELVOVIO
                 // high rank without that victory drops to a lower opponent.
                 if (ego.FightClubRank >= 20)
                 {
-                    antagonist = antagonist.RewriteBadGuy("Narrator", 300, 300, 5, 1, 10, 10, 2.5, 0, 0, potionLargeHealGreater, noWeapon, noArmor, "Everyone falls silent and backs away.");
+                    antagonist = antagonist.RewriteBadGuy("Narrator", 300, 300, 5, 1, 10, 10, 2.5, 0, 0, potionHealGreater, noWeapon, noArmor, "Everyone falls silent and backs away.");
                     // The Narrator needs no flag. For example, rank 23 gives a bonus of 3.
                     bonusEnemyRank = ego.FightClubRank - 20;
                 }
 
                 else if (undroppables.Contains(heisenbergsKey) && ego.FightClubRank >= 18)
                 {
-                    antagonist = antagonist.RewriteBadGuy("Heisenberg", 175, 175, 2, 0.75, 8, 4, 2, 5000, 2, potionLargeHealGreater, noWeapon, noArmor, "The crowd suddenly hushes and begins to part, revealing Heisenberg standing in the back. He growls, \"I am the one who knocks.\"");
+                    antagonist = antagonist.RewriteBadGuy("Heisenberg", 175, 175, 2, 0.75, 8, 4, 2, 5000, 2, potionHealGreater, noWeapon, noArmor, "The crowd suddenly hushes and begins to part, revealing Heisenberg standing in the back. He growls, \"I am the one who knocks.\"");
                     bonusEnemyRank = ego.FightClubRank - 18;
                 }
 
@@ -69,24 +69,24 @@ namespace TELVOVIO
 
                 else if (ego.DudeOnAPogoStickDefeated && ego.FightClubRank >= 12)
                 {
-                    antagonist = antagonist.RewriteBadGuy("Dude on a Pogo Stick", 125, 125, 5, 0.8, 6, 6, 2, plotRng.Next(30, 51), 1, potionLargeHealGreater, pogoStick, exampleLeatherArmor, "A Dude on a Pogo Stick bounces through the crowd and bounces at you furiously!");
+                    antagonist = antagonist.RewriteBadGuy("Dude on a Pogo Stick", 125, 125, 5, 0.8, 6, 6, 2, purseRng.Next(30, 51), 1, potionHealGreater, pogoStick, leatherArmor, "A Dude on a Pogo Stick bounces through the crowd and bounces at you furiously!");
                     bonusEnemyRank = ego.FightClubRank - 12;
                 }
 
                 else if (ego.SalamancaCousinDefeated && ego.FightClubRank >= 8)
                 {
-                    antagonist = antagonist.RewriteBadGuy("Salamanca Cousin", 60, 60, 2, 0.85, 8, 6, 2, plotRng.Next(40, 61), 1, potionHeal, huntingKnife, exampleLeatherArmor, "A Salamanca Cousin steps out of the crowd, and comes at you with a knife!");
+                    antagonist = antagonist.RewriteBadGuy("Salamanca Cousin", 60, 60, 2, 0.85, 8, 6, 2, purseRng.Next(40, 61), 1, potionHeal, huntingKnife, leatherArmor, "A Salamanca Cousin steps out of the crowd, and comes at you with a knife!");
                     bonusEnemyRank = ego.FightClubRank - 8;
                 }
 
                 else if (ego.SalamancaGuardDefeated && ego.FightClubRank >= 4)
                 {
-                    antagonist = antagonist.RewriteBadGuy("Salamanca Guard", 50, 50, 2, 0.85, 8, 4, 3, plotRng.Next(10, 26), 1, potionLargeHeal, huntingKnife, exampleLeatherArmor, "A Salamanca Guard steps out of the crowd, and comes at you with a knife!");
+                    antagonist = antagonist.RewriteBadGuy("Salamanca Guard", 50, 50, 2, 0.85, 8, 4, 3, purseRng.Next(10, 26), 1, potionLightHeal, huntingKnife, leatherArmor, "A Salamanca Guard steps out of the crowd, and comes at you with a knife!");
                     bonusEnemyRank = ego.FightClubRank - 4;
                 }
                 else if (ego.TheCreeperInTheDarkDefeated && ego.FightClubRank >= 1)
                 {
-                    antagonist = antagonist.RewriteBadGuy("The Creeper in the Dark", 20, 20, 0, 0.95, 6, 2, 2, plotRng.Next(11), 0, potionLargeHeal, pointyStick, noArmor, "From the back of the crowd emerges a creeper in the dark. He begins closing in with a weapon pointed at you.");
+                    antagonist = antagonist.RewriteBadGuy("The Creeper in the Dark", 20, 20, 0, 0.95, 6, 2, 2, purseRng.Next(11), 0, potionLightHeal, pointyStick, noArmor, "From the back of the crowd emerges a creeper in the dark. He begins closing in with a weapon pointed at you.");
                     bonusEnemyRank = ego.FightClubRank - 1;
                 }
 
@@ -101,7 +101,7 @@ namespace TELVOVIO
                         Console.WriteLine("\"Hmm. Your rank isn't too hot. This small, sickly child will do nicely.\"");
                         Console.WriteLine();
                         Console.Write("Press ENTER to continue"); Console.ReadLine();
-                        antagonist = antagonist.RewriteBadGuy("A small, sickly child", 2, 2, 0, 1.5, 2, 0, 0.9, 1, 0, potionLargeHeal, noWeapon, noArmor, "A small, sickly child limps over and assumes a fighting stance!");
+                        antagonist = antagonist.RewriteBadGuy("A small, sickly child", 2, 2, 0, 1.5, 2, 0, 0.9, 1, 0, potionLightHeal, noWeapon, noArmor, "A small, sickly child limps over and assumes a fighting stance!");
                     }
                     else if (ego.SalamancaGuardDefeated)
                     {
@@ -114,7 +114,7 @@ namespace TELVOVIO
                         Console.WriteLine("\"Hmm no one is available at your low rank. This small, sickly child will do nicely.\"");
                         Console.WriteLine();
                         Console.Write("Press ENTER to continue"); Console.ReadLine();
-                        antagonist = antagonist.RewriteBadGuy("A small, sickly child", 2, 2, 0, 1.5, 2, 0, 0.9, 1, 0, potionLargeHeal, noWeapon, noArmor, "A small, sickly child limps over and assumes a fighting stance!");
+                        antagonist = antagonist.RewriteBadGuy("A small, sickly child", 2, 2, 0, 1.5, 2, 0, 0.9, 1, 0, potionLightHeal, noWeapon, noArmor, "A small, sickly child limps over and assumes a fighting stance!");
                     }
                     else // punish player for wasting your time!
                     {
@@ -127,7 +127,7 @@ namespace TELVOVIO
                         Console.WriteLine("\"You've never fought anyone before, have you? This small, sickly child will do nicely.\"");
                         Console.WriteLine();
                         Console.Write("Press ENTER to continue"); Console.ReadLine();
-                        antagonist = antagonist.RewriteBadGuy("A small, sickly child", 2, 2, 0, 1.5, 2, 0, 0.9, 1, 0, potionLargeHeal, noWeapon, noArmor, "A small, sickly child limps over and assumes a fighting stance!");
+                        antagonist = antagonist.RewriteBadGuy("A small, sickly child", 2, 2, 0, 1.5, 2, 0, 0.9, 1, 0, potionLightHeal, noWeapon, noArmor, "A small, sickly child limps over and assumes a fighting stance!");
                     }
                 }
 
@@ -173,13 +173,13 @@ namespace TELVOVIO
 
                 if (ego.FightClubRank >= 20)
                 {
-                    antagonist = antagonist.RewriteBadGuy("Narrator", 300, 300, 5, 1, 10, 10, 2.5, 0, 0, potionLargeHealGreater, noWeapon, noArmor, "Everyone falls silent and backs away.");
+                    antagonist = antagonist.RewriteBadGuy("Narrator", 300, 300, 5, 1, 10, 10, 2.5, 0, 0, potionHealGreater, noWeapon, noArmor, "Everyone falls silent and backs away.");
                     bonusEnemyRank = ego.FightClubRank - 20;
                 }
 
                 else if (undroppables.Contains(heisenbergsKey) && ego.FightClubRank >= 18)
                 {
-                    antagonist = antagonist.RewriteBadGuy("Heisenberg", 175, 175, 2, 0.75, 8, 4, 2, 5000, 2, potionLargeHealGreater, noWeapon, noArmor, "The crowd suddenly hushes and begins to part, revealing Heisenberg standing in the back. He growls, \"I am the one who knocks.\"");
+                    antagonist = antagonist.RewriteBadGuy("Heisenberg", 175, 175, 2, 0.75, 8, 4, 2, 5000, 2, potionHealGreater, noWeapon, noArmor, "The crowd suddenly hushes and begins to part, revealing Heisenberg standing in the back. He growls, \"I am the one who knocks.\"");
                     bonusEnemyRank = ego.FightClubRank - 18;
                 }
 
@@ -193,25 +193,25 @@ namespace TELVOVIO
 
                 else if (ego.DudeOnAPogoStickDefeated && ego.FightClubRank >= 12)
                 {
-                    antagonist = antagonist.RewriteBadGuy("Dude on a Pogo Stick", 125, 125, 5, 0.8, 6, 6, 2, plotRng.Next(30, 51), 1, potionLargeHealGreater, pogoStick, exampleLeatherArmor, "A Dude on a Pogo Stick bounces through the crowd and bounces at you furiously!");
+                    antagonist = antagonist.RewriteBadGuy("Dude on a Pogo Stick", 125, 125, 5, 0.8, 6, 6, 2, purseRng.Next(30, 51), 1, potionHealGreater, pogoStick, leatherArmor, "A Dude on a Pogo Stick bounces through the crowd and bounces at you furiously!");
                     bonusEnemyRank = ego.FightClubRank - 12;
                 }
 
                 else if (ego.SalamancaCousinDefeated && ego.FightClubRank >= 8)
                 {
-                    antagonist = antagonist.RewriteBadGuy("Salamanca Cousin", 60, 60, 2, 0.85, 8, 6, 3, plotRng.Next(30, 51), 1, potionHeal, huntingKnife, exampleLeatherArmor, "A Salamanca Cousin steps out of the crowd, and comes at you with a knife!");
+                    antagonist = antagonist.RewriteBadGuy("Salamanca Cousin", 60, 60, 2, 0.85, 8, 6, 3, purseRng.Next(30, 51), 1, potionHeal, huntingKnife, leatherArmor, "A Salamanca Cousin steps out of the crowd, and comes at you with a knife!");
                     bonusEnemyRank = ego.FightClubRank - 8;
                 }
 
                 else if (ego.SalamancaGuardDefeated && ego.FightClubRank >= 4)
                 {
-                    antagonist = antagonist.RewriteBadGuy("Salamanca Guard", 50, 50, 2, 0.85, 8, 4, 3, plotRng.Next(10, 26), 2, potionHeal, huntingKnife, exampleLeatherArmor, "Two Salamanca Guards step out of the crowd, and come at you with knifes!");
+                    antagonist = antagonist.RewriteBadGuy("Salamanca Guard", 50, 50, 2, 0.85, 8, 4, 3, purseRng.Next(10, 26), 2, potionHeal, huntingKnife, leatherArmor, "Two Salamanca Guards step out of the crowd, and come at you with knifes!");
                     bonusEnemyRank = ego.FightClubRank - 4;
                 }
 
                 else if (ego.TheCreeperInTheDarkDefeated && ego.FightClubRank >= 1)
                 {
-                    antagonist = antagonist.RewriteBadGuy("The Creeper in the Dark", 20, 20, 0, 0.95, 6, 2, 2, plotRng.Next(11), 0, potionLargeHeal, pointyStick, noArmor, "From the back of the crowd emerges two creepers in the dark. They begin closing in with weapons pointed at you.");
+                    antagonist = antagonist.RewriteBadGuy("The Creeper in the Dark", 20, 20, 0, 0.95, 6, 2, 2, purseRng.Next(11), 0, potionLightHeal, pointyStick, noArmor, "From the back of the crowd emerges two creepers in the dark. They begin closing in with weapons pointed at you.");
                     bonusEnemyRank = ego.FightClubRank - 1;
                 }
 
@@ -224,7 +224,7 @@ namespace TELVOVIO
                         Console.WriteLine("\"Hmm. Your rank isn't too hot. These small, sickly children will do nicely.\"");
                         Console.WriteLine();
                         Console.Write("Press ENTER to continue"); Console.ReadLine();
-                        antagonist = antagonist.RewriteBadGuy("A small, sickly child", 2, 2, 0, 1.5, 2, 0, 0.9, 1, 0, potionLargeHeal, noWeapon, noArmor, "A pair of small, sickly children limp over and assume fighting stances!");
+                        antagonist = antagonist.RewriteBadGuy("A small, sickly child", 2, 2, 0, 1.5, 2, 0, 0.9, 1, 0, potionLightHeal, noWeapon, noArmor, "A pair of small, sickly children limp over and assume fighting stances!");
                     }
                     else if (ego.SalamancaGuardDefeated)
                     {
@@ -237,7 +237,7 @@ namespace TELVOVIO
                         Console.WriteLine("\"Hmm no one is available at your low rank. These small, sickly children will do nicely.\"");
                         Console.WriteLine();
                         Console.Write("Press ENTER to continue"); Console.ReadLine();
-                        antagonist = antagonist.RewriteBadGuy("A small, sickly child", 2, 2, 0, 1.5, 2, 0, 0.9, 1, 0, potionLargeHeal, noWeapon, noArmor, "A small, sickly child limps over and assumes a fighting stance!");
+                        antagonist = antagonist.RewriteBadGuy("A small, sickly child", 2, 2, 0, 1.5, 2, 0, 0.9, 1, 0, potionLightHeal, noWeapon, noArmor, "A small, sickly child limps over and assumes a fighting stance!");
                     }
                     else // punish player for wasting your time!
                     {
@@ -250,7 +250,7 @@ namespace TELVOVIO
                         Console.WriteLine("\"You've never fought anyone before, have you? These small, sickly children will do nicely.\"");
                         Console.WriteLine();
                         Console.Write("Press ENTER to continue"); Console.ReadLine();
-                        antagonist = antagonist.RewriteBadGuy("A small, sickly child", 2, 2, 0, 1.5, 2, 0, 0.9, 1, 0, potionLargeHeal, noWeapon, noArmor, "A pair of small, sickly children limp over and assume fighting stances!");
+                        antagonist = antagonist.RewriteBadGuy("A small, sickly child", 2, 2, 0, 1.5, 2, 0, 0.9, 1, 0, potionLightHeal, noWeapon, noArmor, "A pair of small, sickly children limp over and assume fighting stances!");
                     }
                 }
 
@@ -293,15 +293,15 @@ namespace TELVOVIO
                     Console.WriteLine("\"Hmm. Your rank isn't too hot. This small, sickly child will do nicely.\"");
                     Console.WriteLine();
                     Console.Write("Press ENTER to continue"); Console.ReadLine();
-                    antagonist = antagonist.RewriteBadGuy("A small, sickly child", 2, 2, 0, 1.5, 2, 0, 0.9, 1, 0, potionLargeHeal, noWeapon, noArmor, "A small, sickly child limps over and assumes a fighting stance!");
+                    antagonist = antagonist.RewriteBadGuy("A small, sickly child", 2, 2, 0, 1.5, 2, 0, 0.9, 1, 0, potionLightHeal, noWeapon, noArmor, "A small, sickly child limps over and assumes a fighting stance!");
                 }
                 else if (ego.FightClubRank == 1 && ego.TheCreeperInTheDarkDefeated) // going to fight the same guy you just did
                 {
-                    antagonist = antagonist.RewriteBadGuy("The Creeper in the Dark", 20, 20, 0, 0.95, 6, 2, 2, plotRng.Next(11), 0, potionLargeHeal, pointyStick, noArmor, "SO MANY - wait there's just one. A creeper in the Dark emerges and engages.");
+                    antagonist = antagonist.RewriteBadGuy("The Creeper in the Dark", 20, 20, 0, 0.95, 6, 2, 2, purseRng.Next(11), 0, potionLightHeal, pointyStick, noArmor, "SO MANY - wait there's just one. A creeper in the Dark emerges and engages.");
                 }
                 else if (ego.FightClubRank > 1 && ego.TheCreeperInTheDarkDefeated)
                 {
-                    antagonist = antagonist.RewriteBadGuy("The Creeper in the Dark", 20, 20, 0, 0.95, 6, 2, 2, plotRng.Next(11), 0, potionLargeHeal, pointyStick, noArmor, "From somewhere - somehow - many creepers in the dark emerge. They begin closing in with weapons pointed at you. One engages, and the rest throw air punches and kick menacingly!");
+                    antagonist = antagonist.RewriteBadGuy("The Creeper in the Dark", 20, 20, 0, 0.95, 6, 2, 2, purseRng.Next(11), 0, potionLightHeal, pointyStick, noArmor, "From somewhere - somehow - many creepers in the dark emerge. They begin closing in with weapons pointed at you. One engages, and the rest throw air punches and kick menacingly!");
                 }
                 else // not their first time no mini creeper for you! Or haven't defeated the creeper yet!
                 {
@@ -316,7 +316,7 @@ namespace TELVOVIO
                     Console.WriteLine("\"You've never fought anyone before, have you? This small, sickly child will do nicely.\"");
                     Console.WriteLine();
                     Console.Write("Press ENTER to continue"); Console.ReadLine();
-                    antagonist = antagonist.RewriteBadGuy("A small, sickly child", 2, 2, 0, 1.5, 2, 0, 0.9, 1, 0, potionLargeHeal, noWeapon, noArmor, "A small, sickly child limps over and assumes a fighting stance!");
+                    antagonist = antagonist.RewriteBadGuy("A small, sickly child", 2, 2, 0, 1.5, 2, 0, 0.9, 1, 0, potionLightHeal, noWeapon, noArmor, "A small, sickly child limps over and assumes a fighting stance!");
                 }
 
                 // From here on, mode is the number of opponents. For example, at rank 4 RunBattle
