@@ -144,7 +144,7 @@ namespace TELVOVIO
             // These defaults are what GetStripped is given to put on the hero in place of the lost
             // gear.
             Armor rags = new Armor("Rags", 0, 0.95, statsOnly: false, 0, "These are your clothes, but with a fancier name.");
-            Shield fragileParade = new Shield("Forearm", 0, 1, vulnerable: true, 0, "'Tis nothing but spun sugar and bootblack.");
+            Shield forearm = new Shield("Forearm", 0, 1, vulnerable: true, 0, "'Tis nothing but spun sugar and bootblack.");
             Weapon unarmed = new Weapon("Unarmed", 0, 1, 0, twoHanded: true, magic: false, 0, "Fists of fury.", "SlashBash");
             Weapon mace = new Weapon("Mace", 8, 5, 0, twoHanded: true, magic: false, 0, "Any girl in this environment needs to carry a mace!", "SlashBash");
 
@@ -156,9 +156,9 @@ namespace TELVOVIO
             // along with everything else, so after this method the armour and shield lists are
             // always empty.
             equippableArmor.Add(rags);
-            equippableShield.Add(fragileParade);
+            equippableShield.Add(forearm);
             equippableWeapon.Add(unarmed);
-            GetStripped(ego, rags, unarmed, fragileParade, equippableArmor, equippableWeapon, equippableShield);
+            GetStripped(ego, rags, unarmed, forearm, equippableArmor, equippableWeapon, equippableShield);
             // Clearing happens after GetStripped so that call still sees the full lists; clearing
             // first would hand it empty lists.
             equippableArmor.Clear();
