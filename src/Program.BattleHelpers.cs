@@ -75,41 +75,41 @@ namespace TELVOVIO {
             var percentage = (double)current / max;
             // "Uninjured" is also what is returned when no band matches. That covers a ratio above
             // 1 and NaN.
-            var statsString = "Uninjured";
+            var stateOfHealth = "Uninjured";
 
             if (percentage == 1)
             {
-                statsString = "Uninjured";
+                stateOfHealth = "Uninjured";
             }
 
             // A ratio of exactly 1 is excluded here so it stays "Uninjured". A ratio above 1 also
             // passes this test and becomes "Healthy".
             if ((percentage >= 0.75) && (percentage != 1))
             {
-                statsString = "Healthy";
+                stateOfHealth = "Healthy";
             }
 
             if ((percentage >= 0.50) && (percentage < 0.75))
             {
-                statsString = "Injured";
+                stateOfHealth = "Injured";
             }
 
             if ((percentage >= 0.20) && (percentage < 0.50))
             {
-                statsString = "Bloodied";
+                stateOfHealth = "Bloodied";
             }
 
             if ((percentage >= 0.05) && (percentage < 0.20))
             {
-                statsString = "Critical";
+                stateOfHealth = "Critical";
             }
 
             // 0 HP and below land in this band too.
             if (percentage < 0.05)
             {
-                statsString = "Practically dead";
+                stateOfHealth = "Practically dead";
             }
-            return statsString;
+            return stateOfHealth;
         }
 
         /// <summary>
@@ -217,38 +217,38 @@ namespace TELVOVIO {
         internal static string GetHealthDescriptionAlt(int max, int current)
         {
             var percentage = (double)current / max;
-            var statsString = "Uninjured";
+            var stateOfHealth = "Uninjured";
 
             if (percentage == 1)
             {
-                statsString = "Uninjured";
+                stateOfHealth = "Uninjured";
             }
 
             if ((percentage >= 0.75) && (percentage != 1))
             {
-                statsString = "Healthy";
+                stateOfHealth = "Healthy";
             }
 
             if ((percentage >= 0.50) && (percentage < 0.75))
             {
-                statsString = "Injured";
+                stateOfHealth = "Injured";
             }
 
             if ((percentage >= 0.20) && (percentage < 0.50))
             {
-                statsString = "Bloodied";
+                stateOfHealth = "Bloodied";
             }
 
             if ((percentage >= 0.05) && (percentage < 0.20))
             {
-                statsString = "Critical";
+                stateOfHealth = "Critical";
             }
 
             if (percentage < 0.05)
             {
-                statsString = "Practically dead";
+                stateOfHealth = "Practically dead";
             }
-            return statsString;
+            return stateOfHealth;
         }
 
         /// <summary>
@@ -349,38 +349,38 @@ namespace TELVOVIO {
         internal static string GetHealthDescriptionThird(int max, int current)
         {
             var percentage = (double)current / max;
-            var statsString = "Uninjured";
+            var stateOfHealth = "Uninjured";
 
             if (percentage == 1)
             {
-                statsString = "Uninjured";
+                stateOfHealth = "Uninjured";
             }
 
             if ((percentage >= 0.75) && (percentage != 1))
             {
-                statsString = "Healthy";
+                stateOfHealth = "Healthy";
             }
 
             if ((percentage >= 0.50) && (percentage < 0.75))
             {
-                statsString = "Injured";
+                stateOfHealth = "Injured";
             }
 
             if ((percentage >= 0.20) && (percentage < 0.50))
             {
-                statsString = "Bloodied";
+                stateOfHealth = "Bloodied";
             }
 
             if ((percentage >= 0.05) && (percentage < 0.20))
             {
-                statsString = "Critical";
+                stateOfHealth = "Critical";
             }
 
             if (percentage < 0.05)
             {
-                statsString = "Practically dead";
+                stateOfHealth = "Practically dead";
             }
-            return statsString;
+            return stateOfHealth;
         }
 
         /// <summary>

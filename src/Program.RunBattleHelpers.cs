@@ -1,5 +1,4 @@
 using System;
-using System.Security.Permissions;
 
 namespace TELVOVIO
 {
@@ -8,7 +7,7 @@ namespace TELVOVIO
         internal static string GetHealthStatus(int max, int current)
         {
             //Maximum value of 1.0 = uninjured.
-            double healthPercentage = (double)current / (double)max;
+            double healthPercentage = (double)current / max;
 
             //Inject some personality with flavor text based on hp remaining.
             string stateOfHealth = "Uninjured";
