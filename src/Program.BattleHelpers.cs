@@ -475,13 +475,11 @@ namespace TELVOVIO {
         }
 
         /// <summary>
-        /// LayoutKind.Auto lets the runtime order the fields. This is allowed here because the
-        /// struct holds only references and is never passed to unmanaged code in this file.
+        /// The d20 and the die for damage that RandomEncounterGenerator hands on to RunCombat.
         /// </summary>
-        [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto)]
         private struct Dice {
             public Random TwentySidedDie;
-            public Random SixSidedDie;
+            public Random DamageDice;
         }
     }
 }

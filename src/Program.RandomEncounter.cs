@@ -17,7 +17,7 @@ namespace TELVOVIO
             Dice dice;
             Random percentileRng = new Random();
             dice.TwentySidedDie = new Random();
-            dice.SixSidedDie = new Random();
+            dice.DamageDice = new Random();
             Random purseRng = new Random();
 
             string choice;
@@ -235,7 +235,7 @@ namespace TELVOVIO
                             {
                                 // The upper bound is exclusive, so this rolls the die and adds
                                 // Damage. Example: DamageDie 6 and Damage 2 give 3 to 8.
-                                damage = dice.SixSidedDie.Next(1, opp.DamageDie + 1) + opp.Damage;
+                                damage = dice.DamageDice.Next(1, opp.DamageDie + 1) + opp.Damage;
                                 Console.Write("and hits for " + damage + " damage!");
                                 ego.CurrentHitPoints = ego.CurrentHitPoints - damage;
                                 Console.WriteLine();
@@ -249,7 +249,7 @@ namespace TELVOVIO
                                 // scales by the foe's CritMultiplier, then by the hero's
                                 // CritResist, and rounds. Example: multiplier 2, roll 4, Damage 2,
                                 // resist 0.95 gives 2*6*0.95 = 11.4, which rounds to 11.
-                                damage = (int)Math.Round(opp.CritMultiplier * (dice.SixSidedDie.Next(1, opp.DamageDie + 1) + opp.Damage) * ego.CritResist);
+                                damage = (int)Math.Round(opp.CritMultiplier * (dice.DamageDice.Next(1, opp.DamageDie + 1) + opp.Damage) * ego.CritResist);
                                 Console.Write("and critically hits for " + damage + " damage!");
                                 ego.CurrentHitPoints = ego.CurrentHitPoints - damage;
                                 Console.WriteLine();

@@ -669,7 +669,7 @@ namespace TELVOVIO
                         }
                         // Despite the field's name, the upper bound comes from DamageDie, so the
                         // damage range is 1..DamageDie plus the flat Damage.
-                        damage = (dice.SixSidedDie.Next(1, ego.DamageDie + 1)) + ego.Damage;
+                        damage = (dice.DamageDice.Next(1, ego.DamageDie + 1)) + ego.Damage;
                         Console.Write("and hit for " + damage.ToString() + " damage!");
                         badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - damage;
 
@@ -693,7 +693,7 @@ namespace TELVOVIO
                         // The multiplier applies to the whole roll, then the enemy's CritResist
                         // scales it. Math.Round rounds halves to even. For example, 2 × (4 + 3) ×
                         // 0.75 = 10.5, which rounds to 10.
-                        damage = (int)Math.Round((ego.CritMultiplier * (dice.SixSidedDie.Next(1, ego.DamageDie + 1) + ego.Damage)) * (badGuy.CritResist));
+                        damage = (int)Math.Round((ego.CritMultiplier * (dice.DamageDice.Next(1, ego.DamageDie + 1) + ego.Damage)) * (badGuy.CritResist));
                         Console.Write("and critically hit for " + damage.ToString() + " damage!");
                         badGuy.CurrentHitPoints = badGuy.CurrentHitPoints - damage;
 
@@ -801,7 +801,7 @@ namespace TELVOVIO
                     // reach the player's AC.
                     if (toHitRoll >= ego.ArmorClass && toHitRoll < 20)
                     {
-                        damage = (dice.SixSidedDie.Next(1, badGuy.DamageDie + 1)) + badGuy.Damage;
+                        damage = (dice.DamageDice.Next(1, badGuy.DamageDie + 1)) + badGuy.Damage;
                         Console.Write("and hits for " + damage.ToString() + " damage!");
                         ego.CurrentHitPoints = ego.CurrentHitPoints - damage;
 
@@ -813,7 +813,7 @@ namespace TELVOVIO
                     }
                     if (toHitRoll == 20)
                     {
-                        damage = (int)Math.Round((badGuy.CritMultiplier * (dice.SixSidedDie.Next(1, badGuy.DamageDie + 1) + badGuy.Damage)) * ego.CritResist);
+                        damage = (int)Math.Round((badGuy.CritMultiplier * (dice.DamageDice.Next(1, badGuy.DamageDie + 1) + badGuy.Damage)) * ego.CritResist);
                         Console.Write("and critically hits for " + damage.ToString() + " damage!");
                         ego.CurrentHitPoints = ego.CurrentHitPoints - damage;
 
@@ -869,7 +869,7 @@ namespace TELVOVIO
                         {
                             // DamageReduction is subtracted after the roll. The result is floored
                             // at 0, so heavy armor cannot heal the player.
-                            damage = (dice.SixSidedDie.Next(1, badGuy.DamageDie + 1)) + badGuy.Damage - ego.DamageReduction;
+                            damage = (dice.DamageDice.Next(1, badGuy.DamageDie + 1)) + badGuy.Damage - ego.DamageReduction;
                             if (damage < 0)
                             {
                                 damage = 0;
@@ -886,7 +886,7 @@ namespace TELVOVIO
                         {
                             // For crits, reduction comes after the rounded, crit-scaled value. For
                             // example, a crit of 10 against DamageReduction 3 deals 7.
-                            damage = (int)Math.Round((badGuy.CritMultiplier * (dice.SixSidedDie.Next(1, badGuy.DamageDie + 1) + badGuy.Damage)) * ego.CritResist) - ego.DamageReduction;
+                            damage = (int)Math.Round((badGuy.CritMultiplier * (dice.DamageDice.Next(1, badGuy.DamageDie + 1) + badGuy.Damage)) * ego.CritResist) - ego.DamageReduction;
                             if (damage < 0)
                             {
                                 damage = 0;
@@ -931,7 +931,7 @@ namespace TELVOVIO
 
                         if (toHitRoll >= ego.ArmorClass && toHitRoll < 20)
                         {
-                            damage = (dice.SixSidedDie.Next(1, badGuy.DamageDie + 1)) + badGuy.Damage - ego.DamageReduction;
+                            damage = (dice.DamageDice.Next(1, badGuy.DamageDie + 1)) + badGuy.Damage - ego.DamageReduction;
                             if (damage < 0)
                             {
                                 damage = 0;
@@ -946,7 +946,7 @@ namespace TELVOVIO
                         }
                         if (toHitRoll == 20)
                         {
-                            damage = (int)Math.Round((badGuy.CritMultiplier * (dice.SixSidedDie.Next(1, badGuy.DamageDie + 1) + badGuy.Damage)) * ego.CritResist) - ego.DamageReduction;
+                            damage = (int)Math.Round((badGuy.CritMultiplier * (dice.DamageDice.Next(1, badGuy.DamageDie + 1) + badGuy.Damage)) * ego.CritResist) - ego.DamageReduction;
                             if (damage < 0)
                             {
                                 damage = 0;
