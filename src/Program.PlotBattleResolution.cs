@@ -145,8 +145,8 @@ namespace TELVOVIO
             // gear.
             Armor rags = new Armor("Rags", 0, 0.95, statsOnly: false, 0, "These are your clothes, but with a fancier name.");
             Shield forearm = new Shield("Forearm", 0, 1, vulnerable: true, 0, "'Tis nothing but spun sugar and bootblack.");
-            Weapon unarmed = new Weapon("Unarmed", 0, 1, 0, twoHanded: true, magic: false, 0, "Fists of fury.", "SlashBash");
-            Weapon mace = new Weapon("Mace", 8, 5, 0, twoHanded: true, magic: false, 0, "Any girl in this environment needs to carry a mace!", "SlashBash");
+            Weapon unarmed = new Weapon("Unarmed", 0, 1, 0, oneHanded: true, magic: false, 0, "Fists of fury.", "SlashBash");
+            Weapon mace = new Weapon("Mace", 8, 5, 0, oneHanded: true, magic: false, 0, "Any girl in this environment needs to carry a mace!", "SlashBash");
 
             Console.Clear();
 

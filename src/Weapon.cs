@@ -10,16 +10,15 @@ namespace TELVOVIO
         public string Description;
         public string Class;
 
-        // The callers name the fifth argument twoHanded but pass one-handedness (true for fists,
-        // knife and mace, false for the club and the pogo stick), so it is kept as given.
+        // oneHanded is true for fists, knife and mace, false for the club and the pogo stick.
         // magic and price are read by nothing.
-        public Weapon(string name, int damage, double critMultiplier, int toHitMod, bool twoHanded, bool magic, int price, string description, string weaponClass)
+        public Weapon(string name, int damage, double critMultiplier, int toHitMod, bool oneHanded, bool magic, int price, string description, string weaponClass)
         {
             Name = name;
             Damage = damage;
             CritMultiplier = critMultiplier;
             ToHitMod = toHitMod;
-            OneHanded = twoHanded;
+            OneHanded = oneHanded;
             Description = description;
             Class = weaponClass;
         }
