@@ -1,8 +1,4 @@
-#region Using Directives
-
 using System;
-
-#endregion
 
 namespace TELVOVIO {
     internal partial class Program {
