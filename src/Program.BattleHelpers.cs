@@ -154,7 +154,7 @@ namespace TELVOVIO {
         /// <summary>
         /// Same steps and cap as DrinkPotionForBadGuy.
         /// </summary>
-        internal static void DrinkPotionForBadGuyAlt(BadGuyStats imbiber, Potion potion)
+        internal static void DrinkPotionForBadGuyInPlotBattle(BadGuyStats imbiber, Potion potion)
         {
             Console.WriteLine("____________________________________________________");
             Console.WriteLine();
@@ -193,7 +193,7 @@ namespace TELVOVIO {
         /// <summary>
         /// Same steps as ThrowPotionAtBadGuy. It expects a negative Potency.
         /// </summary>
-        internal static void ThrowPotionAtBadGuyAlt(BadGuyStats badGuy, Potion potion)
+        internal static void ThrowPotionAtBadGuyInPlotBattle(BadGuyStats badGuy, Potion potion)
         {
             Console.WriteLine("____________________________________________________");
             Console.WriteLine();
@@ -210,7 +210,7 @@ namespace TELVOVIO {
         /// <summary>
         /// Same bands and fallback as GetHealthDescription.
         /// </summary>
-        internal static string GetHealthDescriptionAlt(int max, int current)
+        internal static string GetHealthDescriptionInHeisenBattle(int max, int current)
         {
             var percentage = (double)current / max;
             var stateOfHealth = "Uninjured";
@@ -250,7 +250,7 @@ namespace TELVOVIO {
         /// <summary>
         /// Same durations and cap as DrinkSoothingPotionForEgo.
         /// </summary>
-        internal static void DrinkSoothingPotionForEgoAlt(Stats ego, Potion potion)
+        internal static void DrinkSoothingPotionForEgoInHeisenBattle(Stats ego, Potion potion)
         {
             Console.Clear();
             if (potion.Name == "Light Soothing Potion")
@@ -285,7 +285,7 @@ namespace TELVOVIO {
         /// <summary>
         /// Same steps and cap as DrinkPotionForBadGuy.
         /// </summary>
-        internal static void DrinkPotionForBadGuyThird(BadGuyStats imbiber, Potion potion)
+        internal static void DrinkPotionForBadGuyInHeisenBattle(BadGuyStats imbiber, Potion potion)
         {
             Console.WriteLine("____________________________________________________");
             Console.WriteLine();
@@ -325,7 +325,7 @@ namespace TELVOVIO {
         /// <summary>
         /// Same steps as ThrowPotionAtBadGuy.
         /// </summary>
-        internal static void ThrowPotionAtBadGuyThird(BadGuyStats badGuy, Potion potion)
+        internal static void ThrowPotionAtBadGuyInHeisenBattle(BadGuyStats badGuy, Potion potion)
         {
             Console.WriteLine("____________________________________________________");
             Console.WriteLine();
@@ -342,7 +342,7 @@ namespace TELVOVIO {
         /// <summary>
         /// Same bands and fallback as GetHealthDescription.
         /// </summary>
-        internal static string GetHealthDescriptionThird(int max, int current)
+        internal static string GetHealthDescriptionInGanonBattle(int max, int current)
         {
             var percentage = (double)current / max;
             var stateOfHealth = "Uninjured";
@@ -382,7 +382,7 @@ namespace TELVOVIO {
         /// <summary>
         /// Same durations and cap as DrinkSoothingPotionForEgo.
         /// </summary>
-        internal static void DrinkSoothingPotionForEgoThird(Stats ego, Potion potion)
+        internal static void DrinkSoothingPotionForEgoInGanonBattle(Stats ego, Potion potion)
         {
             Console.Clear();
             if (potion.Name == "Light Soothing Potion")
@@ -417,7 +417,7 @@ namespace TELVOVIO {
         /// <summary>
         /// Same steps and cap as DrinkPotionForBadGuy.
         /// </summary>
-        internal static void DrinkPotionForBadGuyFourth(BadGuyStats imbiber, Potion potion)
+        internal static void DrinkPotionForBadGuyInGanonBattle(BadGuyStats imbiber, Potion potion)
         {
             Console.WriteLine("____________________________________________________");
             Console.WriteLine();
@@ -456,7 +456,7 @@ namespace TELVOVIO {
         /// <summary>
         /// Same steps as ThrowPotionAtBadGuy.
         /// </summary>
-        internal static void ThrowPotionAtBadGuyFourth(BadGuyStats badGuy, Potion potion)
+        internal static void ThrowPotionAtBadGuyInGanonBattle(BadGuyStats badGuy, Potion potion)
         {
             Console.WriteLine("____________________________________________________");
             Console.WriteLine();

@@ -140,7 +140,7 @@ namespace TELVOVIO
                     defended = false;
                 }
 
-                badGuyHPStatus = GetHealthDescriptionThird(badGuy.MaxHitPoints, badGuy.CurrentHitPoints);
+                badGuyHPStatus = GetHealthDescriptionInGanonBattle(badGuy.MaxHitPoints, badGuy.CurrentHitPoints);
 
                 // -32001 is the knocked-out sentinel, set at the end of a round. A fallen player
                 // is given "Complete" automatically, so Jesse and Ganon keep taking turns without
@@ -346,10 +346,10 @@ namespace TELVOVIO
                                         potionBelt.Remove(potion);
                                         // Positive potency means a drinkable heal. The named
                                         // corrosive vials start a damage-over-time effect.
-                                        // Anything else goes to ThrowPotionAtBadGuyFourth.
+                                        // Anything else goes to ThrowPotionAtBadGuyInGanonBattle.
                                         if (potion.Potency > 0)
                                         {
-                                            DrinkSoothingPotionForEgoThird(ego, potion);
+                                            DrinkSoothingPotionForEgoInGanonBattle(ego, potion);
                                         }
                                         else
                                         if ((potion.Name == "Light Vial of Corrosive") || (potion.Name == "Vial of Corrosive") || (potion.Name == "Greater Vial of Corrosive"))
@@ -370,7 +370,7 @@ namespace TELVOVIO
                                         }
                                         else
                                         {
-                                            ThrowPotionAtBadGuyFourth(badGuy, potion);
+                                            ThrowPotionAtBadGuyInGanonBattle(badGuy, potion);
                                         }
 
                                         break;
@@ -1519,7 +1519,7 @@ namespace TELVOVIO
                         // At 15% HP or less, Ganon drinks his potions before he starts the
                         // barrage.
                         badGuy.PotionCount--;
-                        DrinkPotionForBadGuyFourth(badGuy, badGuy.PotionType);
+                        DrinkPotionForBadGuyInGanonBattle(badGuy, badGuy.PotionType);
                     }
                     else if ((badGuyHealthPct <= 0.15) && (badGuyHealthPct > 0))
                     {

@@ -127,7 +127,7 @@ namespace TELVOVIO
 
 
 
-                string badGuyStatus = GetHealthDescriptionAlt(badGuy.MaxHitPoints, badGuy.CurrentHitPoints);
+                string badGuyStatus = GetHealthDescriptionInHeisenBattle(badGuy.MaxHitPoints, badGuy.CurrentHitPoints);
 
                 Console.WriteLine("Your Hit Points: " + ego.CurrentHitPoints.ToString() + " / " + ego.MaxHitPoints.ToString());
                 Console.WriteLine(badGuy.Name + "'s Status: " + badGuyStatus);
@@ -312,7 +312,7 @@ namespace TELVOVIO
                                     // thrown at the villain.
                                     if (potion.Potency > 0)
                                     {
-                                        DrinkSoothingPotionForEgoAlt(ego, potion);
+                                        DrinkSoothingPotionForEgoInHeisenBattle(ego, potion);
                                     }
                                     else if (potion.Name == "Light Vial of Corrosive" || potion.Name == "Vial of Corrosive" || potion.Name == "Greater Vial of Corrosive")
                                     {
@@ -341,7 +341,7 @@ namespace TELVOVIO
                                     }
                                     else
                                     {
-                                        ThrowPotionAtBadGuyThird(badGuy, potion);
+                                        ThrowPotionAtBadGuyInHeisenBattle(badGuy, potion);
                                     }
                                     break;
                                 }
@@ -974,7 +974,7 @@ namespace TELVOVIO
                     else if (healthLevel <= .25d && healthLevel > 0d && badGuy.PotionCount > 0)
                     {
                         badGuy.PotionCount = badGuy.PotionCount - 1;
-                        DrinkPotionForBadGuyThird(badGuy, badGuy.PotionType);
+                        DrinkPotionForBadGuyInHeisenBattle(badGuy, badGuy.PotionType);
                     }
                     else if (healthLevel <= .25d && healthLevel > 0d)
                     {

@@ -354,7 +354,7 @@ namespace TELVOVIO
 
                                     else
                                     {
-                                        ThrowPotionAtBadGuyAlt(badGuy, target);
+                                        ThrowPotionAtBadGuyInPlotBattle(badGuy, target);
                                     }
                                     break;
                                 }
@@ -970,7 +970,7 @@ namespace TELVOVIO
                     {
 
                         badGuy.PotionCount--;
-                        DrinkPotionForBadGuyAlt(badGuy, badGuy.PotionType);
+                        DrinkPotionForBadGuyInPlotBattle(badGuy, badGuy.PotionType);
                     }
 
 

@@ -123,7 +123,7 @@ namespace TELVOVIO
                     ego.ArmorClass = ego.ArmorClass - 5;
                     defended = false;
                 }
-                string enemyStatus = GetHealthStatus2(badGuy.MaxHitPoints, badGuy.CurrentHitPoints);
+                string enemyStatus = GetHealthStatusInRunCombat(badGuy.MaxHitPoints, badGuy.CurrentHitPoints);
 
                 //display enemy and PC status
                 Console.WriteLine("Your Hit Points: " + ego.CurrentHitPoints.ToString() + " / " + ego.MaxHitPoints.ToString());
@@ -320,7 +320,7 @@ namespace TELVOVIO
                                     // Zero or less means it is thrown at the enemy.
                                     if (potion.Potency > 0)
                                     {
-                                        DrinkPotion2(ego, potion);
+                                        DrinkPotionInRunCombat(ego, potion);
                                     }
                                     else
                                     {
@@ -1066,7 +1066,7 @@ namespace TELVOVIO
         }
 
         //This function defines what the hit point status of PC and enemies is, since they're displayed as words, not hit point numbers.
-        internal static string GetHealthStatus2(int max, int current)
+        internal static string GetHealthStatusInRunCombat(int max, int current)
         {
             double percentage = (double)current / max;
             string stateOfHealth = "Uninjured";
@@ -1104,7 +1104,7 @@ namespace TELVOVIO
         /// Drinks a potion: heals its Potency at once and, for the soothing kinds, starts two
         /// further heal-over-time ticks. The first tick comes at the start of the next loop pass.
         /// </summary>
-        internal static void DrinkPotion2(Stats ego, Potion potion)
+        internal static void DrinkPotionInRunCombat(Stats ego, Potion potion)
         {
             Console.Clear();
 
